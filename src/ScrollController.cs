@@ -1,0 +1,6 @@
+using UnityEngine;
+using JalriTo.UI;
+
+public class ScrollController : ScrollHandler {
+
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+using JalriTo.Board;
+
+public class WeiboBoardController : WeiboBoard {
+}
