@@ -1,0 +1,27 @@
+// Stands in for the MiniJSON decoder (Hashtable/ArrayList form), handing the parsing to System.Text.Json.
+using System.Collections;
+using System.Text.Json;
+
+public static class MiniJSON
+{
+    /// <summary>Objects become Hashtable, arrays ArrayList, numbers double, true/false bool; null on bad input.</summary>
+    public static object JsonDecode(string json)
+    {
+        if (json == null) return null;
+        try { using (var doc = JsonDocument.Parse(json)) return Convert(doc.RootElement); }
+        catch (JsonException) { return null; }
+    }
+
+    static object Convert(JsonElement e)
+    {
+        switch (e.ValueKind) {
+            case JsonValueKind.Object: { var h = new Hashtable(); foreach (var p in e.EnumerateObject()) h[p.Name] = Convert(p.Value); return h; }
+            case JsonValueKind.Array: { var a = new ArrayList(); foreach (var x in e.EnumerateArray()) a.Add(Convert(x)); return a; }
+            case JsonValueKind.String: return e.GetString();
+            case JsonValueKind.Number: return e.GetDouble();
+            case JsonValueKind.True: return true;
+            case JsonValueKind.False: return false;
+            default: return null;
+        }
+    }
+}
