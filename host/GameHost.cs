@@ -29,6 +29,9 @@ namespace Host
 		public static string Start()
 		{
 			Engine.Reset();
+			BoardServerStandIn.BoardServer.Current?.Stop();   // a fresh board server each start; BOARD_SERVER=0 leaves it down
+			if (Engine.Setting("BOARD_SERVER", "1") == "1")
+				BoardServerStandIn.BoardServer.Start(int.Parse(Engine.Setting("BOARD_PORT", "18080")), Engine.Setting("BOARD_DATA", BoardServerStandIn.BoardServer.DefaultDataFile));
 			Statics.Restore();
 			errorsShown = 0;
 			RegisterScenes();
@@ -41,6 +44,7 @@ namespace Host
 		public static void Stop()
 		{
 			Engine.Broadcast("OnApplicationQuit", null);
+			BoardServerStandIn.BoardServer.Current?.Stop();
 		}
 
 		public static string Execute(string line)
@@ -175,12 +179,60 @@ namespace Host
 			foreach (Transform c in go.transform) TreeOf(c.gameObject, depth + 1, sb);
 		}
 
-		/// <summary>The cube cells of the board: each cell id with what stands in it.</summary>
+		/// <summary>
+		/// The cube cells of the board as a map, top row first: cell id = (row-1)*cols + col.
+		/// Colours 0-4 are a b c d e (e ice), props 1-4 (bomb, 3x3, column, row), roles m w p s d l;
+		/// upper case = a tap on it reaches it from the current view (not hidden behind the cylinder),
+		/// '*' = in the selected group, '.' = empty. Then the ids of tappable props and of tappable cubes with a same-coloured neighbour.
+		/// </summary>
 		public static string Board()
 		{
-			var cubes = Engine.SceneObjects().Where(g => g.active && int.TryParse(g.name, out _) && g.GetComponent<Collider>() != null)
-				.OrderBy(g => int.Parse(g.name)).Select(g => g.name + ":" + (g.transform.parent != null ? g.transform.parent.name : "")).ToList();
-			return cubes.Count == 0 ? "no board" : string.Join(" ", cubes);
+			Dictionary<int, CubeInfo> all = new CubeService().GetAllCube();
+			if (all.Count == 0 || Camera.main == null) return "no board";
+			Dictionary<int, CubeInfo> selected = new CubeService().GetSameOfColorCubeDic();
+			int rows = CubeConst.rows, cols = CubeConst.cols;
+			var tappable = new HashSet<int>();
+			foreach (var kv in all)
+			{
+				GameObject go = kv.Value.gameObj;
+				Collider c = go != null ? go.GetComponent<Collider>() : null;
+				if (c == null || !go.active) continue;
+				Vector3 s = Camera.main.WorldToScreenPoint(c.bounds.center);
+				if (s.z <= 0 || s.x < 0 || s.y < 0 || s.x > Screen.width || s.y > Screen.height) continue;
+				if (Physics.Raycast(Camera.main.ScreenPointToRay(s), out RaycastHit hit) && hit.collider == c) tappable.Add(kv.Key);
+			}
+			var sb = new StringBuilder();
+			sb.Append("board " + rows + "x" + cols + " (id = (row-1)*" + cols + " + col), roles left " + CubeConst.roleCount + ", score " + CubeConst.SCORE);
+			sb.Append("\n          " + string.Concat(Enumerable.Range(1, cols).Select(c => c % 10 == 0 ? (char)('0' + c / 10 % 10) : c % 5 == 0 ? '+' : '-')));
+			for (int r = rows; r >= 1; r--)
+			{
+				sb.Append("\n  r" + r.ToString().PadLeft(2) + " " + ((r - 1) * cols + 1).ToString().PadLeft(4) + " ");
+				for (int c = 1; c <= cols; c++)
+				{
+					int id = (r - 1) * cols + c;
+					char ch = '.';
+					if (all.TryGetValue(id, out CubeInfo ci))
+					{
+						if (ci.type == 2) ch = "mwpsdl"[Math.Max(0, Math.Min(5, ci.role_type))];
+						else if (ci.type == 3) ch = (char)('0' + ci.propType);
+						else ch = ci.color >= 0 && ci.color <= 4 ? (char)('a' + ci.color) : '?';
+						if (selected.ContainsKey(id)) ch = '*';
+						else if (tappable.Contains(id) && char.IsLetter(ch)) ch = char.ToUpperInvariant(ch);
+					}
+					sb.Append(ch);
+				}
+			}
+			Func<int, bool> paired = id =>
+			{
+				int c = (id - 1) % cols;
+				foreach (int n in new[] { id + cols, id - cols, c == 0 ? id + cols - 1 : id - 1, c == cols - 1 ? id - cols + 1 : id + 1 })
+					if (all.TryGetValue(n, out CubeInfo o) && o.type == 1 && o.color == all[id].color) return true;
+				return false;
+			};
+			var groups = tappable.Where(id => all[id].type == 3 || (all[id].type == 1 && paired(id))).GroupBy(id => all[id].type == 3 ? "prop" + all[id].propType : "colour " + (char)('a' + all[id].color))
+				.OrderBy(g => g.Key).Select(g => g.Key + ": " + string.Join(" ", g.OrderBy(i => i)));
+			sb.Append("\n  tappable " + string.Join("; ", groups));
+			return sb.ToString();
 		}
 	}
 }

@@ -247,19 +247,19 @@ public class AchievementManager : MonoBehaviour
 			int propType = 0;
 			bool propIsrecognized = true;
 			switch(BuyPropID) {
-			case CubeConst.PROP_ID_BOMB: // 购买炸弹 待确认
+			case CubeConst.PROP_BOMB_ONE: // 购买炸弹 待确认
 				propType = 1;
 				break;
-			case CubeConst.PROP_ID_JUMP: // 购买跳跃 待确认
+			case CubeConst.PROP_STAR_NINE: // 购买跳跃 待确认
 				propType = 2;
 				break;
-			case CubeConst.PROP_ID_IRON_BOMB: // 购买行向炸弹 待确认
+			case CubeConst.PROP_LIGHTNING_COLUMN: // 购买行向炸弹 待确认
 				propType = 3; // magic
 				break;
-			case CubeConst.PROP_ID_THREE_BOMB: // 购买列向炸弹 待确认
+			case CubeConst.PROP_FLAME_LAYER: // 购买列向炸弹 待确认
 				propType = 4; // magic
 				break;
-			case CubeConst.PROP_ID_LIFE: // 购买生命之泪 待确认
+			case CubeConst.PROP_RELIVE: // 购买生命之泪 待确认
 				propType = 5;
 				break;
 			default:
@@ -302,11 +302,11 @@ public class AchievementManager : MonoBehaviour
 			return;
 		case 15:
 			ShowPayDialog(CubeConst.LEVEL_MODE_SHOP, CubeConst.CHANNEL_ID_FLAG,
-			              CubeConst.SMS_PAY_TYPE_COINS2W9, 0, null); // 2200 coins
+			              CubeConst.PAY_TYPE_BUY_COINS_2K2, 0, null); // 2200 coins
 			return;
 		case 16:
 			ShowPayDialog(CubeConst.LEVEL_MODE_SHOP, CubeConst.CHANNEL_ID_FLAG,
-			              CubeConst.SMS_PAY_TYPE_COINS1W, 0, null); // 1000 coins
+			              CubeConst.PAY_TYPE_BUY_COINS_1K, 0, null); // 1000 coins
 			return;
 		}
 		
@@ -323,13 +323,13 @@ public class AchievementManager : MonoBehaviour
 			// Pack sizes: 1000, 2200 and 3500 coins. These must agree with the amounts shown in
 			// dialogs 15 and 16.
 			switch(payType) {
-			case CubeConst.SMS_PAY_TYPE_COINS1W:
+			case CubeConst.PAY_TYPE_BUY_COINS_1K:
 				coins = 1000;
 				break;
-			case CubeConst.SMS_PAY_TYPE_COINS2W9:
+			case CubeConst.PAY_TYPE_BUY_COINS_2K2:
 				coins = 2200;
 				break;
-			case CubeConst.SMS_PAY_TYPE_COINS3W5:
+			case CubeConst.PAY_TYPE_BUY_COINS_3K5:
 				coins = 3500;
 				break;
 			}
@@ -445,7 +445,7 @@ public class AchievementManager : MonoBehaviour
 	private void onReceiveScorePage(WeiboState state, BoardType type, int scoreGroup, int pageSize, int page, int pageCount, List<RecordInfo> records) {
 		WaitingMaskController.HideWaiting();
 		GameObject obj = null;
-		if (state == WeiboState.OK) {
+		if (state == WeiboState.STATE_SUCCESS) {
 			Transform leaderboardPanel = Tools.GetChildByName(leaderboardUiAnchor.transform, "LeaderboardPanel");
 			GameObject selfInfoObj = Tools.GetChildByName(leaderboardPanel, "selfInfoObj").gameObject;
 			m_boardType = type;
@@ -599,7 +599,7 @@ public class AchievementManager : MonoBehaviour
 		Transform Panel = Tools.GetChildByName(upUIAnchor.transform, "Panel");
 		NGUITools.SetActive(m_shopPayViewUI, false);
 		switch(type) {
-		case CubeConst.UI_TYPE_MAINMENU_ACHIEVEMENT:
+		case CubeConst.GAME_MODE_ACHIEVEMENT:
 			//hide shop ui and leaderboard ui
 			NGUITools.SetActive(redeemBtnObj, false);
 			NGUITools.SetActive(LeavesEffectObj, false);
@@ -624,7 +624,7 @@ public class AchievementManager : MonoBehaviour
 			NGUITools.SetActive(bottomRightAnchor, false);
 			break;
 			
-		case CubeConst.UI_TYPE_MAINMENU_SHOP:
+		case CubeConst.GAME_MODE_SHOP:
 			//hide achievement ui and leaderboard ui
 			NGUITools.SetActive(redeemBtnObj, true);
 			NGUITools.SetActive(LeavesEffectObj, false);
@@ -661,7 +661,7 @@ public class AchievementManager : MonoBehaviour
 			}
 
 			break;
-		case CubeConst.UI_TYPE_MAINMENU_LEADERBOARD:
+		case CubeConst.GAME_MODE_LEADERBOARD:
 			NGUITools.SetActive(redeemBtnObj, false);
 			NGUITools.SetActive(LeavesEffectObj, true);
 			NGUITools.SetActive(pageBtnAnchor, true);
@@ -756,7 +756,7 @@ public class AchievementManager : MonoBehaviour
 			InitLocalLeaderboardContent();
 			// The list comes straight from the local DB and is sorted in place, highest score
 			// first. The view has slots RankItem0..RankItem9, so at most 10 entries can be shown.
-			LocalLeaderbordDB localLBDB = Tools.GetLocalLeaderboardDB();
+			LocalLeaderbordDB localLBDB = new XmlManager().ReadLocalLeaderboardData();
 			List<LocalLeaderboard> localLBList = new List<LocalLeaderboard>();
 			if (localLBDB != null && localLBDB.leaderboardList.Count > 0) {
 				localLBList = localLBDB.leaderboardList;
@@ -981,7 +981,7 @@ public class AchievementManager : MonoBehaviour
 	/// a number; a missing record leaves rank 0 and shows the not-in-leaderboard label.
 	/// </summary>
 	private void onReceiveScorePageGetRanking(WeiboState state, BoardType type, int scoreGroup, int pageSize, int page, int pageCount, List<RecordInfo> records) {
-		if (state == WeiboState.OK) {
+		if (state == WeiboState.STATE_SUCCESS) {
 			Transform leaderboardPanel = Tools.GetChildByName(leaderboardUiAnchor.transform, "LeaderboardPanel");
 			GameObject selfInfoObj = Tools.GetChildByName(leaderboardPanel, "selfInfoObj").gameObject;
 			m_boardType = type;
@@ -1175,7 +1175,7 @@ public class AchievementManager : MonoBehaviour
 	/// or leaderboard visit. The board is reloaded either way.
 	/// </summary>
 	private void onUpdateScore(WeiboState state, int scoreGroup, object callbackArg) {
-		if (state == WeiboState.OK) {
+		if (state == WeiboState.STATE_SUCCESS) {
 			JalriTo.Board.WeiboBoard.ClearSettings("ahighscore_updated");
 			JalriTo.Board.WeiboBoard.ClearSettings("alevel_updated");
 		}
@@ -1226,12 +1226,12 @@ public class AchievementManager : MonoBehaviour
 	
 	private void InitUIContent(int type) {
 		switch(type) {
-		case CubeConst.UI_TYPE_MAINMENU_ACHIEVEMENT:
+		case CubeConst.GAME_MODE_ACHIEVEMENT:
 			InitAchievementList();
 			break;
-		case CubeConst.UI_TYPE_MAINMENU_SHOP:
+		case CubeConst.GAME_MODE_SHOP:
 			break;
-		case CubeConst.UI_TYPE_MAINMENU_LEADERBOARD:
+		case CubeConst.GAME_MODE_LEADERBOARD:
 			InitLocalLeaderboardContent();
 			break;
 		}
@@ -1293,7 +1293,7 @@ public class AchievementManager : MonoBehaviour
 	/// class is the "undersaySound" child.
 	/// </summary>
 	private void InitSound() {
-		PlayerDB playerDB = Tools.GetPlayerDB();
+		PlayerDB playerDB = new XmlManager().ReadPlayerData();
 		if(playerDB != null && playerDB.isOFFSound) {
 			Tools.GetChildByName(Camera.mainCamera.transform, "undersaySound").GetComponent<AudioSource>().volume = 0f;
 			Tools.GetChildByName(Camera.mainCamera.transform, "BgSound").GetComponent<AudioSource>().volume = 0f;
@@ -1455,7 +1455,7 @@ public class AchievementManager : MonoBehaviour
 	/// parses them. Every other id must have an entry in achievementNameDB.
 	/// </summary>
 	private void InitAchievementList () {
-		AchievementDB achievementDB = Tools.GetAchievementDB();
+		AchievementDB achievementDB = new XmlManager().ReadAchievementData();
 		GameObject itemBgObj = null;
 		GameObject itemBackObj = null;
 		AchievementName achievementName = null;
@@ -1787,7 +1787,7 @@ public class AchievementManager : MonoBehaviour
 			int unlockDareMode = PluginInterface.ReadSDCardIntValue("unlock_dare_mode", 0);
 			if (unlockDareMode == 0) {
 				ShowPayDialog(CubeConst.LEVEL_MODE_SHOP, CubeConst.CHANNEL_ID_FLAG,
-				              CubeConst.SMS_PAY_TYPE_SHOP_UNLOCKALL, 0, null);
+				              CubeConst.PAY_TYPE_UNLOCK_DARE_MODE, 0, null);
 			} else {
 				string notice = PluginInterface.GetString("buy_coins_notice");
 				if (coinsCount >= 1500) {
@@ -1842,20 +1842,20 @@ public class AchievementManager : MonoBehaviour
 		int unlockDareMode = PluginInterface.ReadSDCardIntValue("unlock_dare_mode", 0);
 		if (unlockDareMode == 0) {
 			ShowPayDialog(CubeConst.LEVEL_MODE_SHOP, CubeConst.CHANNEL_ID_FLAG,
-			              CubeConst.SMS_PAY_TYPE_SHOP_UNLOCKALL, 0, null);
+			              CubeConst.PAY_TYPE_UNLOCK_DARE_MODE, 0, null);
 			return;
 		}
 
 		int propPriceType = 0;
 		switch (numFlag) {
 		case 1:
-			propPriceType = CubeConst.SMS_PAY_TYPE_COINS1W;
+			propPriceType = CubeConst.PAY_TYPE_BUY_COINS_1K;
 			break;
 		case 2:
-			propPriceType = CubeConst.SMS_PAY_TYPE_COINS2W9;
+			propPriceType = CubeConst.PAY_TYPE_BUY_COINS_2K2;
 			break;
 		case 3:
-			propPriceType = CubeConst.SMS_PAY_TYPE_COINS3W5;
+			propPriceType = CubeConst.PAY_TYPE_BUY_COINS_3K5;
 			break;
 		}
 		ShowPayDialog(CubeConst.LEVEL_MODE_SHOP, CubeConst.CHANNEL_ID_FLAG,
@@ -1864,19 +1864,19 @@ public class AchievementManager : MonoBehaviour
 	
 	private string GetBuyPropNotice(int numFlag) {
 		switch(numFlag) {
-		case CubeConst.PROP_ID_BOMB: // DT_BOMB_SINGLE
+		case CubeConst.PROP_BOMB_ONE: // DT_BOMB_SINGLE
 			return PluginInterface.GetString("buy_prop_notice_bomb_1");
 
-		case CubeConst.PROP_ID_JUMP: // DT_BOMB_QUAD
+		case CubeConst.PROP_STAR_NINE: // DT_BOMB_QUAD
 			return PluginInterface.GetString("buy_prop_notice_bomb_9");
 
-		case CubeConst.PROP_ID_THREE_BOMB: // DT_BOMB_LAYER_X
+		case CubeConst.PROP_FLAME_LAYER: // DT_BOMB_LAYER_X
 			return PluginInterface.GetString("buy_prop_notice_bomb_layer");
 
-		case CubeConst.PROP_ID_IRON_BOMB: // DT_BOMB_LAYER_Y
+		case CubeConst.PROP_LIGHTNING_COLUMN: // DT_BOMB_LAYER_Y
 			return PluginInterface.GetString("buy_prop_notice_bomb_column");
 
-		case CubeConst.PROP_ID_LIFE: // life
+		case CubeConst.PROP_RELIVE: // life
 			return PluginInterface.GetString("buy_prop_notice_bomb_relive");
 
 		default:
@@ -1891,19 +1891,19 @@ public class AchievementManager : MonoBehaviour
 	private int GetPropID(int numFlag) {
 		switch(numFlag) {
 		case (1): // DT_BOMB_SINGLE
-			return CubeConst.PROP_ID_BOMB;
+			return CubeConst.PROP_BOMB_ONE;
 
 		case (2): // DT_BOMB_QUAD
-			return CubeConst.PROP_ID_JUMP;
+			return CubeConst.PROP_STAR_NINE;
 
 		case (3): // DT_BOMB_LAYER_X
-			return CubeConst.PROP_ID_IRON_BOMB;
+			return CubeConst.PROP_LIGHTNING_COLUMN;
 
 		case (4): // DT_BOMB_LAYER_Y
-			return CubeConst.PROP_ID_THREE_BOMB;
+			return CubeConst.PROP_FLAME_LAYER;
 
 		case (5): // life
-			return CubeConst.PROP_ID_LIFE;
+			return CubeConst.PROP_RELIVE;
 
 		default:
 			return -1;
@@ -1913,17 +1913,17 @@ public class AchievementManager : MonoBehaviour
 	private int GetUpgradePropPriceByPropType(int propType) {
 		int itemNum = 0;
 		switch(propType) {
-		case CubeConst.PROP_ID_BOMB:
+		case CubeConst.PROP_BOMB_ONE:
 			itemNum = 15;
 			
 			break;
-		case CubeConst.PROP_ID_JUMP:
+		case CubeConst.PROP_STAR_NINE:
 			itemNum = 16;
 			break;
-		case CubeConst.PROP_ID_IRON_BOMB:
+		case CubeConst.PROP_LIGHTNING_COLUMN:
 			itemNum = 17;
 			break;
-		case CubeConst.PROP_ID_THREE_BOMB:
+		case CubeConst.PROP_FLAME_LAYER:
 			itemNum = 18;
 			break;
 		}
@@ -1933,24 +1933,24 @@ public class AchievementManager : MonoBehaviour
 	/// <summary>
 	/// Unknown props and slots cost 9999999, so a bad id can never be afforded.
 	/// </summary>
-	private int GetPropPriceByPropType(int propType) {
+	public static int GetPropPriceByPropType(int propType) {
 		switch(propType) {
-		case CubeConst.PROP_ID_BOMB:
+		case CubeConst.PROP_BOMB_ONE:
 			return GetPropPrice(1);
-		case CubeConst.PROP_ID_JUMP:
+		case CubeConst.PROP_STAR_NINE:
 			return GetPropPrice(2);
-		case CubeConst.PROP_ID_IRON_BOMB:
+		case CubeConst.PROP_LIGHTNING_COLUMN:
 			return GetPropPrice(3);
-		case CubeConst.PROP_ID_THREE_BOMB:
+		case CubeConst.PROP_FLAME_LAYER:
 			return GetPropPrice(4);
-		case CubeConst.PROP_ID_LIFE:
+		case CubeConst.PROP_RELIVE:
 			return GetPropPrice(5);
 		default:
 			return 9999999;
 		}
 	}
 
-	private int GetPropPrice(int numFlag) {
+	private static int GetPropPrice(int numFlag) {
 		switch(numFlag) {
 		case (1): // DT_BOMB_SINGLE
 			return 200;
@@ -1986,16 +1986,16 @@ public class AchievementManager : MonoBehaviour
 	private int GetUpGradePropID(int itemNum) {
 		switch(itemNum) {
 		case (15): // DT_BOMB_SINGLE
-			return CubeConst.PROP_ID_BOMB;
+			return CubeConst.PROP_BOMB_ONE;
 
 		case (16): // DT_BOMB_QUAD
-			return CubeConst.PROP_ID_JUMP;
+			return CubeConst.PROP_STAR_NINE;
 
 		case (17): // DT_BOMB_LAYER_X
-			return CubeConst.PROP_ID_IRON_BOMB;
+			return CubeConst.PROP_LIGHTNING_COLUMN;
 
 		case (18): // DT_BOMB_LAYER_Y
-			return CubeConst.PROP_ID_THREE_BOMB;
+			return CubeConst.PROP_FLAME_LAYER;
 
 		default:
 			return 0;
@@ -2080,15 +2080,15 @@ public class AchievementManager : MonoBehaviour
 		// Slot i shows the count of the prop that GetPropID(i) returns.
 		for (int i = 1; i <= 5; ++i) {
 			if (i == 1) {
-				propCount = Tools.GetPropCount(CubeConst.PROP_ID_BOMB);
+				propCount = Tools.GetPropCount(CubeConst.PROP_BOMB_ONE);
 			} else if (i == 2) {
-				propCount = Tools.GetPropCount(CubeConst.PROP_ID_JUMP);
+				propCount = Tools.GetPropCount(CubeConst.PROP_STAR_NINE);
 			} else if (i == 3) {
-				propCount = Tools.GetPropCount(CubeConst.PROP_ID_IRON_BOMB);
+				propCount = Tools.GetPropCount(CubeConst.PROP_LIGHTNING_COLUMN);
 			} else if (i == 4) {
-				propCount = Tools.GetPropCount(CubeConst.PROP_ID_THREE_BOMB);
+				propCount = Tools.GetPropCount(CubeConst.PROP_FLAME_LAYER);
 			} else if (i == 5) {
-				propCount = Tools.GetPropCount(CubeConst.PROP_ID_LIFE);
+				propCount = Tools.GetPropCount(CubeConst.PROP_RELIVE);
 			}
 			
 			itemName = "Item0"+i;
@@ -2304,7 +2304,7 @@ public class AchievementManager : MonoBehaviour
 			GameObject BtnShareSinaObj = null;
 			UISprite backgroundSprite = null;
 			// hide 350 sprite
-			if (m_uiType == CubeConst.UI_TYPE_MAINMENU_LEADERBOARD) { 
+			if (m_uiType == CubeConst.GAME_MODE_LEADERBOARD) { 
 				if (CubeConst.CHANNEL_ID_FLAG == 0) { // sina vision hide sina btn
 					NGUITools.SetActive(Tools.GetChildByName(bottomRightAnchor.transform, "ShareSinaBtnObj").gameObject, false);
 				} else {
@@ -2330,7 +2330,7 @@ public class AchievementManager : MonoBehaviour
 					backgroundSprite.spriteName = "UI_buttonani3_dead";
 					Tools.GetChildByName(Tools.GetChildByName(bottomRightAnchor.transform, "ShareSinaBtnObj"), "LeaderBoardShareSina").GetComponent<UIButton>().enabled = false;
 				}
-			} else if (m_uiType == CubeConst.UI_TYPE_MAINMENU_SHOP) {
+			} else if (m_uiType == CubeConst.GAME_MODE_SHOP) {
 				Transform ShopPanel = Tools.GetChildByName(shopUIAnchor.transform, "ShopPanel");
 				Transform shareSinaBtnObj = Tools.GetChildByName(ShopPanel, "ShareSinaBtnObj");
 				if (CubeConst.CHANNEL_ID_FLAG == 0) { // sina vision hide sina btn
@@ -2452,7 +2452,7 @@ public class AchievementManager : MonoBehaviour
 		string noticeStr = string.Empty;
 		string lblBtnStr = string.Empty;
 		switch(payType) {
-		case (CubeConst.SMS_PAY_TYPE_COINS3W5):
+		case (CubeConst.PAY_TYPE_BUY_COINS_3K5):
 			noticeStr = PluginInterface.GetString("pay_coins3k5_notice");
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				lblBtnStr = PluginInterface.GetString("pay_coins3k5_btn_notice");
@@ -2460,7 +2460,7 @@ public class AchievementManager : MonoBehaviour
 				lblBtnStr = PluginInterface.GetString("pay_coins3k5_btn_notice_other_operator");
 			}
 			break;
-		case (CubeConst.SMS_PAY_TYPE_COINS2W9):
+		case (CubeConst.PAY_TYPE_BUY_COINS_2K2):
 			noticeStr = PluginInterface.GetString("pay_coins2k2_notice");
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				lblBtnStr = PluginInterface.GetString("pay_coins2k2_btn_notice");
@@ -2468,7 +2468,7 @@ public class AchievementManager : MonoBehaviour
 				lblBtnStr = PluginInterface.GetString("pay_coins2k2_btn_notice_other_operator");
 			}
 			break;
-		case (CubeConst.SMS_PAY_TYPE_COINS1W):
+		case (CubeConst.PAY_TYPE_BUY_COINS_1K):
 			noticeStr = PluginInterface.GetString("pay_coins1k_notice");
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				lblBtnStr = PluginInterface.GetString("pay_coins1k_btn_notice");
@@ -2476,7 +2476,7 @@ public class AchievementManager : MonoBehaviour
 				lblBtnStr = PluginInterface.GetString("pay_coins1k_btn_notice_other_operator");
 			}
 			break;
-		case (CubeConst.SMS_PAY_TYPE_SHOP_UNLOCKALL):
+		case (CubeConst.PAY_TYPE_UNLOCK_DARE_MODE):
 			noticeStr = PluginInterface.GetString("pay_daremodeall_notice");
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				lblBtnStr = PluginInterface.GetString("pay_daremodeall_btn_notice");
@@ -2484,7 +2484,7 @@ public class AchievementManager : MonoBehaviour
 				lblBtnStr = PluginInterface.GetString("pay_daremodeall_btn_notice_other_operator");
 			}
 			break;
-		case (CubeConst.SMS_PAY_TYPE_LEVEL_EASY):
+		case (CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE):
 			noticeStr = PluginInterface.GetString("pay_levelmodeall_notice");
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				lblBtnStr = PluginInterface.GetString("pay_levelmodeall_btn_notice");
@@ -2492,7 +2492,7 @@ public class AchievementManager : MonoBehaviour
 				lblBtnStr = PluginInterface.GetString("pay_levelmodeall_btn_notice_other_operator");
 			}
 			break;
-		case (CubeConst.SMS_PAY_TYPE_LEVEL_LEVEL1_TO_LEVEL2):
+		case (CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_2):
 			noticeStr = PluginInterface.GetString("pay_level2_notice");
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				lblBtnStr = PluginInterface.GetString("pay_level2_btn_notice");
@@ -2500,7 +2500,7 @@ public class AchievementManager : MonoBehaviour
 				lblBtnStr = PluginInterface.GetString("pay_level2_btn_notice_other_operator");
 			}
 			break;
-		case (CubeConst.SMS_PAY_TYPE_LEVEL_LEVEL2_TO_LEVEL3):
+		case (CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_3):
 			noticeStr = PluginInterface.GetString("pay_level3_notice");
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				lblBtnStr = PluginInterface.GetString("pay_level3_btn_notice");
@@ -2508,7 +2508,7 @@ public class AchievementManager : MonoBehaviour
 				lblBtnStr = PluginInterface.GetString("pay_level3_btn_notice_other_operator");
 			}
 			break;
-		case (CubeConst.SMS_PAY_TYPE_LEVEL_LEVEL3_TO_LEVEL4):
+		case (CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_4):
 			noticeStr = PluginInterface.GetString("pay_level4_notice");
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				lblBtnStr = PluginInterface.GetString("pay_level4_btn_notice");
@@ -2516,7 +2516,7 @@ public class AchievementManager : MonoBehaviour
 				lblBtnStr = PluginInterface.GetString("pay_level4_btn_notice_other_operator");
 			}
 			break;
-		case (CubeConst.SMS_PAY_TYPE_LEVEL_LEVEL4_TO_LEVEL5):
+		case (CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_5):
 			noticeStr = PluginInterface.GetString("pay_level5_notice");
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				lblBtnStr = PluginInterface.GetString("pay_level5_btn_notice");
@@ -2524,7 +2524,7 @@ public class AchievementManager : MonoBehaviour
 				lblBtnStr = PluginInterface.GetString("pay_level5_btn_notice_other_operator");
 			}
 			break;
-		case (CubeConst.SMS_PAY_TYPE_LEVEL_LEVEL5_TO_LEVEL6):
+		case (CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_6):
 			noticeStr = PluginInterface.GetString("pay_level6_notice");
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				lblBtnStr = PluginInterface.GetString("pay_level6_btn_notice");
@@ -2577,7 +2577,7 @@ public class AchievementManager : MonoBehaviour
 		}
 		
 		PayInfoBindBtn payInfo = obj.GetComponent<PayInfoBindBtn>();
-		int payChannel = Tools.getAlipayPayChannelId();
+		int payChannel = PluginInterface.GetDynamicPayChannelID();
 		PayForGame(payInfo.gameMode, 2, payInfo.channelIdIndex, payChannel,
 		           payInfo.payType, payInfo.arg);
 	}
@@ -2617,9 +2617,9 @@ public class AchievementManager : MonoBehaviour
 			string logstr = Tools.getPayLog(gameMode, channelIdIndex, payChannel, payType, true);
 			JalriTo.Board.WeiboBoard.RecordsUserAction(logstr);
 			switch(payType) {
-			case CubeConst.SMS_PAY_TYPE_COINS1W:
-			case CubeConst.SMS_PAY_TYPE_COINS2W9:
-			case CubeConst.SMS_PAY_TYPE_COINS3W5:
+			case CubeConst.PAY_TYPE_BUY_COINS_1K:
+			case CubeConst.PAY_TYPE_BUY_COINS_2K2:
+			case CubeConst.PAY_TYPE_BUY_COINS_3K5:
 				InitCoins();
 				break;
 			}
@@ -2709,8 +2709,8 @@ public class AchievementManager : MonoBehaviour
 		case 0:
 			switch (type) {
 			case CubeConst.GOODS_TYPE_REDEEM_ALLGAME:
-				Tools.ProcessPaySuccess(CubeConst.SMS_PAY_TYPE_SHOP_UNLOCKALL);
-				Tools.ProcessPaySuccess(CubeConst.SMS_PAY_TYPE_LEVEL_EASY);
+				Tools.ProcessPaySuccess(CubeConst.PAY_TYPE_UNLOCK_DARE_MODE);
+				Tools.ProcessPaySuccess(CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE);
 				break;
 			case CubeConst.GOODS_TYPE_REDEEM_COINS:
 				Tools.AddCoins(filed);

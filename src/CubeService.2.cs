@@ -271,7 +271,7 @@ public partial class CubeService : CubeDB {
 						Vector3 newPosition = new Vector3(posTemp.x,posTemp.y-0.5f,posTemp.z);
 						Vector3 newFrontPosition = GetFrontPosition(newPosition,0.7f);
 						GameObject dustEffectPrefab = (GameObject)Resources.Load("publicPrefabs/dustEffectObj");
-						GameObject newDustEffectPrefab = (GameObject)Instantiate(dustEffectPrefab,newFrontPosition,dustEffectPrefab.transform.rotation);
+						GameObject newDustEffectPrefab = (GameObject)Object.Instantiate(dustEffectPrefab,newFrontPosition,dustEffectPrefab.transform.rotation);
 						newDustEffectPrefab.name="smoothmovedown";
 					}
 					// Role cubes snap and play their landing effects only once. smoothMoveTempList
@@ -327,7 +327,7 @@ public partial class CubeService : CubeDB {
 				delta=1.1f;
 				break;
 			}
-			Vector3 rolePosition = Tools.GetFrontPosition(roleInfo.gameObj.transform.position,0.8f);
+			Vector3 rolePosition = CubeService.GetFrontPosition(roleInfo.gameObj.transform.position,0.8f);
 			rolePosition = new Vector3(rolePosition.x,rolePosition.y+delta,rolePosition.z);
 			if(itemNeedDownCellNum==2){
 				audioSource.PlayOneShot(coolSound);
@@ -484,7 +484,7 @@ public partial class CubeService : CubeDB {
 			lastWidth = lastWidth - flyScoreComboWidth;
 			
 			lastHeigth = Screen.height/2-40;
-			GameObject flyScoreComboTextureObj=(GameObject)Instantiate(comboPicPrefab,new Vector2(0,0),comboPicPrefab.transform.rotation);
+			GameObject flyScoreComboTextureObj=(GameObject)Object.Instantiate(comboPicPrefab,new Vector2(0,0),comboPicPrefab.transform.rotation);
 			flyScoreComboTextureObj.name="ComboPic";
 			flyScoreComboTextureObj.guiTexture.pixelInset=new Rect(lastWidth,lastHeigth,flyScoreComboWidth,flyScoreComboheigth);
 			AddToFlyScoreObjList(new ScoreObj (Time.time, flyScoreComboTextureObj));
@@ -499,7 +499,7 @@ public partial class CubeService : CubeDB {
 			// images for digits 0 to 9.
 			int.TryParse(scorstrArr[i].ToString(),out scoreIndex);
 			GameObject flyScoreImgTextureObj=	scoreImgList[scoreIndex];
-			GameObject newFlyScoreImgTextureObj=(GameObject)Instantiate(flyScoreImgTextureObj,new Vector2(0,0),flyScoreImgTextureObj.transform.rotation);
+			GameObject newFlyScoreImgTextureObj=(GameObject)Object.Instantiate(flyScoreImgTextureObj,new Vector2(0,0),flyScoreImgTextureObj.transform.rotation);
 			newFlyScoreImgTextureObj.name="fly score"+flyScoreImgTextureObj.name;
 			if (i == 0) {
 				lastScoreObjWidth = lastWidth; 
@@ -675,7 +675,7 @@ public partial class CubeService : CubeDB {
 				float celling=5.954722f;
 				newdarePosition=new Vector3(newdarePosition.x,celling,newdarePosition.z);
 				GameObject levelModeStartAnimeResource=(GameObject)Resources.Load("publicPrefabs/levelModeStartAnime");
-				resultAnime=(GameObject)Instantiate(levelModeStartAnimeResource,newdarePosition, levelModeStartAnimeResource.transform.rotation);
+				resultAnime=(GameObject)Object.Instantiate(levelModeStartAnimeResource,newdarePosition, levelModeStartAnimeResource.transform.rotation);
 				
 				Transform Z1 = Tools.GetChildByName(resultAnime.transform,"Z1");
 				Transform Z2 = Tools.GetChildByName(resultAnime.transform,"Z2");
@@ -692,17 +692,17 @@ public partial class CubeService : CubeDB {
 				int levelNum = level.Length;
 				if(levelNum==1){
 					GameObject dareModeStartAnime1Resource=(GameObject)Resources.Load("publicPrefabs/dareModeStartAnime1");
-					resultAnime=(GameObject)Instantiate(dareModeStartAnime1Resource,newdarePosition, dareModeStartAnime1Resource.transform.rotation);
+					resultAnime=(GameObject)Object.Instantiate(dareModeStartAnime1Resource,newdarePosition, dareModeStartAnime1Resource.transform.rotation);
 					
-					Transform Z2 = Tools.GetChildByName(resultAnime.transform,"Z2");
+					Z2 = Tools.GetChildByName(resultAnime.transform,"Z2");
 					if(Z2!=null){
 						Z2.renderer.material=materialList[CubeConst.level];
 					}
 				}else if(levelNum==2){
 					GameObject dareModeStartAnime2Resource=(GameObject)Resources.Load("publicPrefabs/dareModeStartAnime2");
-					resultAnime=(GameObject)Instantiate(dareModeStartAnime2Resource,newdarePosition, dareModeStartAnime2Resource.transform.rotation);
+					resultAnime=(GameObject)Object.Instantiate(dareModeStartAnime2Resource,newdarePosition, dareModeStartAnime2Resource.transform.rotation);
 					
-					Transform Z2 = Tools.GetChildByName(resultAnime.transform,"Z2");
+					Z2 = Tools.GetChildByName(resultAnime.transform,"Z2");
 					Transform Z3 = Tools.GetChildByName(resultAnime.transform,"Z3");
 					if(Z2!=null&&Z3!=null){
 						int bigLevel = int.Parse(level.Substring(0,1).ToString());
@@ -744,12 +744,12 @@ public partial class CubeService : CubeDB {
 		case 1:
 			
 			GameObject starCompleteAnimeResource=(GameObject)Resources.Load("publicPrefabs/stageClearEffectPrefab");
-			resultAnime=(GameObject)Instantiate(starCompleteAnimeResource,newdarePosition,starCompleteAnimeResource.transform.rotation);
+			resultAnime=(GameObject)Object.Instantiate(starCompleteAnimeResource,newdarePosition,starCompleteAnimeResource.transform.rotation);
 			break;
 		case 2:
 			
 			GameObject dareCompleteAnimeResource=(GameObject)Resources.Load("publicPrefabs/levelClearEffectPrefab");
-			resultAnime=(GameObject)Instantiate(dareCompleteAnimeResource,newdarePosition,dareCompleteAnimeResource.transform.rotation);
+			resultAnime=(GameObject)Object.Instantiate(dareCompleteAnimeResource,newdarePosition,dareCompleteAnimeResource.transform.rotation);
 			break;
 		}
 		if(resultAnime !=null){

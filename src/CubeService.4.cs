@@ -259,7 +259,7 @@ public partial class CubeService : CubeDB
 		if (result)
 		{
 			CubeDB.playerDB.isUsedProp = true;
-			Tools.SavePlayerDB(playerDB);
+			new XmlManager().SavePlayerData(playerDB);
 		}
 
 
@@ -1060,7 +1060,7 @@ public partial class CubeService : CubeDB
 		foreach (KeyValuePair<int, CubeInfo> item in tempSameDic)
 		{
 			Vector3 pos = GetFrontPosition(item.Value.gameObj.transform.position, 1);			
-			GameObject go = (GameObject)Instantiate(pullCubeEffectObj, pos, pullCubeEffectObj.transform.rotation);
+			GameObject go = (GameObject)UnityEngine.Object.Instantiate(pullCubeEffectObj, pos, pullCubeEffectObj.transform.rotation);
 			go.name = "pulleffect";
 			EffectObject temp = new EffectObject(go, Time.time, 0);
 			AddToEffectManageList(temp);				
@@ -1221,7 +1221,7 @@ public partial class CubeService : CubeDB
 						tempCubeInfo.pulledCubeRotationDirection = UnityEngine.Random.Range(1, 7);
 						Vector3 pos = GetFrontPosition(tempCubeInfo.gameObj.transform.position, 1);
 						
-						GameObject go = (GameObject)Instantiate(pullCubeEffectObj, pos, pullCubeEffectObj.transform.rotation);
+						GameObject go = (GameObject)UnityEngine.Object.Instantiate(pullCubeEffectObj, pos, pullCubeEffectObj.transform.rotation);
 						go.name = "pulleffect";
 						EffectObject temp = new EffectObject(go, Time.time, 0);
 						AddToEffectManageList(temp);
@@ -1240,7 +1240,7 @@ public partial class CubeService : CubeDB
 			{
 				if (item.Value.gameObj != null)
 				{
-					DestroyObject(item.Value.gameObj);
+					UnityEngine.Object.DestroyObject(item.Value.gameObj);
 				}
 
 				continue;
@@ -1269,7 +1269,7 @@ public partial class CubeService : CubeDB
 					item.Value.startAddRigidBody = true;
 				}
 
-				DestroyObject(item.Value.gameObj);
+				UnityEngine.Object.DestroyObject(item.Value.gameObj);
 			}
 			else
 			{
@@ -1308,7 +1308,7 @@ public partial class CubeService : CubeDB
 	/// <returns>The front position.</returns>
 	/// <param name="startPos">原始位置.</param>
 	/// <param name="frontParam">当前已经移动的距离.</param>
-	public Vector3 GetFrontPosition(Vector3 startPos, float frontParam)
+	public static Vector3 GetFrontPosition(Vector3 startPos, float frontParam)
 	{
 		// Moves the point horizontally away from the vertical axis through the origin, keeping its
 		// height. For example, (3,1,4) with frontParam 1 gives (3.6,1,4.8), and a negative value
@@ -1387,7 +1387,7 @@ public partial class CubeService : CubeDB
 				if (item.Value.gameObj.transform.position.y <= target)
 				{
 					
-					DestroyObject(item.Value.gameObj);
+					UnityEngine.Object.DestroyObject(item.Value.gameObj);
 					needDestroy.Add(item.Key);
 					
 					continue;

@@ -598,7 +598,7 @@ public partial class CubeService : CubeDB{
 	}
 	
 	private int GetSmallLevelStarCountFromBigLevelDB(int currentLevel){
-		BigLevel bl = Tools.GetBigLevelDBData(CubeConst.BigLevel);
+		BigLevel bl = new XmlManager().ReadBigLevelModeDB(CubeConst.BigLevel);
 		if(bl == null){
 			return 0;
 		}

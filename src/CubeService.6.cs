@@ -20,7 +20,7 @@ public partial class CubeService:CubeDB {
 			}
 			gameOverBtnListObj1.gameObject.AddComponent<GameOverBtnList>();
 			break;
-		case CubeConst.GAME_MODE_DARE:
+		case CubeConst.GAME_MODE_CHALLENGE:
 			Transform fatherTrans2 = Tools.GetChildByName(gameOverDareModeUI.transform, "Panel");
 			Transform mainPanelInfo2 = Tools.GetChildByName(fatherTrans2.transform, "mainPanelInfo");
 			
@@ -107,7 +107,7 @@ public partial class CubeService:CubeDB {
 			case CubeConst.GAME_MODE_LEVEL:
 				levelModeLbl.text = CubeConst.SCORE+"";
 				return true;
-			case CubeConst.GAME_MODE_DARE:
+			case CubeConst.GAME_MODE_CHALLENGE:
 				dareModeLbl.text = CubeConst.SCORE+"";
 				return true;
 			}
@@ -118,7 +118,7 @@ public partial class CubeService:CubeDB {
 			numCount = CubeConst.SCORE.ToString().Length;
 			levelModeLbl.text = GetDisOrderNum(CubeConst.SCORE);
 			break;
-		case CubeConst.GAME_MODE_DARE:
+		case CubeConst.GAME_MODE_CHALLENGE:
 			dareModeLbl.text = GetDisOrderNum(CubeConst.SCORE);
 			break;
 		}
@@ -260,7 +260,7 @@ public partial class CubeService:CubeDB {
 				haveNewRecord = true;
 			}
 			break;
-		case CubeConst.GAME_MODE_DARE:
+		case CubeConst.GAME_MODE_CHALLENGE:
 			if(CubeConst.SCORE>=CubeDB.dareModeDBObj.lastTopScore ||CubeDB.dareModeDBObj.lastTopScore==0 ){
 				//破纪录了
 				haveNewRecord = true;
@@ -414,7 +414,7 @@ public partial class CubeService:CubeDB {
 		switch(CubeConst.GAME_MODE){
 		case CubeConst.GAME_MODE_LEVEL:
 			break;
-		case CubeConst.GAME_MODE_DARE:
+		case CubeConst.GAME_MODE_CHALLENGE:
 			thisGameReward = Mathf.RoundToInt(CubeConst.SCORE * 0.004f);
 			CubeDB.playerDB.coinsCount = CubeDB.playerDB.coinsCount + thisGameReward;
 			CubeConst.LEVEL_COINS = thisGameReward;
@@ -444,7 +444,7 @@ public partial class CubeService:CubeDB {
 		case CubeConst.GAME_MODE_LEVEL:
 			//这里不操作了，因为在首页修改小关卡的时候统一处理了
 			break;
-		case CubeConst.GAME_MODE_DARE:
+		case CubeConst.GAME_MODE_CHALLENGE:
 			XmlManager xmlManager = new XmlManager();
 			if(CubeDB.dareModeDBObj!=null){
 				CubeDB.dareModeDBObj.lastLevel = 0;
@@ -459,7 +459,7 @@ public partial class CubeService:CubeDB {
 	
 	//在这里山发排行榜的统计结果
 	public void NoteLocalLeaderboard(){
-		if(CubeConst.GAME_MODE == CubeConst.GAME_MODE_DARE){
+		if(CubeConst.GAME_MODE == CubeConst.GAME_MODE_CHALLENGE){
 		XmlManager xmlManager = new XmlManager();
 		if(CubeDB.localLeaderboardDB.leaderboardList.Count<10){
 			LocalLeaderboard localLeaderBoard = new LocalLeaderboard(CubeConst.SCORE, CubeConst.level, "");
@@ -496,7 +496,7 @@ public partial class CubeService:CubeDB {
 	public void PlayGameOverFontAnime(){
 			audioSource.PlayOneShot(gameOverSound);
 		switch(CubeConst.GAME_MODE){
-		case CubeConst.GAME_MODE_DARE:
+		case CubeConst.GAME_MODE_CHALLENGE:
 			//GameOver动画效果：放到后7行中间位置做动画效果，并最终消失掉
 			GameObject gameOverAnimeObj = (GameObject)Resources.Load("publicPrefabs/GameOverAnime");
 			GameObject gameOverAnimeInstanceObj = (GameObject)GameObject.Instantiate(gameOverAnimeObj,gameOverAnimeObj.transform.position,gameOverAnimeObj.transform.rotation);
@@ -513,7 +513,7 @@ public partial class CubeService:CubeDB {
 	/// </summary>
 	public void ShowGameOverUI(GameObject GameOverDareModeUI, GameObject GameOverLevelModeUI){
 		switch(CubeConst.GAME_MODE){
-		case CubeConst.GAME_MODE_DARE:
+		case CubeConst.GAME_MODE_CHALLENGE:
 			//显示UI层
 			Tools.SetBackwardEventFlag(CubeConst.BACKWARD_DareMode_GameOver);
 			GameOverDareModeUI.SetActiveRecursively(true);
@@ -599,7 +599,7 @@ public partial class CubeService:CubeDB {
 	/// retry.
 	/// </summary>
 	void onUpdateScore(WeiboState state, int scoreGroup, object callbackarg){
-		if(state == WeiboState.Success) {
+		if(state == WeiboState.STATE_SUCCESS) {
 			WeiboBoard.ClearSettings("ahighscore_updated");
 			WeiboBoard.ClearSettings("alevel_updated");
 		}
@@ -621,7 +621,7 @@ public partial class CubeService:CubeDB {
 			case CubeConst.GAME_MODE_LEVEL:
 				levelModeLbl.text = CubeConst.SCORE+"";
 				return true;
-			case CubeConst.GAME_MODE_DARE:
+			case CubeConst.GAME_MODE_CHALLENGE:
 				dareModeLbl.text = CubeConst.SCORE+"";
 				return true;
 			}
@@ -630,7 +630,7 @@ public partial class CubeService:CubeDB {
 		case CubeConst.GAME_MODE_LEVEL:
 			levelModeLbl.text = GetDisOrderNum(CubeConst.SCORE);
 			break;
-		case CubeConst.GAME_MODE_DARE:
+		case CubeConst.GAME_MODE_CHALLENGE:
 			dareModeLbl.text = GetDisOrderNum(CubeConst.SCORE);
 			break;
 		}

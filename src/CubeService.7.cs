@@ -123,7 +123,7 @@ public partial class CubeService : CubeDB
 			// Saved before the star total is read, so the total includes this run's stars.
 			xmlManager.SaveBigLevelModeDB (CubeConst.BigLevel, bigLevelDBObj);
 			if (isTrueBigLevel) {
-				int starCount2 = Tools.GetStarCountByBigLevel (CubeConst.BigLevel);
+				int starCount2 = LevelManager.GetStarCount (CubeConst.BigLevel);
 				// Six small levels of up to 3 stars give 18, so every level of this big level must
 				// have 3 stars.
 				if (starCount2 >= 18) {
@@ -254,7 +254,7 @@ public partial class CubeService : CubeDB
 
 	public void AddAchievementTODB ()
 	{
-		Tools.SaveAchievementDB (achievementDBObj);
+		new XmlManager().SaveAchievementData (achievementDBObj);
 	}
 	
 	/// <summary>
@@ -514,7 +514,7 @@ public partial class CubeService : CubeDB
 		//如果10，15，20这三个关卡没有使用道具而顺利通过，则得相应的奖励
 		case 8:
 			if (CubeConst.GAME_MODE == 2) {
-				PlayerDB playerDB = Tools.GetPlayerDB ();
+				PlayerDB playerDB = new XmlManager().ReadPlayerData ();
 				//是否已经设置过
 				bool isSet = false;
 				if (playerDB != null) {
@@ -644,7 +644,7 @@ public partial class CubeService : CubeDB
 			soundBgObj.GetComponent<UISlicedSprite> ().spriteName = "ingame_SFXon";
 		}
 		// Saved so the setting lasts across sessions.
-		Tools.SavePlayerDB (playerDB);
+		new XmlManager().SavePlayerData (playerDB);
 	}
 	
 	/*

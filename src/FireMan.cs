@@ -300,7 +300,7 @@ public class FireMan : MonoBehaviour {
 				XmlManager tempDB = new XmlManager();
 				BigLevel tempBigLevel = tempDB.ReadBigLevelModeDB (BigLevelParam) ;
 				if (tempBigLevel == null) {
-					int allOfTheStarCount = Tools.GetStarCountByBigLevel(CubeConst.BigLevel) ;
+					int allOfTheStarCount = LevelManager.GetStarCount(CubeConst.BigLevel) ;
 					if (allOfTheStarCount < 18) {
 						ShowDialog (CubeConst.STAR_NOT_REACH_LIMIT,CubeConst.DIALOG_MODE_ONE_BUTTON) ;
 						return ;
@@ -317,7 +317,7 @@ public class FireMan : MonoBehaviour {
 			// Challenge levels at or above the pay limit need the full unlock. Without it, the pay
 			// dialog opens and the level is not advanced.
 			if (CubeConst.level >= CubeConst.CHALLENGE_PAY_LEVEL_LIMIT && !allLevelIsUnLocked) {
-				ShowPayDialog(CubeConst.GAME_MODE_CHALLENGE,CubeConst.CHANNEL_ID_FLAG,CubeConst.PAY_TYPE_DAREMODE_ALL,CubeConst.challengeMode_Level_Pay_Three_Fail, null);
+				ShowPayDialog(CubeConst.GAME_MODE_CHALLENGE,CubeConst.CHANNEL_ID_FLAG,CubeConst.PAY_TYPE_UNLOCK_DARE_MODE,CubeConst.challengeMode_Level_Pay_Three_Fail, null);
 				return ;
 			}
 			CubeConst.level++;
@@ -347,7 +347,7 @@ public class FireMan : MonoBehaviour {
 	/// handler or ClosePayDialog turns the check back on.
 	/// </summary>
 	private void OnClickBomb(GameObject sender){
-		int bombNum = Tools.GetPropCount (CubeConst.PROP_TYPE_FIRE);
+		int bombNum = Tools.GetPropCount (CubeConst.PROP_BOMB_ONE);
 		if (lockScreenFlag || CubeConst.NoviceGuide_USE_PROP_Flag_TEMP || CubeConst.NoviceGuide_USE_PROP_Flag_2) {
 			service.PlayNoSameColorSound();
 			return;
@@ -359,8 +359,8 @@ public class FireMan : MonoBehaviour {
 			service.PlayNoSameColorSound () ;
 			bool allDareModeIsBought =  Tools.IsUnlockDareMode() ;
 			if (!allDareModeIsBought) {
-				ShowPayDialog (CubeConst.GAME_MODE_CHALLENGE, CubeConst.CHANNEL_ID_FLAG, CubeConst.PAY_TYPE_DAREMODE_ALL, 5, null);
-			}else if (CubeDB.playerDB.coinsCount < Tools.GetPropPriceByPropType(CubeConst.PROP_TYPE_FIRE)) {
+				ShowPayDialog (CubeConst.GAME_MODE_CHALLENGE, CubeConst.CHANNEL_ID_FLAG, CubeConst.PAY_TYPE_UNLOCK_DARE_MODE, 5, null);
+			}else if (CubeDB.playerDB.coinsCount < AchievementManager.GetPropPriceByPropType(CubeConst.PROP_BOMB_ONE)) {
 				ShowDialog (CubeConst.BUY_COINS_NOTICE,CubeConst.DIALOG_MODE_TWO_BUTTON) ;
 			}else{
 				ShowDialog(CubeConst.BUY_PROP_NOTICE_BOMB_1, CubeConst.DIALOG_MODE_TWO_BUTTON);
@@ -374,11 +374,11 @@ public class FireMan : MonoBehaviour {
 		}
 		// Pressing again toggles the same prop. ProcessPropButton redraws all four buttons from
 		// the result.
-		bool isActivate = propService.ActivateProp (CubeConst.PROP_TYPE_FIRE);
-		propService.ProcessPropButton(CubeConst.PROP_TYPE_FIRE, isActivate, lightningImg,lightningImgEd,fireImg,fireImgEd,bomb3x3Img,bomb3x3ImgEd,bomb1Img,bomb1ImgEd,bombOneBg ,bombNineBg ,bombLayerBg ,bombColumnBg,bombOneBtnObj,bombNineBtnObj,bombLayerBtnObj,bombColumnBtnObj);
+		bool isActivate = propService.ActivateProp (CubeConst.PROP_BOMB_ONE);
+		propService.ProcessPropButton(CubeConst.PROP_BOMB_ONE, isActivate, lightningImg,lightningImgEd,fireImg,fireImgEd,bomb3x3Img,bomb3x3ImgEd,bomb1Img,bomb1ImgEd,bombOneBg ,bombNineBg ,bombLayerBg ,bombColumnBg,bombOneBtnObj,bombNineBtnObj,bombLayerBtnObj,bombColumnBtnObj);
 	}
 	private void OnClickLightningColumn(GameObject sender){
-		int columnNum = Tools.GetPropCount (CubeConst.PROP_TYPE_COLUMN);
+		int columnNum = Tools.GetPropCount (CubeConst.PROP_LIGHTNING_COLUMN);
 		if (lockScreenFlag || CubeConst.NoviceGuide_USE_PROP_Flag) {
 			service.PlayNoSameColorSound();
 			return;
@@ -388,8 +388,8 @@ public class FireMan : MonoBehaviour {
 			service.PlayNoSameColorSound ();
 			bool allDareModeIsBought =  Tools.IsUnlockDareMode() ;
 			if (!allDareModeIsBought) {
-				ShowPayDialog (CubeConst.GAME_MODE_CHALLENGE, CubeConst.CHANNEL_ID_FLAG, CubeConst.PAY_TYPE_DAREMODE_ALL,CubeConst.breakColumn, null);
-			}else if (CubeDB.playerDB.coinsCount < Tools.GetPropPriceByPropType(CubeConst.PROP_TYPE_COLUMN)) {
+				ShowPayDialog (CubeConst.GAME_MODE_CHALLENGE, CubeConst.CHANNEL_ID_FLAG, CubeConst.PAY_TYPE_UNLOCK_DARE_MODE,CubeConst.breakColumn, null);
+			}else if (CubeDB.playerDB.coinsCount < AchievementManager.GetPropPriceByPropType(CubeConst.PROP_LIGHTNING_COLUMN)) {
 				ShowDialog (CubeConst.BUY_COINS_NOTICE,CubeConst.DIALOG_MODE_TWO_BUTTON) ;
 			}else{
 				ShowDialog(CubeConst.BUY_PROP_NOTICE_BOMB_COLUMN, CubeConst.DIALOG_MODE_TWO_BUTTON);
@@ -397,11 +397,11 @@ public class FireMan : MonoBehaviour {
 			return;
 		}
 		service.PlayClickBtnSound ();
-		bool isActivate = propService.ActivateProp (CubeConst.PROP_TYPE_COLUMN);
-		propService.ProcessPropButton(CubeConst.PROP_TYPE_COLUMN, isActivate, lightningImg,lightningImgEd,fireImg,fireImgEd,bomb3x3Img,bomb3x3ImgEd,bomb1Img,bomb1ImgEd,bombOneBg ,bombNineBg ,bombLayerBg ,bombColumnBg,bombOneBtnObj,bombNineBtnObj,bombLayerBtnObj,bombColumnBtnObj);
+		bool isActivate = propService.ActivateProp (CubeConst.PROP_LIGHTNING_COLUMN);
+		propService.ProcessPropButton(CubeConst.PROP_LIGHTNING_COLUMN, isActivate, lightningImg,lightningImgEd,fireImg,fireImgEd,bomb3x3Img,bomb3x3ImgEd,bomb1Img,bomb1ImgEd,bombOneBg ,bombNineBg ,bombLayerBg ,bombColumnBg,bombOneBtnObj,bombNineBtnObj,bombLayerBtnObj,bombColumnBtnObj);
 	}
 	private void OnClickStarNine(GameObject sender){
-		int starNum = Tools.GetPropCount (CubeConst.PROP_TYPE_STAR);
+		int starNum = Tools.GetPropCount (CubeConst.PROP_STAR_NINE);
 		if (lockScreenFlag || CubeConst.NoviceGuide_USE_PROP_Flag) {
 			service.PlayNoSameColorSound();
 			return;
@@ -411,8 +411,8 @@ public class FireMan : MonoBehaviour {
 			service.PlayNoSameColorSound () ;
 			bool allDareModeIsBought =  Tools.IsUnlockDareMode() ;
 			if (!allDareModeIsBought) {
-				ShowPayDialog (CubeConst.GAME_MODE_CHALLENGE, CubeConst.CHANNEL_ID_FLAG, CubeConst.PAY_TYPE_DAREMODE_ALL, 5,null);
-			}else if (CubeDB.playerDB.coinsCount < Tools.GetPropPriceByPropType(CubeConst.PROP_TYPE_STAR)) {
+				ShowPayDialog (CubeConst.GAME_MODE_CHALLENGE, CubeConst.CHANNEL_ID_FLAG, CubeConst.PAY_TYPE_UNLOCK_DARE_MODE, 5,null);
+			}else if (CubeDB.playerDB.coinsCount < AchievementManager.GetPropPriceByPropType(CubeConst.PROP_STAR_NINE)) {
 				ShowDialog (CubeConst.BUY_COINS_NOTICE,CubeConst.DIALOG_MODE_TWO_BUTTON) ;
 			}else{
 				ShowDialog(CubeConst.BUY_PROP_NOTICE_BOMB_9, CubeConst.DIALOG_MODE_TWO_BUTTON);
@@ -420,11 +420,11 @@ public class FireMan : MonoBehaviour {
 			return;
 		}
 		service.PlayClickBtnSound ();
-		bool isActivate = propService.ActivateProp (CubeConst.PROP_TYPE_STAR);
-		propService.ProcessPropButton(CubeConst.PROP_TYPE_STAR, isActivate, lightningImg,lightningImgEd,fireImg,fireImgEd,bomb3x3Img,bomb3x3ImgEd,bomb1Img,bomb1ImgEd,bombOneBg ,bombNineBg ,bombLayerBg ,bombColumnBg,bombOneBtnObj,bombNineBtnObj,bombLayerBtnObj,bombColumnBtnObj);
+		bool isActivate = propService.ActivateProp (CubeConst.PROP_STAR_NINE);
+		propService.ProcessPropButton(CubeConst.PROP_STAR_NINE, isActivate, lightningImg,lightningImgEd,fireImg,fireImgEd,bomb3x3Img,bomb3x3ImgEd,bomb1Img,bomb1ImgEd,bombOneBg ,bombNineBg ,bombLayerBg ,bombColumnBg,bombOneBtnObj,bombNineBtnObj,bombLayerBtnObj,bombColumnBtnObj);
 	}
 	private void OnClickFlameLayer(GameObject sender){
-		int flameNum = Tools.GetPropCount (CubeConst.PROP_TYPE_FLAME);
+		int flameNum = Tools.GetPropCount (CubeConst.PROP_FLAME_LAYER);
 		if (lockScreenFlag || CubeConst.NoviceGuide_USE_PROP_Flag) {
 			service.PlayNoSameColorSound();
 			return;
@@ -434,8 +434,8 @@ public class FireMan : MonoBehaviour {
 			service.PlayNoSameColorSound () ;
 			bool allDareModeIsBought =  Tools.IsUnlockDareMode() ;
 			if (!allDareModeIsBought) {
-				ShowPayDialog (CubeConst.GAME_MODE_CHALLENGE, CubeConst.CHANNEL_ID_FLAG, CubeConst.PAY_TYPE_DAREMODE_ALL, 5,null);
-			}else if (CubeDB.playerDB.coinsCount < Tools.GetPropPriceByPropType(CubeConst.PROP_TYPE_FLAME)) {
+				ShowPayDialog (CubeConst.GAME_MODE_CHALLENGE, CubeConst.CHANNEL_ID_FLAG, CubeConst.PAY_TYPE_UNLOCK_DARE_MODE, 5,null);
+			}else if (CubeDB.playerDB.coinsCount < AchievementManager.GetPropPriceByPropType(CubeConst.PROP_FLAME_LAYER)) {
 				ShowDialog (CubeConst.BUY_COINS_NOTICE,CubeConst.DIALOG_MODE_TWO_BUTTON) ;
 			}else{
 				ShowDialog(CubeConst.BUY_PROP_NOTICE_BOMB_LAYER, CubeConst.DIALOG_MODE_TWO_BUTTON);
@@ -443,8 +443,8 @@ public class FireMan : MonoBehaviour {
 			return;
 		}
 		service.PlayClickBtnSound ();
-		bool isActivate = propService.ActivateProp (CubeConst.PROP_TYPE_FLAME);
-		propService.ProcessPropButton(CubeConst.PROP_TYPE_FLAME, isActivate, lightningImg,lightningImgEd,fireImg,fireImgEd,bomb3x3Img,bomb3x3ImgEd,bomb1Img,bomb1ImgEd,bombOneBg ,bombNineBg ,bombLayerBg ,bombColumnBg,bombOneBtnObj,bombNineBtnObj,bombLayerBtnObj,bombColumnBtnObj);
+		bool isActivate = propService.ActivateProp (CubeConst.PROP_FLAME_LAYER);
+		propService.ProcessPropButton(CubeConst.PROP_FLAME_LAYER, isActivate, lightningImg,lightningImgEd,fireImg,fireImgEd,bomb3x3Img,bomb3x3ImgEd,bomb1Img,bomb1ImgEd,bombOneBg ,bombNineBg ,bombLayerBg ,bombColumnBg,bombOneBtnObj,bombNineBtnObj,bombLayerBtnObj,bombColumnBtnObj);
 	}
 	//*当游戏结束或者过关后点击重启游戏
 	private void RestartFireMan(int level){
@@ -898,12 +898,12 @@ public class FireMan : MonoBehaviour {
 	
 	private void LengthenOnClickRelive(){
 		service.PlayShowDialogSound ();
-		int reliveNum = Tools.GetPropCount (CubeConst.PROP_TYPE_RELIVE);
+		int reliveNum = Tools.GetPropCount (CubeConst.PROP_RELIVE);
 		if (reliveNum <= 0) {
 			bool isUnlockDareMode =  Tools.IsUnlockDareMode() ;
 			if (!isUnlockDareMode) {
-				ShowPayDialog (CubeConst.GAME_MODE_CHALLENGE, CubeConst.CHANNEL_ID_FLAG, CubeConst.PAY_TYPE_DAREMODE_ALL, CubeConst.breakReliveProp,null);
-			}else if (CubeDB.playerDB.coinsCount < Tools.GetPropPriceByPropType(CubeConst.PROP_TYPE_RELIVE)) {
+				ShowPayDialog (CubeConst.GAME_MODE_CHALLENGE, CubeConst.CHANNEL_ID_FLAG, CubeConst.PAY_TYPE_UNLOCK_DARE_MODE, CubeConst.breakReliveProp,null);
+			}else if (CubeDB.playerDB.coinsCount < AchievementManager.GetPropPriceByPropType(CubeConst.PROP_RELIVE)) {
 				ShowDialog (CubeConst.BUY_FAIL_NOTICE_RELIVE,CubeConst.DIALOG_MODE_TWO_BUTTON) ;
 			}else{
 				ShowDialog(CubeConst.BUY_PROP_NOTICE_BOMB_RELIVE,CubeConst.DIALOG_MODE_TWO_BUTTON);
@@ -930,7 +930,7 @@ public class FireMan : MonoBehaviour {
 	private void Relive(){
 		service.PlayClickBtnSound();
 		service.GetAchievementAction(7, 0) ;
-		propService.AddOrMinusPropCount (CubeConst.PROP_TYPE_RELIVE, -1);
+		propService.AddOrMinusPropCount (CubeConst.PROP_RELIVE, -1);
 		// level is reduced first because nextLevel adds one back, so the same level is replayed.
 		// The level's points and LEVEL_COINS are taken away before that.
 		CubeConst.level--;
@@ -1579,7 +1579,7 @@ public class FireMan : MonoBehaviour {
 		int runMode = CubeConst.GAME_MODE;
 		switch (runMode) {
 		case CubeConst.GAME_MODE_LEVEL :
-			int allStarCount = Tools.GetStarCountByBigLevel(CubeConst.BigLevel) ;
+			int allStarCount = LevelManager.GetStarCount(CubeConst.BigLevel) ;
 			// Once a big level's stars total 18, the next big level is unlocked and the notice is
 			// shown once, which the notice flag remembers. Big level 6 only shows the notice.
 			if (allStarCount >= 18) {
@@ -1855,7 +1855,7 @@ public class FireMan : MonoBehaviour {
 						break;
 					case 1:
 						service.ActivateSetFireToPropEffect(name);//激活砖块发生变化的特效
-						bool result = service.SearchDestroyRangeOnProp(name, CubeConst.PROP_TYPE_FIRE);
+						bool result = service.SearchDestroyRangeOnProp(name, CubeConst.PROP_BOMB_ONE);
 						if(result) {
 							isHasSameOfColorCube = true;
 							isActivateEffect = true;
@@ -1868,7 +1868,7 @@ public class FireMan : MonoBehaviour {
 									propService.SetAllPropNotActivate() ;
 									Tools.HideNoviceGuide(CubeConst.NoviceGuide_UseProp, 0, noviceGuidePanelUI, propBarUI) ;
 								}else{
-									propService.AddOrMinusPropCount (CubeConst.PROP_TYPE_FIRE, -1);//减去相应的道具数量
+									propService.AddOrMinusPropCount (CubeConst.PROP_BOMB_ONE, -1);//减去相应的道具数量
 								}
 								propService.InitPropLabel(bombLabel, starLabel, flameLabel, lightningLabel, bombOneBg, bombNineBg, bombLayerBg, bombColumnBg);
 							}
@@ -1876,39 +1876,39 @@ public class FireMan : MonoBehaviour {
 						break;
 					case 2:
 						service.ActivateSetFireToPropEffect(name);//激活砖块发生变化的特效
-						bool result2 = service.SearchDestroyRangeOnProp(name, CubeConst.PROP_TYPE_STAR);
+						bool result2 = service.SearchDestroyRangeOnProp(name, CubeConst.PROP_STAR_NINE);
 						if(result2) {
 							isHasSameOfColorCube = true;
 							isActivateEffect = true;
 							isTakeOutCube = true;
 							if(isDeductionProp) {
-								propService.AddOrMinusPropCount (CubeConst.PROP_TYPE_STAR, -1);//减去相应的道具数量
+								propService.AddOrMinusPropCount (CubeConst.PROP_STAR_NINE, -1);//减去相应的道具数量
 								propService.InitPropLabel(bombLabel, starLabel, flameLabel, lightningLabel, bombOneBg, bombNineBg, bombLayerBg, bombColumnBg);
 							}
 						}
 						break;
 					case 4:
 						service.ActivateSetFireToPropEffect(name);//激活砖块发生变化的特效
-						bool result4 = service.SearchDestroyRangeOnProp(name, CubeConst.PROP_TYPE_FLAME);
+						bool result4 = service.SearchDestroyRangeOnProp(name, CubeConst.PROP_FLAME_LAYER);
 						if(result4) {
 							isHasSameOfColorCube = true;
 							isActivateEffect = true;
 							isTakeOutCube = true;
 							if(isDeductionProp) {
-								propService.AddOrMinusPropCount (CubeConst.PROP_TYPE_FLAME, -1);//减去相应的道具数量
+								propService.AddOrMinusPropCount (CubeConst.PROP_FLAME_LAYER, -1);//减去相应的道具数量
 								propService.InitPropLabel(bombLabel, starLabel, flameLabel, lightningLabel, bombOneBg, bombNineBg, bombLayerBg, bombColumnBg);
 							}
 						}
 						break;
 					case 3:
 						service.ActivateSetFireToPropEffect(name);//激活砖块发生变化的特效
-						bool result3 = service.SearchDestroyRangeOnProp(name, CubeConst.PROP_TYPE_COLUMN);
+						bool result3 = service.SearchDestroyRangeOnProp(name, CubeConst.PROP_LIGHTNING_COLUMN);
 						if(result3) {
 							isHasSameOfColorCube = true;
 							isActivateEffect = true;
 							isTakeOutCube = true;
 							if(isDeductionProp) {
-								propService.AddOrMinusPropCount (CubeConst.PROP_TYPE_COLUMN, -1);//减去相应的道具数量
+								propService.AddOrMinusPropCount (CubeConst.PROP_LIGHTNING_COLUMN, -1);//减去相应的道具数量
 								propService.InitPropLabel(bombLabel, starLabel, flameLabel, lightningLabel, bombOneBg, bombNineBg, bombLayerBg, bombColumnBg);
 							}
 						}
@@ -2121,22 +2121,22 @@ public class FireMan : MonoBehaviour {
 		case CubeConst.LAUNCH_NOTICE_TELECOM:
 			break ;
 		case CubeConst.BUY_PROP_NOTICE_BOMB_1:
-			BuyPropRefreshUI (CubeConst.PROP_TYPE_FIRE) ;
+			BuyPropRefreshUI (CubeConst.PROP_BOMB_ONE) ;
 			break;
 		case CubeConst.BUY_PROP_NOTICE_BOMB_9:
-			BuyPropRefreshUI (CubeConst.PROP_TYPE_STAR) ;
+			BuyPropRefreshUI (CubeConst.PROP_STAR_NINE) ;
 			break;		
 		case CubeConst.BUY_PROP_NOTICE_BOMB_LAYER:
-			BuyPropRefreshUI (CubeConst.PROP_TYPE_FLAME) ;
+			BuyPropRefreshUI (CubeConst.PROP_FLAME_LAYER) ;
 			break;		
 		case CubeConst.BUY_PROP_NOTICE_BOMB_COLUMN:
-			BuyPropRefreshUI (CubeConst.PROP_TYPE_COLUMN) ;
+			BuyPropRefreshUI (CubeConst.PROP_LIGHTNING_COLUMN) ;
 			break;
 		case CubeConst.BUY_PROP_NOTICE_BOMB_RELIVE:
-			BuyPropRefreshUI (CubeConst.PROP_TYPE_RELIVE) ;
+			BuyPropRefreshUI (CubeConst.PROP_RELIVE) ;
 			break;
 		case CubeConst.BUY_COINS_NOTICE:
-			ShowPayDialog(CubeConst.GAME_MODE_CHALLENGE, CubeConst.CHANNEL_ID_FLAG, CubeConst.PAY_TYPE_COINS_1K, 5, null);
+			ShowPayDialog(CubeConst.GAME_MODE_CHALLENGE, CubeConst.CHANNEL_ID_FLAG, CubeConst.PAY_TYPE_BUY_COINS_1K, 5, null);
 			break;
 		case CubeConst.BUY_FAIL_NOTICE :
 			break;
@@ -2157,13 +2157,13 @@ public class FireMan : MonoBehaviour {
 		case CubeConst.STAR_NOT_REACH_LIMIT :
 			break ;
 		case CubeConst.BUY_FAIL_NOTICE_RELIVE :
-			ShowPayDialog(CubeConst.GAME_MODE_CHALLENGE, CubeConst.CHANNEL_ID_FLAG, CubeConst.PAY_TYPE_COINS_2K2, 0, null);
+			ShowPayDialog(CubeConst.GAME_MODE_CHALLENGE, CubeConst.CHANNEL_ID_FLAG, CubeConst.PAY_TYPE_BUY_COINS_2K2, 0, null);
 			break;
 		}
 	}
 	
 	private void BuyPropRefreshUI(int propType){
-		int price = Tools.GetPropPriceByPropType (propType);
+		int price = AchievementManager.GetPropPriceByPropType (propType);
 		if (price <= 0) {
 			return ;
 		}
@@ -2491,7 +2491,7 @@ public class FireMan : MonoBehaviour {
 		string noticeStr = string.Empty;
 		string btnStr = string.Empty ;
 		switch (payType) {
-		case CubeConst.PAY_TYPE_COINS_3K5:
+		case CubeConst.PAY_TYPE_BUY_COINS_3K5:
 			noticeStr = PluginInterface.GetString("pay_coins3k5_notice" ) ;
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				btnStr = PluginInterface.GetString("pay_coins3k5_btn_notice" ) ;
@@ -2499,7 +2499,7 @@ public class FireMan : MonoBehaviour {
 				btnStr = PluginInterface.GetString("pay_coins3k5_btn_notice_other_operator" ) ;
 			}
 			break;
-		case CubeConst.PAY_TYPE_COINS_2K2:
+		case CubeConst.PAY_TYPE_BUY_COINS_2K2:
 			noticeStr = PluginInterface.GetString("pay_coins2k2_notice" ) ;
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				btnStr = PluginInterface.GetString("pay_coins2k2_btn_notice" ) ;
@@ -2507,7 +2507,7 @@ public class FireMan : MonoBehaviour {
 				btnStr = PluginInterface.GetString("pay_coins2k2_btn_notice_other_operator" ) ;
 			}
 			break;
-		case CubeConst.PAY_TYPE_COINS_1K:
+		case CubeConst.PAY_TYPE_BUY_COINS_1K:
 			noticeStr = PluginInterface.GetString("pay_coins1k_notice" ) ;
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				btnStr = PluginInterface.GetString("pay_coins1k_btn_notice" ) ;
@@ -2515,7 +2515,7 @@ public class FireMan : MonoBehaviour {
 				btnStr = PluginInterface.GetString("pay_coins1k_btn_notice_other_operator" ) ;
 			}
 			break;
-		case CubeConst.PAY_TYPE_DAREMODE_ALL:
+		case CubeConst.PAY_TYPE_UNLOCK_DARE_MODE:
 			noticeStr = PluginInterface.GetString("pay_daremodeall_notice" ) ;
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				btnStr = PluginInterface.GetString("pay_daremodeall_btn_notice" ) ;
@@ -2523,7 +2523,7 @@ public class FireMan : MonoBehaviour {
 				btnStr = PluginInterface.GetString("pay_daremodeall_btn_notice_other_operator" ) ;
 			}
 			break;
-		case CubeConst.PAY_TYPE_LEVELMODE_ALL:
+		case CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE:
 			noticeStr = PluginInterface.GetString("pay_levelmodeall_notice" ) ;
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				btnStr = PluginInterface.GetString("pay_levelmodeall_btn_notice" ) ;
@@ -2531,7 +2531,7 @@ public class FireMan : MonoBehaviour {
 				btnStr = PluginInterface.GetString("pay_levelmodeall_btn_notice_other_operator" ) ;
 			}
 			break;
-		case CubeConst.PAY_TYPE_LEVELMODE_2:
+		case CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_2:
 			noticeStr = PluginInterface.GetString("pay_level2_notice" ) ;
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				btnStr = PluginInterface.GetString("pay_level2_btn_notice" ) ;
@@ -2539,7 +2539,7 @@ public class FireMan : MonoBehaviour {
 				btnStr = PluginInterface.GetString("pay_level2_btn_notice_other_operator" ) ;
 			}
 			break;
-		case CubeConst.PAY_TYPE_LEVELMODE_3:
+		case CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_3:
 			noticeStr = PluginInterface.GetString("pay_level3_notice" ) ;
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				btnStr = PluginInterface.GetString("pay_level3_btn_notice" ) ;
@@ -2547,7 +2547,7 @@ public class FireMan : MonoBehaviour {
 				btnStr = PluginInterface.GetString("pay_level3_btn_notice_other_operator" ) ;
 			}
 			break;
-		case CubeConst.PAY_TYPE_LEVELMODE_4:
+		case CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_4:
 			noticeStr = PluginInterface.GetString("pay_level4_notice" ) ;
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				btnStr = PluginInterface.GetString("pay_level4_btn_notice" ) ;
@@ -2555,7 +2555,7 @@ public class FireMan : MonoBehaviour {
 				btnStr = PluginInterface.GetString("pay_level4_btn_notice_other_operator" ) ;
 			}
 			break;
-		case CubeConst.PAY_TYPE_LEVELMODE_5:
+		case CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_5:
 			noticeStr = PluginInterface.GetString("pay_level5_notice" ) ;
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				btnStr = PluginInterface.GetString("pay_level5_btn_notice" ) ;
@@ -2563,7 +2563,7 @@ public class FireMan : MonoBehaviour {
 				btnStr = PluginInterface.GetString("pay_level5_btn_notice_other_operator" ) ;
 			}
 			break;
-		case CubeConst.PAY_TYPE_LEVELMODE_6:
+		case CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_6:
 			noticeStr = PluginInterface.GetString("pay_level6_notice" ) ;
 			if (PluginInterface.IsCMCCSMSCanPay()) {
 				btnStr = PluginInterface.GetString("pay_level6_btn_notice" ) ;
@@ -2617,7 +2617,7 @@ public class FireMan : MonoBehaviour {
 			if(processNum >= 0 ){
 				goNextType = processNum ;
 			}
-			int payChannelID = Tools.getAlipayPayChannelId();			
+			int payChannelID = PluginInterface.GetDynamicPayChannelID();			
 			PayForGame(payInfoBind.gameMode ,2 ,payInfoBind.channelIdIndex ,payChannelID , payInfoBind.payType, payInfoBind.arg);
 		}else {
 			ClosePayDialog() ;
@@ -2650,14 +2650,14 @@ public class FireMan : MonoBehaviour {
 		}
 		//挑战模式
 		switch(payType) {
-		case CubeConst.PAY_TYPE_COINS_3K5 :  
-		case CubeConst.PAY_TYPE_COINS_2K2 : 
-		case CubeConst.PAY_TYPE_COINS_1K : 	 
+		case CubeConst.PAY_TYPE_BUY_COINS_3K5 :  
+		case CubeConst.PAY_TYPE_BUY_COINS_2K2 : 
+		case CubeConst.PAY_TYPE_BUY_COINS_1K : 	 
 			if (lockScreenFlag) {
 				lockScreenFlag = false ; 
 			}
 			break ;
-		case CubeConst.PAY_TYPE_DAREMODE_ALL : 	
+		case CubeConst.PAY_TYPE_UNLOCK_DARE_MODE : 	
 			// For a dare-mode purchase, only sub-type 5 (the prop button path) unlocks gestures
 			// again on close.
 			if (paySubtype == 5 && lockScreenFlag) {

@@ -49,7 +49,7 @@ public class GameOverBtnList : MonoBehaviour
 					gameOverNoviceGuideSprite.gameObject.SetActiveRecursively(true);
 					// 启动新手引导，直接存档
 					CubeDB.playerDB.NoviceGuideSign_4 = 1;
-					Tools.SavePlayerDB( CubeDB.playerDB );
+					new XmlManager().SavePlayerData( CubeDB.playerDB );
 				}
 				if( twitterBtn != null )
 				{

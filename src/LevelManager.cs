@@ -540,9 +540,9 @@ public class LevelManager : MonoBehaviour
 	}
 	
 	//获取一个大关中的星星数
-	private int GetStarCount(int bigLeve)
+	public static int GetStarCount(int bigLeve)
 	{
-		BigLevel level = Tools.GetBigLevelDBData(bigLeve);
+		BigLevel level = new XmlManager().ReadBigLevelModeDB(bigLeve);
 		int count = 0;
 		if(level != null)
 		{
@@ -587,7 +587,7 @@ public class LevelManager : MonoBehaviour
 	{
 		float volume = 1;
 		audioSource = Tools.GetChildByName(Camera.mainCamera.transform,"undersaySound").GetComponent<AudioSource>();
-		PlayerDB playerDB = Tools.GetPlayerDB();
+		PlayerDB playerDB = new XmlManager().ReadPlayerData();
 		if(playerDB != null)
 		{
 			if(playerDB.isOFFSound)
@@ -620,12 +620,12 @@ public class LevelManager : MonoBehaviour
 		Tools.GetChildByName(Camera.mainCamera.transform,"undersaySound").GetComponent<AudioSource>().volume = volume;	
 		Tools.GetChildByName(Camera.mainCamera.transform,"BgSound").GetComponent<AudioSource>().volume = volume;
 		
-		Tools.SavePlayerDB(CubeDB.playerDB);
+		new XmlManager().SavePlayerData(CubeDB.playerDB);
 	}
 	//获取微博好友(使用微博SDK)
 	private void OnReceiveFriends(WeiboState state, int scoreGroup, List<JalriTo.Board.Database.UserInfo> users)
 	{	
-		if (state == WeiboState.STATE_WEIBO_SUCCESS)
+		if (state == WeiboState.STATE_SUCCESS)
 		{
 			if (users != null)
 			{
@@ -1417,7 +1417,7 @@ public class LevelManager : MonoBehaviour
 	{
 		NGUITools.SetActive(unlocktitileLbl, false);
 		//打开的小关选关界面初始化
-		BigLevel bl = Tools.GetBigLevelDBData(level);
+		BigLevel bl = new XmlManager().ReadBigLevelModeDB(level);
 		//默认恢复状态
 		for(int i=0;i<smallBtnList.Count;i++)
 		{
@@ -1672,7 +1672,7 @@ public class LevelManager : MonoBehaviour
 		bool isSmalllLocked = false;
 		// Assumes a save record exists for the current big level. Level 1's record is created in
 		// InitUI, and the others are reached only through unlocked buttons.
-		BigLevel bl = Tools.GetBigLevelDBData(CubeConst.BigLevel);
+		BigLevel bl = new XmlManager().ReadBigLevelModeDB(CubeConst.BigLevel);
 		switch(level)
 		{
 			case 1:
@@ -2047,7 +2047,7 @@ public class LevelManager : MonoBehaviour
 	private void onReceiveScorePage(WeiboState state, BoardType type, int scoreGroup, int pageSize, int page,
 			int pageCount, List<RecordInfo> records)
 	{
-		if (state == WeiboState.STATE_WEIBO_SUCCESS)
+		if (state == WeiboState.STATE_SUCCESS)
 		{
 			
 			if (records != null)
@@ -2559,7 +2559,7 @@ public class LevelManager : MonoBehaviour
 	[System.Reflection.Obfuscation(Exclude=true)]
 	private void OnClickClearData(GameObject obj)
 	{
-		Tools.ClearData();
+		new XmlManager().ClearData();
 	}
 	
 	//展示付款界面
@@ -3365,7 +3365,7 @@ public class LevelManager : MonoBehaviour
 			int gameMode = temp.gameMode;
 			int payTypeMode = 2;//alipay
 			int channelIdIndex = temp.channelIdIndex;
-			int payChannel = Tools.getAlipayPayChannelId();//获取当前的支付宝支付类型
+			int payChannel = PluginInterface.GetDynamicPayChannelID();//获取当前的支付宝支付类型
 			int payType = temp.payType;
 			string arg = temp.arg;
 			

@@ -59,7 +59,7 @@ public class PlayRoleAnim : MonoBehaviour {
 		if(goDownRungs){
 			float gravity=0.06f;
 			// Moves 0.05 forward and 0.06 down per frame, tied to frame rate.
-			Vector3 newPos=Tools.GetFrontPosition(gameObject.transform.position,0.05f);
+			Vector3 newPos=CubeService.GetFrontPosition(gameObject.transform.position,0.05f);
 			gameObject.transform.position=new Vector3(newPos.x,newPos.y-gravity,newPos.z);
 			// Clamped to the floor at -2.61 before running away.
 			if(gameObject.transform.position.y<=-2.61f){
@@ -71,7 +71,7 @@ public class PlayRoleAnim : MonoBehaviour {
 		
 		if(runawayFlag){
 			float runawayOffsetDistance=6E-2f;
-			gameObject.transform.position=Tools.GetFrontPosition(gameObject.transform.position,runawayOffsetDistance);
+			gameObject.transform.position=CubeService.GetFrontPosition(gameObject.transform.position,runawayOffsetDistance);
 			// Counts 0.06 per frame, so it is removed after about 84 frames of running.
 			runawayDistance+=6E-2f;
 			if(runawayDistance>5f){

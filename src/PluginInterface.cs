@@ -1,9 +1,7 @@
 using JalriTo.Utils;
 using JalriTo.Board;
 using JalriTo.Board.Database;
-using JalriTo.Event.Client;
 using JalriTo.UI;
-using JalriTo.Event.Plugin;
 
 using System;
 using System.IO;
@@ -40,6 +38,8 @@ public class PluginInterface : MonoBehaviour {
 	public static string APP_SECRET = "YOUR_WEIBO_APP_SECRET";
 
 	public static string CALLBACK_URL = "http://203.0.113.10:10010/callback";
+	public const int NONE_SIGNAL = 0; // GetNetSignal() with no network
+	public const string PLUGIN_WEIBO_SINA = "sina"; // picture argument of WeiboPost (ignored there)
 	static int m_highQualityFlag = -1;
 	
 	public static PluginInterface Instance;
@@ -639,7 +639,7 @@ public class PluginInterface : MonoBehaviour {
 		m_weiboLoginQueue.TryGetValue(messageID, out info);
 		m_weiboLoginQueue.Remove(messageID);
 		
-		if(WeiboState.STATE_OK == state || WeiboState.STATE_ALREADY_BIND == state)
+		if(WeiboState.STATE_SUCCESS == state || WeiboState.STATE_ALREADY_BIND == state)
 		{
 			WeiboBoard.SetClientId(cid);
 			WeiboBoard.SetUserInfo(user);
@@ -661,7 +661,7 @@ public class PluginInterface : MonoBehaviour {
 	}
 	
 	void onRegister(WeiboState state, long cid){
-		if(WeiboState.STATE_OK == state){
+		if(WeiboState.STATE_SUCCESS == state){
 			WeiboBoard.SetClientId(cid);
 		}
 		

@@ -1,8 +1,6 @@
 using JalriTo.Database;
 using JalriTo.Net;
-using JalriTo.Util;
 using JalriTo.Board;
-using JalriTo.Base;
 using UnityEngine;
 
 /// <summary>
@@ -93,7 +91,7 @@ public class PropService : CubeDB
 				{
 					prop.currentAllCount = 0;
 				}
-				Tools.SavePlayerDB(playerDB);
+				new XmlManager().SavePlayerData(playerDB);
 				return;
 			}
 		}
@@ -114,28 +112,28 @@ public class PropService : CubeDB
 			bombLabel.text = "" + n;
 		}
 		
-		PropInfo bombNine = Tools.GetPropInfoByType(CubeConst.PROP_BOMB_NINE);
+		PropInfo bombNine = Tools.GetPropInfoByType(CubeConst.PROP_STAR_NINE);
 		if(bombNine != null && !bombNine.isActivate)
 		{
-			int n = Tools.GetPropCount(CubeConst.PROP_BOMB_NINE);
+			int n = Tools.GetPropCount(CubeConst.PROP_STAR_NINE);
 			starLabel.gameObject.SetActiveRecursively(true);
 			bombNineBg.GetComponent<UISlicedSprite>().spriteName = "ingame_item2";
 			starLabel.text = "" + n;
 		}
 		
-		PropInfo bombLayer = Tools.GetPropInfoByType(CubeConst.PROP_BOMB_LAYER);
+		PropInfo bombLayer = Tools.GetPropInfoByType(CubeConst.PROP_FLAME_LAYER);
 		if(bombLayer != null && !bombLayer.isActivate)
 		{
-			int n = Tools.GetPropCount(CubeConst.PROP_BOMB_LAYER);
+			int n = Tools.GetPropCount(CubeConst.PROP_FLAME_LAYER);
 			flameLabel.gameObject.SetActiveRecursively(true);
 			bombLayerBg.GetComponent<UISlicedSprite>().spriteName = "ingame_item3";
 			flameLabel.text = "" + n;
 		}
 		
-		PropInfo bombColumn = Tools.GetPropInfoByType(CubeConst.PROP_BOMB_COLUMN);
+		PropInfo bombColumn = Tools.GetPropInfoByType(CubeConst.PROP_LIGHTNING_COLUMN);
 		if(bombColumn != null && !bombColumn.isActivate)
 		{
-			int n = Tools.GetPropCount(CubeConst.PROP_BOMB_COLUMN);
+			int n = Tools.GetPropCount(CubeConst.PROP_LIGHTNING_COLUMN);
 			lightningLabel.gameObject.SetActiveRecursively(true);
 			bombColumnBg.GetComponent<UISlicedSprite>().spriteName = "ingame_item4";
 			lightningLabel.text = "" + n;
@@ -155,19 +153,19 @@ public class PropService : CubeDB
 			return true;
 		}
 		
-		int nine = Tools.GetPropCount(CubeConst.PROP_BOMB_NINE);
+		int nine = Tools.GetPropCount(CubeConst.PROP_STAR_NINE);
 		if(nine > 0) 
 		{
 			return true;
 		}
 		
-		int fire = Tools.GetPropCount(CubeConst.PROP_BOMB_LAYER);
+		int fire = Tools.GetPropCount(CubeConst.PROP_FLAME_LAYER);
 		if(fire > 0) 
 		{
 			return true;
 		}
 		
-		int lightning = Tools.GetPropCount(CubeConst.PROP_BOMB_COLUMN);
+		int lightning = Tools.GetPropCount(CubeConst.PROP_LIGHTNING_COLUMN);
 		if(lightning > 0) 
 		{
 			return true;
@@ -188,9 +186,9 @@ public class PropService : CubeDB
 		// An active button is drawn 10 percent smaller than normal.
 		Vector3 activeSize = new Vector3(0.9f, 0.9f, 0.9f);
 	    int bombOne = Tools.GetPropCount(CubeConst.PROP_BOMB_ONE);
-	    int bombNine = Tools.GetPropCount(CubeConst.PROP_BOMB_NINE);
-	    int bombLayer = Tools.GetPropCount(CubeConst.PROP_BOMB_LAYER);
-	    int bombColumn = Tools.GetPropCount(CubeConst.PROP_BOMB_COLUMN);
+	    int bombNine = Tools.GetPropCount(CubeConst.PROP_STAR_NINE);
+	    int bombLayer = Tools.GetPropCount(CubeConst.PROP_FLAME_LAYER);
+	    int bombColumn = Tools.GetPropCount(CubeConst.PROP_LIGHTNING_COLUMN);
 
         // A propType outside the four bomb types leaves every button unchanged.
         switch(propType)
@@ -228,7 +226,7 @@ public class PropService : CubeDB
 			    bombColumnBtnObj.transform.localScale = normalSize;
                 break;
 				
-            case CubeConst.PROP_BOMB_NINE:
+            case CubeConst.PROP_STAR_NINE:
                 if(isActivated)
 				{
 					bgImgName = bomb3x3ImgEd.name.ToString();
@@ -259,7 +257,7 @@ public class PropService : CubeDB
 			    bombColumnBtnObj.transform.localScale = normalSize;
                 break;
 				
-            case CubeConst.PROP_BOMB_LAYER:
+            case CubeConst.PROP_FLAME_LAYER:
 	            if(isActivated)
 				{
 				    bgImgName = fireImgEd.name.ToString();
@@ -290,7 +288,7 @@ public class PropService : CubeDB
 			    bombColumnBtnObj.transform.localScale = normalSize;
                 break;
 
-            case CubeConst.PROP_BOMB_COLUMN:
+            case CubeConst.PROP_LIGHTNING_COLUMN:
 				if(isActivated)
 				{
 				    bgImgName = lightningImgEd.name.ToString();

@@ -21,7 +21,7 @@ public class RoleEvent : MonoBehaviour {
     public void SaySos(float height)
     {
         int a = 1;
-        Vector3 newPos = Tools.GetFrontPosition(roleObj.transform.position,0.8f);
+        Vector3 newPos = CubeService.GetFrontPosition(roleObj.transform.position,0.8f);
         if (a == 1)
         {
             // This moves the prefab itself, so the prefab keeps this position after the call.

@@ -102,9 +102,4 @@ public class UIDragCamera : MonoBehaviour
 	{
 		if (enabled && draggableCamera != null) draggableCamera.Drag(delta);
 	}
-
-	void OnScroll(float delta)
-	{
-		if (enabled && draggableCamera != null) draggableCamera.Scroll(delta);
-	}
 }

@@ -6,7 +6,6 @@ public class UIWidget : MonoBehaviour
 	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 
 	public Color color = Color.white;
-	public int depth;
 	public Pivot pivot = Pivot.Center;
 
 	public Transform cachedTransform { get { return transform; } }

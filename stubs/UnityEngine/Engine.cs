@@ -152,6 +152,7 @@ namespace UnityEngine
 				if (r is IEnumerator e) StartCoroutine(mb, e, name);
 			}
 			catch (TargetInvocationException ex) { LogException(mb, name, ex.InnerException); }
+			catch (ArgumentException ex) { LogException(mb, name, ex); }
 			return true;
 		}
 		static object Convert(object arg, Type t)
