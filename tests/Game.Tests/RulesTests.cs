@@ -1,0 +1,54 @@
+using JalriTo.Net;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The rules the game's own added classes hold: cell numbering, unlocks, the byte stream.</summary>
+	public class RulesTests : HostTest
+	{
+		[Fact]
+		public void CellNumbersRunRowByRowFromOne()
+		{
+			int cols = CubeConst.cols;
+			Assert.Equal(1, Tools.GetRow(1));
+			Assert.Equal(1, Tools.GetCol(1));
+			Assert.Equal(1, Tools.GetRow(cols));
+			Assert.Equal(cols, Tools.GetCol(cols));
+			Assert.Equal(2, Tools.GetRow(cols + 1));
+			Assert.Equal(1, Tools.GetCol(cols + 1));
+		}
+
+		[Fact]
+		public void UnlocksOpenOnlyWhatACompletedPurchaseBought()
+		{
+			Start();
+			Assert.False(Tools.IsUnlockGame(CubeConst.GAME_MODE_LEVEL, CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_2));
+			Assert.False(Tools.IsUnlockDareMode());
+
+			Tools.ProcessPaySuccess(CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_2);
+			Assert.True(Tools.IsUnlockGame(CubeConst.GAME_MODE_LEVEL, CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_2));
+			Assert.False(Tools.IsUnlockGame(CubeConst.GAME_MODE_LEVEL, CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_3));
+			Assert.False(Tools.IsUnlockDareMode());
+
+			Tools.ProcessPaySuccess(CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE);
+			Assert.True(Tools.IsUnlockGame(CubeConst.GAME_MODE_LEVEL, CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_6));
+			Assert.False(Tools.IsUnlockDareMode());
+		}
+
+		[Fact]
+		public void StreamReadsBackWhatItWroteInOneByteOrder()
+		{
+			var s = new Stream();
+			s.writeInt(-2);
+			s.writeShort(-3);
+			s.writeLong(0x0102030405060708);
+			s.writeString("微博ok");
+			Assert.Equal(new byte[] { 0xFF, 0xFF, 0xFF, 0xFE, 0xFF, 0xFD }, s.getBytesM()[..6]);
+			Assert.Equal(-2, s.readInt());
+			Assert.Equal(-3, s.readShort());
+			Assert.Equal(0x0102030405060708, s.readLong());
+			Assert.Equal("微博ok", s.readString());
+			Assert.Throws<System.IO.EndOfStreamException>(() => s.readInt());
+		}
+	}
+}
