@@ -216,7 +216,7 @@ namespace Host
 						if (ci.type == 2) ch = "mwpsdl"[Math.Max(0, Math.Min(5, ci.role_type))];
 						else if (ci.type == 3) ch = (char)('0' + ci.propType);
 						else ch = ci.color >= 0 && ci.color <= 4 ? (char)('a' + ci.color) : '?';
-						if (selected.ContainsKey(id)) ch = '*';
+						if (selected.TryGetValue(id, out CubeInfo sel) && sel.gameObj == ci.gameObj) ch = '*';
 						else if (tappable.Contains(id) && char.IsLetter(ch)) ch = char.ToUpperInvariant(ch);
 					}
 					sb.Append(ch);
@@ -231,7 +231,7 @@ namespace Host
 			};
 			var groups = tappable.Where(id => all[id].type == 3 || (all[id].type == 1 && paired(id))).GroupBy(id => all[id].type == 3 ? "prop" + all[id].propType : "colour " + (char)('a' + all[id].color))
 				.OrderBy(g => g.Key).Select(g => g.Key + ": " + string.Join(" ", g.OrderBy(i => i)));
-			sb.Append("\n  tappable " + string.Join("; ", groups));
+			sb.Append("\n  tappable in groups: " + string.Join("; ", groups));
 			return sb.ToString();
 		}
 	}

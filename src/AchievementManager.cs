@@ -2286,8 +2286,8 @@ public class AchievementManager : MonoBehaviour
 		JalriTo.Board.WeiboBoard.UnbindType();
 	}
 
-	private void OnFadeOut350Finished(GameObject obj) {
-		obj.SetActiveRecursively(false);
+	private void OnFadeOut350Finished(UITweener tween) { // NGUI sends the finished tween
+		tween.gameObject.SetActiveRecursively(false);
 	}
 	/// <summary>
 	/// The 350-coin reward is granted only if no share has been recorded today. Marking the day

@@ -78,6 +78,7 @@ namespace Host
 			am.chineseLBLObj.Hidden();
 			am.StringDefine = new List<string> { "My best" };
 			am.notInLeaderboardStr = "Not ranked";
+			am.destroyList = new List<GameObject>();
 
 			// ---- UICameraObj2: shop panel, leaderboard panel, bottom buttons, paging ----
 			Kit.UIRoot("UI Root (Menu)", MenuLayer, out GameObject cam2, 2);
@@ -125,6 +126,8 @@ namespace Host
 			cam3.Add<UIDraggableCamera>();
 			am.m_achievementViewUI = Kit.Obj("AchievementView", cam3);
 			am.achievementOffsetObj = Kit.Obj("achievementOffsetObj", am.m_achievementViewUI);
+			// Lays out the rows AchievementManager.Start instantiates (its own Start runs after).
+			am.achievementOffsetObj.Add<UIGrid>(g => { g.arrangement = UIGrid.Arrangement.Vertical; g.cellHeight = 120; });
 			am.AchievementItemPrefab = Prefabs.AchievementItem;
 
 			// ---- UICameraObj8: the shop's props and coin packs (dragged) ----

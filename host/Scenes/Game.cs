@@ -39,11 +39,11 @@ namespace Host
 			UILabel levelLbl = Kit.Label(topLeft, "LevelLabel", "", 0, 0);
 			UILabel scoreLbl = Kit.Label(topLeft, "ScoreLabel", "0", 0, -30);
 
-			GameObject propBar = Kit.Obj("PropBar", uiCam, 0, -200);
-			GameObject bombOne = PropButton(propBar, "BombOneBtn", fm, "OnClickBomb", -150, "ingame_item1", out GameObject bombOneBg, out UILabel bombLbl);
-			GameObject bombNine = PropButton(propBar, "StarNineBtn", fm, "OnClickStarNine", -50, "ingame_item2", out GameObject bombNineBg, out UILabel starLbl);
-			GameObject bombLayer = PropButton(propBar, "FlameLayerBtn", fm, "OnClickFlameLayer", 50, "ingame_item3", out GameObject bombLayerBg, out UILabel flameLbl);
-			GameObject bombColumn = PropButton(propBar, "LightningColumnBtn", fm, "OnClickLightningColumn", 150, "ingame_item4", out GameObject bombColumnBg, out UILabel lightningLbl);
+			GameObject propBar = Kit.Obj("PropBar", uiCam, -340, 0); // at the side: a tap on a cube must not land on a button
+			GameObject bombOne = PropButton(propBar, "BombOneBtn", fm, "OnClickBomb", 135, "ingame_item1", out GameObject bombOneBg, out UILabel bombLbl);
+			GameObject bombNine = PropButton(propBar, "StarNineBtn", fm, "OnClickStarNine", 45, "ingame_item2", out GameObject bombNineBg, out UILabel starLbl);
+			GameObject bombLayer = PropButton(propBar, "FlameLayerBtn", fm, "OnClickFlameLayer", -45, "ingame_item3", out GameObject bombLayerBg, out UILabel flameLbl);
+			GameObject bombColumn = PropButton(propBar, "LightningColumnBtn", fm, "OnClickLightningColumn", -135, "ingame_item4", out GameObject bombColumnBg, out UILabel lightningLbl);
 
 			GameObject rightTop = Kit.Obj("RightTop", uiCam, 340, 200);
 			Kit.Sliced(Kit.Button(rightTop, "PauseBtn", fm, "OnClickPaused", 0, 0, 60, 60), "Background", "ingame_pause");
@@ -249,9 +249,9 @@ namespace Host
 		}
 
 		/// <summary>A prop button of the status bar: its background sprite and count label.</summary>
-		static GameObject PropButton(GameObject bar, string name, GameObject target, string function, float x, string sprite, out GameObject bg, out UILabel count)
+		static GameObject PropButton(GameObject bar, string name, GameObject target, string function, float y, string sprite, out GameObject bg, out UILabel count)
 		{
-			GameObject b = Kit.Button(bar, name, target, function, x, 0, 80, 80);
+			GameObject b = Kit.Button(bar, name, target, function, 0, y, 80, 80);
 			bg = Kit.Sliced(b, "Background", sprite).gameObject;
 			count = Kit.Label(b, "CountLbl", "0", 25, -25);
 			return b;

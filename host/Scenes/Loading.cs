@@ -12,10 +12,10 @@ namespace Host
 		{
 			GameObject root = Kit.UIRoot("LoadingPage", MainMenuScene.UiLayer, out GameObject cam, 1);
 			root.Add<AutoGCExcept>();
-			Kit.Sprite(cam, "LoadingSprite", "loading1", 0, -200);
-			UILabel tip = Kit.Label(cam, "LoadingNoticeLbl", "", 0, -300);
+			Kit.Sprite(cam, "LoadingSprite", "loading1", 0, -150);
+			UILabel tip = Kit.Label(cam, "LoadingNoticeLbl", "", 0, -200);
 
-			// the tips one of which is shown at random; held by the scene, never drawn themselves
+			// the tips one of which is shown at random; held by the scene (hidden), never drawn themselves
 			GameObject tips = Kit.Obj("Tips", cam);
 			string[] texts = {
 				"Tip: tap a group once to select it, tap it again to clear it.",
@@ -27,10 +27,9 @@ namespace Host
 			var list = new List<UILabel>();
 			for (int i = 0; i < texts.Length; i++)
 			{
-				UILabel l = Kit.Label(tips, "Tip" + (i + 1), texts[i]);
-				l.enabled = false;
-				list.Add(l);
+				list.Add(Kit.Label(tips, "Tip" + (i + 1), texts[i]));
 			}
+			tips.Hidden();
 
 			LoadingScence ls = Kit.Obj("LoadingScence", cam).Add<LoadingScence>();
 			ls.noticeLblList = list;

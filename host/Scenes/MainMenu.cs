@@ -41,20 +41,20 @@ namespace Host
 			lm.uiCameraObj = uiCam;
 			lm.telecomUICameraObj = null;   // optional (null-checked); the help screen brings its own camera
 
-			GameObject title = Kit.Sprite(uiCam, "BgTitle", "title_logo", 0, 300).gameObject;
+			GameObject title = Kit.Sprite(uiCam, "BgTitle", "title_logo", 0, 180).gameObject;
 			lm.bgTitleList = new List<GameObject> { title };
-			lm.btn91Obj = Anim(Kit.Button(uiCam, "Btn91", lmObj, "OnClick91Btn", 250, 350));
+			lm.btn91Obj = Anim(Kit.Button(uiCam, "Btn91", lmObj, "OnClick91Btn", 320, 200));
 			Kit.Label(lm.btn91Obj, "Label", "Forum");
 
 			// main menu: the two animated halves with the mode buttons and the page buttons
 			GameObject menu = Kit.Obj("MainMenuUI", uiCam);
 			lm.mainMenuUI = menu;
-			GameObject top = Kit.Obj("TopAnime", menu, 0, 100);
+			GameObject top = Kit.Obj("TopAnime", menu, 0, 60);
 			top.Add<Animation>(a => a.clipNames.Add("2"));
 			lm.mainMenuUITopAnime = top;
-			MenuButton(top, "LevelModeBtn", lmObj, "OnClickLevelMode", "Level Mode", 0, 60);
-			MenuButton(top, "ChallengeBtn", lmObj, "OnClickChallenge", "Challenge", 0, -60);
-			GameObject bottom = Kit.Obj("BottomAnime", menu, 0, -200);
+			MenuButton(top, "LevelModeBtn", lmObj, "OnClickLevelMode", "Level Mode", 0, 40);
+			MenuButton(top, "ChallengeBtn", lmObj, "OnClickChallenge", "Challenge", 0, -40);
+			GameObject bottom = Kit.Obj("BottomAnime", menu, 0, -120);
 			bottom.Add<Animation>(a => a.clipNames.Add("2"));
 			lm.mainMenuUIBottomAnime = bottom;
 			MenuButton(bottom, "ResultListBtn", lmObj, "OnClickResultList", "Achievements", -240, 0);
@@ -63,17 +63,18 @@ namespace Host
 			MenuButton(bottom, "AboutBtn", lmObj, "OnClickAbout", "About", 240, 0);
 
 			// the telecom build's extra menu: kept hidden by LevelManager (telecomUIFlag is false)
-			lm.telecomUI = Kit.Obj("TelecomUI", uiCam, 0, -300);
+			lm.telecomUI = Kit.Obj("TelecomUI", uiCam, 0, -200);
 			MenuButton(lm.telecomUI, "MoreBtn", lmObj, "OnClickMore", "More Games", 0, 0);
+			lm.telecomUI.Hidden();
 
 			// leaderboard button with its intro, idle and press clips
-			GameObject board = Kit.Button(uiCam, "LeaderBoardBtn", lmObj, "OnClickLeaderboardList", 300, -350);
+			GameObject board = Kit.Button(uiCam, "LeaderBoardBtn", lmObj, "OnClickLeaderboardList", 320, -200);
 			board.Add<Animation>(a => { a.clipNames.Add("Button_JiangBei_1"); a.clipNames.Add("Button_JiangBei_2"); a.clipNames.Add("button"); });
 			Kit.Label(board, "Label", "Leaderboards");
 			lm.leaderBoardBtn = board;
 
 			// world row: six world buttons, 500 apart, scrolled by dragging
-			lm.unlocktitileLbl = Kit.Label(uiCam, "UnlockTitleLbl", "This world is locked: get all 18 stars of the world before it, or unlock it.", 0, 250).gameObject;
+			lm.unlocktitileLbl = Kit.Label(uiCam, "UnlockTitleLbl", "This world is locked: get all 18 stars of the world before it, or unlock it.", 0, 180).gameObject;
 			GameObject big = Kit.Obj("BigLevelUI", uiCam);
 			lm.bigLevelUI = big;
 			GameObject row = Kit.Obj("LevelUIPanel", big);
@@ -81,14 +82,14 @@ namespace Host
 			lm.btnList = new List<GameObject>();
 			for (int w = 1; w <= 6; w++)
 			{
-				GameObject b = Kit.Button(row, "level" + w + "Btn", lmObj, "OnClickLevel" + w, (w - 1) * 500, 0, 400, 400);
-				Kit.Label(b, "NameLbl", "World " + w, 0, 150);
-				Kit.Label(b, "StarNumLbl", "0/18", 0, -150);
+				GameObject b = Kit.Button(row, "level" + w + "Btn", lmObj, "OnClickLevel" + w, (w - 1) * 500, 0, 300, 300);
+				Kit.Label(b, "NameLbl", "World " + w, 0, 120);
+				Kit.Label(b, "StarNumLbl", "0/18", 0, -120);
 				Kit.Sliced(b, "Background", "UI_select_illustration" + w);
 				if (w > 1)
 				{
 					Kit.Label(Kit.Sprite(b, "LockObj", "lock").gameObject, "Label", "Locked");
-					GameObject lock2 = Kit.Obj("LockObj2", b, 0, -100);
+					GameObject lock2 = Kit.Obj("LockObj2", b, 0, -80, -1);
 					GameObject one = Kit.Button(lock2, "unlock1", lmObj, "OnClickUnlockLevelOne", -80, 0);
 					one.Add<PayItem>(p => p.payId = w.ToString());
 					Kit.Label(one, "Label", "Unlock");
@@ -106,7 +107,7 @@ namespace Host
 			lm.smallBtnList = new List<GameObject>();
 			for (int s = 1; s <= 6; s++)
 			{
-				GameObject b = Anim(Kit.Button(small, "SmallLevel" + s + "Btn", lmObj, "OnClickSmallLevel" + s, ((s - 1) % 3 - 1) * 200, s <= 3 ? 100 : -100, 150, 150));
+				GameObject b = Anim(Kit.Button(small, "SmallLevel" + s + "Btn", lmObj, "OnClickSmallLevel" + s, ((s - 1) % 3 - 1) * 200, s <= 3 ? 90 : -90, 150, 150));
 				Kit.Sliced(b, "Background", "select_stage_locked");
 				GameObject stars = Kit.Obj("StarCountObj", b, 0, -50);
 				for (int i = 1; i <= 3; i++) Kit.Sprite(stars, "Star" + i, "select_stage_star", (i - 2) * 40, 0);
@@ -116,7 +117,7 @@ namespace Host
 			}
 
 			// the back button of the world row and the stage screen
-			lm.backBtnUI = Kit.Obj("BackBtnUI", uiCam, -300, -350);
+			lm.backBtnUI = Kit.Obj("BackBtnUI", uiCam, -320, -200);
 			Kit.Label(Anim(Kit.Button(lm.backBtnUI, "BackBtn", lmObj, "OnClickGoBack")), "Label", "Back");
 
 			// ---- dialog box: its own root; ShowPayDialog reaches the panel by Camera/DialogBoxAnchor/Panel
@@ -166,7 +167,7 @@ namespace Host
 		/// <summary>A button with a label and the short press animation its handler waits for.</summary>
 		static GameObject MenuButton(GameObject parent, string name, GameObject target, string function, string caption, float x, float y)
 		{
-			GameObject b = Anim(Kit.Button(parent, name, target, function, x, y, 150, 80));
+			GameObject b = Anim(Kit.Button(parent, name, target, function, x, y, 150, 70));
 			Kit.Label(b, "Label", caption);
 			return b;
 		}

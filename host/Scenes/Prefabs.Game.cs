@@ -90,7 +90,14 @@ namespace Host
 			}
 			Make("fireman/comboPic", () => { GameObject go = Kit.Obj("comboPic"); go.Add<GUITexture>(); return go; });
 			foreach (string n in new[] { "NoviceGuide_Dianji", "NoviceGuide_UpDown", "NoviceGuide_LeftRight" })
-				Make("fireman/" + n, () => { GameObject go = Kit.Obj(n); go.layer = UILayer; Clips(go.Add<Animation>(), "hand"); return go; });
+				Make("fireman/" + n, () =>
+				{
+					GameObject go = Kit.Obj(n);
+					go.layer = UILayer;
+					Clips(go.Add<Animation>(), "hand");
+					go.Add<UISprite>(s => s.spriteName = "noviceguide_hand");
+					return go;
+				});
 		}
 
 		/// <summary>A board piece: renderer and a unit box collider (raised by lift).</summary>

@@ -13,7 +13,7 @@ namespace Host
 			{
 				GameObject root = MenuCameraRoot("TelecomUI");
 				Kit.Label(Kit.Obj("Panel", Kit.Obj("SelfAnchor", root)), "Label", "", -230, 100);
-				Kit.Sprite(Kit.Obj("Panel", Kit.Obj("TOPAnchor", root)), "Sprite (CF_UI_F_C)", "helpFont", 0, 300);
+				Kit.Sprite(Kit.Obj("Panel", Kit.Obj("TOPAnchor", root)), "Sprite (CF_UI_F_C)", "helpFont", 0, 200);
 				MenuBackButton(root, "OnClickTelecomBack");
 				return root;
 			});
@@ -22,7 +22,7 @@ namespace Host
 			{
 				GameObject root = MenuCameraRoot("CH_FriendsUI");
 				// the player's own bar, with the Weibo login button when not logged in
-				GameObject self = Kit.Obj("Panel", Kit.Obj("SelfAnchor", root), 0, 300);
+				GameObject self = Kit.Obj("Panel", Kit.Obj("SelfAnchor", root), 0, 190);
 				ShowTwitterInfo me = self.Add<ShowTwitterInfo>();
 				GameObject logged = Kit.Obj("LoginTwitterObj", self);
 				me.lblName = Kit.Label(logged, "LblName", "", -100, 0);
@@ -36,9 +36,9 @@ namespace Host
 				GameObject left = Kit.Obj("Panel", Kit.Obj("LeftAnchor", root));
 				for (int i = 1; i <= 5; i++)
 				{
-					GameObject bar = Kit.Obj("Bar" + i, left, 0, 200 - i * 100);
+					GameObject bar = Kit.Obj("Bar" + i, left, 0, 175 - i * 55);
 					ShowTwitterInfo info = bar.Add<ShowTwitterInfo>();
-					info.lblName = Kit.Label(bar, "LblName", "", -100, 0);
+					info.lblName = Kit.Label(bar, "LblName", "Friend " + i, -100, 0);
 					info.lblLevel = Kit.Label(bar, "LblLevel", "", 50, 0);
 					info.lblScore = Kit.Label(bar, "LblScore", "", 200, 0);
 					info.userTexture = Kit.Obj("photo", bar, -250, 0).Add<UITexture>();
@@ -48,11 +48,11 @@ namespace Host
 				}
 
 				MenuBackButton(root, "OnClickChallengeFBack");
-				GameObject start = Kit.Obj("StartBtnObj", Kit.Obj("Panel", Kit.Obj("RDAnchor", root)), 300, -350);
+				GameObject start = Kit.Obj("StartBtnObj", Kit.Obj("Panel", Kit.Obj("RDAnchor", root)), 320, -200);
 				Kit.Label(MainMenuScene.Anim(Kit.Button(start, "StartBtn", null, "OnClickStarChallengeMode")), "Label", "Start");
 
 				// the "enjoy online" achievement badge
-				GameObject ach = Kit.Obj("AchievementObj", Kit.Obj("Panel", Kit.Obj("TOPAnchor", root)), 0, 350);
+				GameObject ach = Kit.Obj("AchievementObj", Kit.Obj("Panel", Kit.Obj("TOPAnchor", root)), 300, 190);
 				GameObject badge = Kit.Obj("ButtonEnjoyOnline", ach);
 				badge.Add<Animation>(a => a.clipNames.Add("chengjiu_logo2"));
 				Kit.Label(badge, "Label", "Achievement: Enjoy Online");
@@ -73,7 +73,7 @@ namespace Host
 		/// <summary>The bottom-left back button: LDAnchor/Panel/BackBtnObj/backBtn.</summary>
 		static void MenuBackButton(GameObject root, string function)
 		{
-			GameObject obj = Kit.Obj("BackBtnObj", Kit.Obj("Panel", Kit.Obj("LDAnchor", root)), -300, -350);
+			GameObject obj = Kit.Obj("BackBtnObj", Kit.Obj("Panel", Kit.Obj("LDAnchor", root)), -320, -200);
 			Kit.Label(MainMenuScene.Anim(Kit.Button(obj, "backBtn", null, function)), "Label", "Back");
 		}
 	}

@@ -286,6 +286,8 @@ namespace UnityEngine
 			}
 			foreach (GameObject go in SceneObjects().Where(g => g.active).ToList())
 				foreach (Animation a in go.components.OfType<Animation>().ToList()) a.Tick(deltaTime);
+			foreach (GameObject go in SceneObjects().Where(g => g.active).ToList())
+				foreach (Rigidbody rb in go.components.OfType<Rigidbody>().ToList()) rb.Tick(deltaTime);
 			foreach (MonoBehaviour mb in LiveBehaviours()) if (Alive(mb) && mb.isEnabled && mb.started) Invoke(mb, "LateUpdate", null, false);
 			foreach (var d in doomed.Where(d => d.Value <= time + 1e-5f).ToList()) { doomed.Remove(d); DestroyNow(d.Key); }
 		}

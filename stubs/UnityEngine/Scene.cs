@@ -116,6 +116,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~4;
+		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray, out hit, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
@@ -140,6 +141,13 @@ namespace UnityEngine
 		public bool useGravity = true, isKinematic;
 		public float mass = 1;
 		public void AddForce(Vector3 force) { velocity += force / mass * Time.deltaTime; }
+		// One physics step: gravity, then the body moves by its velocity.
+		internal void Tick(float dt)
+		{
+			if (isKinematic) return;
+			if (useGravity) velocity += Physics.gravity * dt;
+			transform.position += velocity * dt;
+		}
 	}
 
 	public class Shader : Object
@@ -257,7 +265,7 @@ namespace UnityEngine
 			if (n == null) n = clip?.name ?? "default";
 			if (!States.TryGetValue(n, out AnimationState s))
 			{
-				s = new AnimationState { name = n, clip = new AnimationClip { name = n, length = DefaultClipLength }, wrapMode = wrapMode };
+				s = new AnimationState { name = n, clip = clip != null && clip.name == n ? clip : new AnimationClip { name = n, length = DefaultClipLength }, wrapMode = wrapMode };
 				states[n] = s;
 				if (!clipNames.Contains(n)) clipNames.Add(n);
 			}

@@ -50,8 +50,9 @@ namespace UnityEngine
 			{
 				if (url.StartsWith("http://") || url.StartsWith("https://"))
 				{
-					client.Timeout = TimeSpan.FromSeconds(double.Parse(Engine.Setting("WWW_TIMEOUT", "5")));
-					HttpResponseMessage r = form == null ? client.GetAsync(url).Result : client.PostAsync(url, form.Content()).Result;
+					// the timeout per request: a shared HttpClient's Timeout cannot change after its first request
+					var cts = new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(double.Parse(Engine.Setting("WWW_TIMEOUT", "5"))));
+					HttpResponseMessage r = form == null ? client.GetAsync(url, cts.Token).Result : client.PostAsync(url, form.Content(), cts.Token).Result;
 					bytes = r.Content.ReadAsByteArrayAsync().Result;
 					if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
 				}
