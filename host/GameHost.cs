@@ -66,11 +66,15 @@ namespace Host
 				case "tap": Tap(new Vector2(n[0], n[1])); return Describe();
 				case "tapcube":
 					{
-						GameObject cube = Engine.SceneObjects().FirstOrDefault(g => g.active && g.name == rest && g.GetComponent<Collider>() != null);
-						if (cube == null || Camera.main == null) return "no cube " + rest + "\n" + Describe();
-						Vector3 s = Camera.main.WorldToScreenPoint(cube.GetComponent<Collider>().bounds.center);
-						Tap(new Vector2(s.x, s.y));
-						return Describe();
+						// the cell's cube where a ray from the camera reaches it (a rescued figure may keep the same name)
+						foreach (GameObject cube in Engine.SceneObjects().Where(g => g.active && g.name == rest && g.GetComponent<Collider>() != null && Camera.main != null).ToList())
+						{
+							Vector3 s = Camera.main.WorldToScreenPoint(cube.GetComponent<Collider>().bounds.center);
+							if (!Physics.Raycast(Camera.main.ScreenPointToRay(s), out RaycastHit hit) || hit.collider.gameObject != cube) continue;
+							Tap(new Vector2(s.x, s.y));
+							return Describe();
+						}
+						return "no cube " + rest + " in view\n" + Describe();
 					}
 				case "drag": Drag(new Vector2(n[0], n[1]), new Vector2(n[2], n[3])); return Describe();
 				case "back": Android.UnityPlayerActivity.PressBack(); Engine.Run(Settle); return Describe();
@@ -156,7 +160,7 @@ namespace Host
 			var sb = new StringBuilder();
 			foreach (GameObject go in Engine.SceneObjects().Where(Visible))
 			{
-				foreach (UILabel l in go.GetComponents<UILabel>()) sb.Append("\n  label  " + PathOf(go) + ": \"" + l.text + "\"");
+				foreach (UILabel l in go.GetComponents<UILabel>().Where(l => l.enabled)) sb.Append("\n  label  " + PathOf(go) + ": \"" + l.text + "\"");
 				foreach (UISprite s in go.GetComponents<UISprite>()) sb.Append("\n  sprite " + PathOf(go) + ": " + s.spriteName);
 			}
 			return sb.ToString();

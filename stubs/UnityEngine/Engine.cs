@@ -172,6 +172,7 @@ namespace UnityEngine
 		{
 			if (!go.active || go.isPrefab || go.destroyed) return;
 			go.awoken = true;
+			foreach (Animation a in go.components.OfType<Animation>()) a.AutoPlay();
 			foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList()) AwakeOne(mb);
 		}
 		static void AwakeOne(MonoBehaviour mb)
@@ -190,6 +191,7 @@ namespace UnityEngine
 		internal static void ActiveChanged(GameObject go)
 		{
 			if (building > 0 || go.isPrefab) return;
+			if (go.active) foreach (Animation a in go.components.OfType<Animation>()) a.AutoPlay();
 			foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
 			{
 				if (go.active)

@@ -305,7 +305,8 @@ namespace UnityEngine
 				if (s.time >= s.length || s.time < 0) { s.enabled = false; s.time = 0; }
 			}
 		}
-		void Start() { if (playAutomatically && clip != null) Play(); }
+		// A clip set to play automatically starts when its object wakes or comes active.
+		internal void AutoPlay() { if (playAutomatically && clip != null && enabled) Play(); }
 	}
 
 	public class AudioClip : Object

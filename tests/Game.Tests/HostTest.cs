@@ -9,24 +9,38 @@ namespace Game.Tests
 	public abstract class HostTest : IDisposable
 	{
 		protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-		readonly string[] settings = { "GAME_DATA_DIR", "WEIBO_USER_ID", "WEIBO_TOKEN", "BOARD_VERSION", "BOARD_VERSION_FORCE", "BOARD_SERVER", "DEVICE_HIGH_SPEED", "SCREEN_WIDTH", "SCREEN_HEIGHT" };
+		static readonly System.Collections.Generic.List<string> settings = new System.Collections.Generic.List<string>();
+
+		// One free port for the board server of this test run.
+		static readonly string port = FreePort();
+		static string FreePort()
+		{
+			var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			l.Start();
+			int p = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			return p.ToString();
+		}
 
 		protected HostTest()
 		{
-			foreach (string s in settings) Environment.SetEnvironmentVariable(s, null);
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 			Environment.SetEnvironmentVariable("GAME_SHOW_ERRORS", "0");
+			Environment.SetEnvironmentVariable("BOARD_PORT", port);
 		}
 
-		protected static void Set(string name, string value) { Environment.SetEnvironmentVariable(name, value); }
+		/// <summary>A setting for this test only (cleared when it ends).</summary>
+		protected static void Set(string name, string value) { settings.Add(name); Environment.SetEnvironmentVariable(name, value); }
 		protected string Start() { return GameHost.Start(); }
-		protected string Do(string command) { return GameHost.Execute(command); }
+		/// <summary>Runs commands one after another; returns what the last printed.</summary>
+		protected string Do(params string[] commands) { string r = null; foreach (string c in commands) r = GameHost.Execute(c); return r; }
 		protected static GameObject Find(string path) { return GameHost.FindPath(path); }
 
 		public void Dispose()
 		{
 			GameHost.Stop();
 			foreach (string s in settings) Environment.SetEnvironmentVariable(s, null);
+			settings.Clear();
 			try { Directory.Delete(DataDir, true); } catch (IOException) { }
 		}
 	}
