@@ -66,15 +66,14 @@ namespace Host
 				case "tap": Tap(new Vector2(n[0], n[1])); return Describe();
 				case "tapcube":
 					{
-						// the cell's cube where a ray from the camera reaches it (a rescued figure may keep the same name)
-						foreach (GameObject cube in Engine.SceneObjects().Where(g => g.active && g.name == rest && g.GetComponent<Collider>() != null && Camera.main != null).ToList())
-						{
-							Vector3 s = Camera.main.WorldToScreenPoint(cube.GetComponent<Collider>().bounds.center);
-							if (!Physics.Raycast(Camera.main.ScreenPointToRay(s), out RaycastHit hit) || hit.collider.gameObject != cube) continue;
-							Tap(new Vector2(s.x, s.y));
-							return Describe();
-						}
-						return "no cube " + rest + " in view\n" + Describe();
+						// the cell's cube, preferring one a ray from the camera reaches (a rescued figure may keep the same name)
+						var cubes = Engine.SceneObjects().Where(g => g.active && g.name == rest && g.GetComponent<Collider>() != null && Camera.main != null)
+							.Select(g => Camera.main.WorldToScreenPoint(g.GetComponent<Collider>().bounds.center)).ToList();
+						if (cubes.Count == 0) return "no cube " + rest + "\n" + Describe();
+						Vector3 s = cubes.FirstOrDefault(p => Physics.Raycast(Camera.main.ScreenPointToRay(p), out RaycastHit hit) && hit.collider.gameObject.name == rest);
+						if (s == Vector3.zero) s = cubes[0];
+						Tap(new Vector2(s.x, s.y));
+						return Describe();
 					}
 				case "drag": Drag(new Vector2(n[0], n[1]), new Vector2(n[2], n[3])); return Describe();
 				case "back": Android.UnityPlayerActivity.PressBack(); Engine.Run(Settle); return Describe();

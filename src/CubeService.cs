@@ -984,6 +984,7 @@ public partial class CubeService : CubeDB
 
         CubeConst.level = level;
         CubeConst.SCORE = score;
+        CubeConst.rows = GetChallengeDataByLevel(Mathf.Min(level, 20)).rows; // the board's size is not saved with it
 
         int roleCount = 0;
         foreach (KeyValuePair<int, CubeInfo> item in resColorCube)
