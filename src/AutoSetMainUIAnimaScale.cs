@@ -4,8 +4,7 @@ using JalriTo.Utils;
 using JalriTo.Database;
 
 /// <summary>
-/// Sets the y position from currentHeight on a 960-high layout; the delayed branch runs only if
-/// startFlag is set to true elsewhere, since it starts false.
+/// Sets the y position from currentHeight on a 960-high layout, once, 0.1 s after Start.
 /// </summary>
 public class AutoSetMainUIAnimaScale : MonoBehaviour {
 	
@@ -26,6 +25,7 @@ public class AutoSetMainUIAnimaScale : MonoBehaviour {
 	void Start () {
 		
 		startTime = Time.time;
+		startFlag = true;
 	}
 	
 	void Update () {
