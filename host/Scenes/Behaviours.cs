@@ -47,6 +47,14 @@ namespace Host
 			board.Add<AutoSetPosSize>(p => { p.pos = board.transform.localPosition; p.size = Vector3.one; p.isSetPosY = true; });
 		}
 
+		/// <summary>An animation event: the clip calls function on its object's scripts at a time.</summary>
+		static void Event(GameObject go, string clip, string function, float time, float arg = 0)
+		{
+			var c = new AnimationClip { name = clip, length = Animation.DefaultClipLength };
+			c.AddEvent(new AnimationEvent { functionName = function, time = time, floatParameter = arg });
+			go.GetComponent<Animation>().AddClip(c, clip);
+		}
+
 		static void Loop(Animation a, string clip)
 		{
 			a.clip = new AnimationClip { name = clip, length = 1f, wrapMode = WrapMode.Loop };
@@ -76,6 +84,7 @@ namespace Host
 			GameObject bar = cam.At("AchievementBar");
 			bar.Add<AchievementMove>();
 			bar.At("ChengJiu").Add<ChengJiu_Effect>(c => c.obj = AchievementEffect());
+			for (int i = 1; i <= 3; i++) Event(bar.At("ChengJiu"), "chengjiu_logo" + i, "CJ_Effect", 0.2f);
 
 			// Prefabs (registered once per start): the roles' SOS bubble, the game-over figure's size.
 			if (Prefab("publicPrefabs/GameOverAnime").GetComponent<AutoSizePrefab>() != null) return;
@@ -91,6 +100,7 @@ namespace Host
 			{
 				GameObject role = Prefab("fireman/role_" + n);
 				role.Add<RoleEvent>(r => { r.roleObj = role; r.sosPrefab = sos; });
+				Event(role, "3", "SaySos", 0.5f, 1.2f);  // the waiting role calls for help in one of its idle clips
 			}
 		}
 
@@ -113,7 +123,10 @@ namespace Host
 
 			GameObject popup = Root("UI Root").At("Camera/achievementUIObj");
 			foreach (Transform b in popup.transform)
+			{
 				b.gameObject.Add<ChengJiu_Effect>(c => c.obj = AchievementEffect());
+				Event(b.gameObject, "chengjiu_logo2", "CJ_Effect", 0.2f);
+			}
 		}
 	}
 }

@@ -224,6 +224,15 @@ namespace UnityEngine
 	{
 		public float length = 1f;
 		public WrapMode wrapMode;
+		public List<AnimationEvent> events = new List<AnimationEvent>();
+		public void AddEvent(AnimationEvent e) { events.Add(e); }
+	}
+
+	/// <summary>A call a clip makes to its object's scripts when it reaches a time.</summary>
+	public class AnimationEvent
+	{
+		public string functionName;
+		public float time, floatParameter;
 	}
 
 	public class AnimationState
@@ -246,6 +255,7 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		[NonSerialized] Dictionary<string, AnimationState> states;
 		public List<string> clipNames = new List<string>();
+		public List<AnimationClip> clips = new List<AnimationClip>();
 
 		Dictionary<string, AnimationState> States
 		{
@@ -255,6 +265,7 @@ namespace UnityEngine
 				{
 					states = new Dictionary<string, AnimationState>();
 					foreach (string n in clipNames) State(n);
+					foreach (AnimationClip c in clips) State(c.name);
 					if (clip != null) State(clip.name ?? "default");
 				}
 				return states;
@@ -265,7 +276,8 @@ namespace UnityEngine
 			if (n == null) n = clip?.name ?? "default";
 			if (!States.TryGetValue(n, out AnimationState s))
 			{
-				s = new AnimationState { name = n, clip = clip != null && clip.name == n ? clip : new AnimationClip { name = n, length = DefaultClipLength }, wrapMode = wrapMode };
+				AnimationClip c = clips.FirstOrDefault(k => k.name == n) ?? (clip != null && clip.name == n ? clip : new AnimationClip { name = n, length = DefaultClipLength });
+				s = new AnimationState { name = n, clip = c, wrapMode = wrapMode };
 				states[n] = s;
 				if (!clipNames.Contains(n)) clipNames.Add(n);
 			}
@@ -273,7 +285,11 @@ namespace UnityEngine
 		}
 		public AnimationState this[string name] { get { return State(name); } }
 		public IEnumerator GetEnumerator() { return States.Values.ToList().GetEnumerator(); }
-		public void AddClip(AnimationClip c, string newName) { State(newName).clip = c; }
+		public void AddClip(AnimationClip c, string newName)
+		{
+			clips.Add(c.name == newName ? c : new AnimationClip { name = newName, length = c.length, wrapMode = c.wrapMode, events = c.events });
+			states = null;
+		}
 
 		public bool isPlaying { get { return States.Values.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { return States.TryGetValue(name, out AnimationState s) && s.enabled; }
@@ -299,7 +315,14 @@ namespace UnityEngine
 			if (!enabled) return;
 			foreach (AnimationState s in States.Values.Where(s => s.enabled).ToList())
 			{
+				float from = s.time;
 				s.time += dt * s.speed;
+				foreach (AnimationEvent e in s.clip.events.ToList())
+				{
+					float at = e.time + Mathf.Floor(from / s.length) * s.length;
+					if (at < from) at += s.length;
+					if (at >= from && at < s.time) SendMessage(e.functionName, e.floatParameter, SendMessageOptions.DontRequireReceiver);
+				}
 				WrapMode mode = s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode;
 				if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever) continue;
 				if (s.time >= s.length || s.time < 0) { s.enabled = false; s.time = 0; }
