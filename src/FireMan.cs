@@ -2298,8 +2298,8 @@ public class FireMan : MonoBehaviour {
 	}
 	
 	
-	private void OnFadeOut350Finished(GameObject obj) {
-		obj.SetActiveRecursively(false);
+	private void OnFadeOut350Finished(UITweener tween) { // NGUI sends the finished tween
+		tween.gameObject.SetActiveRecursively(false);
 	}
 	
 	private void onWeiboShare(int status , System.Object arg){

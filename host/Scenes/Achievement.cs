@@ -205,6 +205,7 @@ namespace Host
 			share.shareTextPassLevelMode = "I scored {score} in world {biglevel} stage {smalllevel}, better than {percent}% of players!";
 			share.comma = ",";
 			share.mark_DunHao = ",";
+			Behaviours.Achievement();
 		}
 
 		/// <summary>A row of the friends / all-players board (WeiboRankItem with its labels).</summary>

@@ -14,7 +14,8 @@ namespace Host
 		public static void Build()
 		{
 			// ---- persistent services (each keeps the first copy and survives scene loads)
-			Kit.Obj("PluginInterface").Add<PluginInterface>();   // the device stand-in answers this name
+			Kit.Obj("PluginInterface").Add<PluginInterface>()   // the device stand-in answers this name
+				.gameObject.Add<StoreCallback>();   // the App Store listener: its flags are polled in scene 3, so it stays with the persistent services
 			Kit.Obj("WeiboBoardController").Add<WeiboBoardController>();
 			Kit.Obj("LoadingScript").Add<LoadingScript>();
 			Kit.Obj("AutoGCController").Add<AutoGCController>();
@@ -162,6 +163,7 @@ namespace Host
 			lm.friendsDefaultMtPhotoList = new List<Material>();
 			for (int i = 1; i <= 5; i++) lm.friendsDefaultMtPhotoList.Add(new Material { name = "default_photo" + i });
 			lm.textList = new List<GameObject>();
+			Behaviours.MainMenu();
 		}
 
 		/// <summary>A button with a label and the short press animation its handler waits for.</summary>
