@@ -66,14 +66,22 @@ namespace Host
 				case "tap": Tap(new Vector2(n[0], n[1])); return Describe();
 				case "tapcube":
 					{
-						// the cell's cube, preferring one a ray from the camera reaches (a rescued figure may keep the same name)
-						var cubes = Engine.SceneObjects().Where(g => g.active && g.name == rest && g.GetComponent<Collider>() != null && Camera.main != null)
-							.Select(g => Camera.main.WorldToScreenPoint(g.GetComponent<Collider>().bounds.center)).ToList();
-						if (cubes.Count == 0) return "no cube " + rest + "\n" + Describe();
-						Vector3 s = cubes.FirstOrDefault(p => Physics.Raycast(Camera.main.ScreenPointToRay(p), out RaycastHit hit) && hit.collider.gameObject.name == rest);
-						if (s == Vector3.zero) s = cubes[0];
-						Tap(new Vector2(s.x, s.y));
-						return Describe();
+						// a point of the cell's cube that a ray from the camera reaches first (a neighbour or a
+						// rescued figure with the same name may stand in front of its centre)
+						foreach (GameObject cube in Engine.SceneObjects().Where(g => g.active && g.name == rest && g.GetComponent<Collider>() != null && Camera.main != null).ToList())
+						{
+							Bounds b = cube.GetComponent<Collider>().bounds;
+							for (int k = 13; k < 13 + 27; k++)   // the centre first, then points towards its corners
+							{
+								int m = k % 27;
+								Vector3 p = b.center + Vector3.Scale(b.extents * 0.8f, new Vector3(m % 3 - 1, m / 3 % 3 - 1, m / 9 - 1));
+								Vector3 sp = Camera.main.WorldToScreenPoint(p);
+								if (sp.z <= 0 || !Physics.Raycast(Camera.main.ScreenPointToRay(sp), out RaycastHit hit) || hit.collider.gameObject != cube) continue;
+								Tap(new Vector2(sp.x, sp.y));
+								return Describe();
+							}
+						}
+						return "no cube " + rest + " in view\n" + Describe();
 					}
 				case "drag": Drag(new Vector2(n[0], n[1]), new Vector2(n[2], n[3])); return Describe();
 				case "back": Android.UnityPlayerActivity.PressBack(); Engine.Run(Settle); return Describe();
@@ -143,6 +151,8 @@ namespace Host
 			sb.Append("[scene " + Application.loadedLevel + " " + Application.loadedLevelName + ", t=" + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + "s]");
 			foreach (string e in Engine.Errors.Skip(errorsShown)) sb.Append("\n  error: " + e.Split('\n')[0]);
 			errorsShown = Engine.Errors.Count;
+			Transform bg = Camera.main != null ? Camera.main.transform.Find("BgSound") : null;
+			if (bg != null && bg.GetComponent<AudioSource>() != null && bg.GetComponent<AudioSource>().volume == 0) sb.Append(" sound off");
 			var texts = Labels().Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)).ToList();
 			if (texts.Count > 0) sb.Append("\n  " + string.Join(" | ", texts.Select(t => t.Replace("\n", " "))));
 			return sb.ToString();

@@ -9,9 +9,13 @@ public class BaseData
 	/// <summary>
 	/// Map of stage level of world CubeConst.BigLevel as [row][col], row 0 at the bottom, 24
 	/// columns. The cube rows hold 1-5 (a colour; 5 is ice), 6 (flame prop) or 7 (lightning prop);
-	/// the top row holds the roles (0 none, 1-5 a role). Colours run in blocks three columns wide,
-	/// each row one colour up from the row below, so every cube starts in a group and clearing a
-	/// block's row lowers the whole block: a stage can always be cleared. Like
+	/// the top row holds the roles (0 none, 1-5 a role). Colours run diagonally, each cell one
+	/// colour up from its left and lower neighbours, so no two neighbours match, except by each
+	/// role: the column left of the role's takes the role column's colours from row 1 up (a pair
+	/// in every row), and its bottom cell pairs with the cell on its left (in ice where three
+	/// colours leave none free). Clearing the rows under the role lets it down; clearing that
+	/// bottom pair first lowers the neighbour by one and parts the two columns for good, so
+	/// careless play leaves singletons while roles remain: game over. Like
 	/// GetInitColorCubeByLevel for challenge levels, it sets CubeConst.rows and cols to the map.
 	/// World 1 stage 1 is the novice guide's stage: column 7 holds the pair of cells 79/103 that
 	/// the guide taps first, under them the pair GetNoviceGuideRoleDownCubeList names, and a panda
@@ -28,7 +32,7 @@ public class BaseData
 		for (int r = 0; r < h; r++) {
 			map[r] = new int[cols];
 			for (int c = 0; c < cols; c++) {
-				map[r][c] = 1 + (r + c / 3) % colors;
+				map[r][c] = 1 + (r + c) % colors;
 			}
 		}
 		int[] top = map[h] = new int[cols];
@@ -36,15 +40,23 @@ public class BaseData
 		for (int i = 0; i < roles; i++) {
 			top[(i * cols / roles + world + stage) % cols] = 1 + (world + stage + i) % 5;
 		}
+		for (int c = 0; c < cols; c++) {
+			if (top[c] == 0) {
+				continue;
+			}
+			int left = (c + cols - 1) % cols, left2 = (c + cols - 2) % cols;
+			for (int r = 1; r < h; r++) {
+				map[r][left] = map[r][c];
+			}
+			map[0][left] = map[0][left2] = colors == 3 ? 5 : map[0][left2];
+		}
 		if (world == 1 && stage == 1) {
-			int[] guideCol = { 3, 5, 5, 4, 4 };
-			for (int r = 0; r < 5; r++) {
-				map[r][6] = guideCol[r];
+			for (int r = 1; r < 5; r++) {
+				map[r][6] = r < 3 ? 5 : 4;
 			}
 			top[6] = 3;
 		}
-		// Stage 3 has a lightning prop and stage 6 a flame prop on top of a column with no role:
-		// each takes away a whole column or layer, so the blocks stay whole.
+		// Stage 3 has a lightning prop and stage 6 a flame prop on top of a column with no role.
 		if (stage % 3 == 0) {
 			int c = 1;
 			while (top[c] != 0) {

@@ -126,14 +126,9 @@ namespace Host
 			ResultButton(odBtns, "LeaderBoardBtnObj", fm, "OnClickLeaderBoard", "Rank", 240, -150);
 			TwitterButton(odBtns, fm, 0, -220);
 
-			// Novice guide: the hint text and the place where the hand pointer goes.
+			// Novice guide: the mask over the HUD; Tools.ShowNoviceGuide adds each step's hand pointer.
 			GameObject guide = Kit.Obj("NoviceGuidePanel", uiCam);
-			GameObject guidePanel = Kit.Obj("Panel", guide);
-			Kit.Sliced(guidePanel, "NoviceGuideMask", "noviceguide_mask");
-			GameObject guideDialog = Kit.Obj("NoviceGuideDialog", guidePanel, 0, 60);
-			guideDialog.Add<Animation>();
-			Kit.Label(guideDialog, "NoviceGuideLbl");
-			Kit.Obj("HandPos", guidePanel);
+			Kit.Sliced(Kit.Obj("Panel", guide), "NoviceGuideMask", "noviceguide_mask");
 
 			// Dialogs on their own camera.
 			GameObject dlgRoot = Kit.UIRoot("UI Root Dialog", Prefabs.DialogLayer, out GameObject dlgCam, 2);
@@ -237,6 +232,7 @@ namespace Host
 			// What the scene leaves hidden (FireMan hides and shows these itself from then on).
 			foreach (GameObject go in new[] { topLeft, propBar, rightTop, cont1, cont2, achBar, passLevel, passDare, overLevel, overDare, guide, anchor, notice, share })
 				go.Hidden();
+			Behaviours.Game();
 		}
 
 		static GameObject Asset(string name) { return (GameObject)Resources.Load("fireman/" + name); }
