@@ -170,7 +170,7 @@ namespace Host
 				s.shareTextPrefix = "";
 				s.shareTextSuffix = " #FireMan#";
 				s.shareTextGameEnd = "I reached level {level} of the FireMan challenge with {score} points!";
-				s.shareTextPassLevelMode = "I cleared stage {level} of FireMan with {score} points!";
+				s.shareTextPassLevelMode = "Stage {biglevel}-{smalllevel}: {score} points, beating {percent}%!";
 				s.shareTextFreeCoins = "Playing FireMan: rescue the fire men from the burning tower!";
 				s.shareTextChallengeWon = "I beat my friend in the FireMan challenge: level {level}, {score} points!";
 			});
