@@ -68,6 +68,19 @@ namespace Host
 			return go;
 		}
 
+		/// <summary>The texts a share dialog fills with the result ({level}, {score}, {biglevel}, {smalllevel}, {percent}).</summary>
+		public static void ShareTexts(ScoreEndWeiBoShare s)
+		{
+			s.comma = ",";
+			s.mark_DunHao = ",";
+			s.shareTextPrefix = "";
+			s.shareTextSuffix = "#FireMan# {url}";
+			s.shareTextGameEnd = "I reached level {level} of the FireMan challenge with {score} points!";
+			s.shareTextPassLevelMode = "Stage {biglevel}-{smalllevel}: {score} points, beating {percent}%!";
+			s.shareTextFreeCoins = "Playing FireMan: rescue the fire men from the burning tower!";
+			s.shareTextChallengeWon = "I beat my friend in the FireMan challenge: level {level}, {score} points!";
+		}
+
 		/// <summary>A child by path below a parent (for filling inspector fields).</summary>
 		public static GameObject At(this GameObject parent, string path)
 		{

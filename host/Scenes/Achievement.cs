@@ -197,14 +197,7 @@ namespace Host
 			share.lblShareText.gameObject.Add<UIButtonMessage>(m => { m.target = sharePanel; m.functionName = "OnClickEditShareText"; });
 			Btn(Kit.Obj("BtnOkObj", shareDlg), "BtnOk", "OnClickShareTwitterOK", "Share");
 			Btn(Kit.Obj("BtnCancelObj", shareDlg), "BtnCancel", "OnClickCancelShareTwitter", "Cancel");
-			share.shareTextPrefix = "";
-			share.shareTextSuffix = "{url}";
-			share.shareTextFreeCoins = "I am rescuing fire men in the cube tower. Come and play!";
-			share.shareTextGameEnd = "I reached level {level} with {score} points in the challenge!";
-			share.shareTextChallengeWon = "I beat your score: level {level}, {score} points!";
-			share.shareTextPassLevelMode = "I scored {score} in world {biglevel} stage {smalllevel}, better than {percent}% of players!";
-			share.comma = ",";
-			share.mark_DunHao = ",";
+			Kit.ShareTexts(share);
 			Behaviours.Achievement();
 		}
 

@@ -165,14 +165,7 @@ namespace Host
 			{
 				s.lblShareText = shareText;
 				s.shareTwitterDialogUI = share;
-				s.comma = ",";
-				s.mark_DunHao = ",";
-				s.shareTextPrefix = "";
-				s.shareTextSuffix = " #FireMan#";
-				s.shareTextGameEnd = "I reached level {level} of the FireMan challenge with {score} points!";
-				s.shareTextPassLevelMode = "Stage {biglevel}-{smalllevel}: {score} points, beating {percent}%!";
-				s.shareTextFreeCoins = "Playing FireMan: rescue the fire men from the burning tower!";
-				s.shareTextChallengeWon = "I beat my friend in the FireMan challenge: level {level}, {score} points!";
+				Kit.ShareTexts(s);
 			});
 
 			fm.Add<FireMan>(f =>
