@@ -153,6 +153,7 @@ namespace Host
 			errorsShown = Engine.Errors.Count;
 			Transform bg = Camera.main != null ? Camera.main.transform.Find("BgSound") : null;
 			if (bg != null && bg.GetComponent<AudioSource>() != null && bg.GetComponent<AudioSource>().volume == 0) sb.Append(" sound off");
+			if (Engine.QuitRequested) sb.Append(" the game quit");
 			var texts = Labels().Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)).ToList();
 			if (texts.Count > 0) sb.Append("\n  " + string.Join(" | ", texts.Select(t => t.Replace("\n", " "))));
 			return sb.ToString();
