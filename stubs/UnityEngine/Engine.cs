@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop: scene registry and loading, frames at a fixed step,
-// the script messages, coroutines, Invoke, Instantiate copies and Destroy. The host drives it.
+// the script messages, coroutines, Instantiate copies and Destroy. The host drives it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -120,13 +120,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static Type FindType(string name)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-				foreach (Type t in SafeTypes(a)) if (t.Name == name) return t;
-			return null;
-		}
-		static Type[] SafeTypes(Assembly a) { try { return a.GetTypes(); } catch { return new Type[0]; } }
 
 		// ---- messages ----
 		internal static MethodInfo FindMethod(Type type, string name, int args)
@@ -251,7 +244,7 @@ namespace UnityEngine
 		}
 
 		// ---- frames ----
-		/// <summary>Runs one frame: callbacks, a pending level, Start, Update, Invoke, coroutines, animations, LateUpdate, destroys.</summary>
+		/// <summary>Runs one frame: callbacks, a pending level, Start, Update, coroutines, animations, LateUpdate, destroys.</summary>
 		public static void Step()
 		{
 			frameCount++;
@@ -276,12 +269,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in live) if (Alive(mb) && mb.isEnabled && mb.started) Invoke(mb, "Update", null, false);
 			foreach (MonoBehaviour mb in LiveBehaviours())
 			{
-				foreach (var inv in mb.invokes.ToList())
-				{
-					if (!Alive(mb) || inv.Value[0] > time + 1e-5f) continue;
-					if (inv.Value[1] < 0) mb.invokes.Remove(inv); else inv.Value[0] += Math.Max(inv.Value[1], FrameStep);
-					Invoke(mb, inv.Key, null, false);
-				}
 				foreach (Coroutine co in mb.coroutines.ToList())
 					if (!co.done && Alive(mb) && Ready(co)) Advance(co);
 				mb.coroutines.RemoveAll(c => c.done);

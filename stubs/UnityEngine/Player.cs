@@ -18,8 +18,6 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int width = 800, height = 480;
-		public static float dpi = 160;
-		public static bool sleepTimeout;
 	}
 
 	/// <summary>Input as the host sets it: a mouse (one touch) pressed and released between frames.</summary>
@@ -38,11 +36,7 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return held.Contains(button); }
 		public static bool GetMouseButtonDown(int button) { return downFrame.TryGetValue(button, out int f) && f == Time.frameCount; }
 		public static bool GetMouseButtonUp(int button) { return upFrame.TryGetValue(button, out int f) && f == Time.frameCount; }
-		public static int touchCount { get { return 0; } }
-		public static bool GetKeyDown(KeyCode key) { return false; }
 	}
-
-	public enum ThreadPriority { Low, BelowNormal, Normal, High }
 
 	public class AsyncOperation : YieldInstruction
 	{
@@ -50,12 +44,10 @@ namespace UnityEngine
 		const int LoadFrames = 10;
 		public bool isDone { get; internal set; }
 		public float progress { get { return isDone ? 1f : Math.Min(0.9f, frames / (float)LoadFrames); } }
-		public int priority;
-		public bool allowSceneActivation = true;
 		internal bool Tick()
 		{
 			frames++;
-			if (frames < LoadFrames || !allowSceneActivation) return false;
+			if (frames < LoadFrames) return false;
 			isDone = true;
 			return true;
 		}

@@ -63,11 +63,6 @@ namespace UnityEngine
 			Rect r = pixelRect;
 			return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z);
 		}
-		public Vector3 ViewportToScreenPoint(Vector3 v)
-		{
-			Rect r = pixelRect;
-			return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z);
-		}
 		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(ScreenToViewportPoint(s)); }
 		public Ray ScreenPointToRay(Vector3 s)
 		{
@@ -178,7 +173,6 @@ namespace UnityEngine
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { return textures.TryGetValue(propertyName, out Texture t) ? t : null; }
-		public void SetColor(string propertyName, Color c) { if (propertyName == "_Color") color = c; }
 	}
 
 	public class Renderer : Component
@@ -186,9 +180,7 @@ namespace UnityEngine
 		public bool enabled = true;
 		Material[] mats = { new Material() };
 		public Material material { get { return mats[0]; } set { mats = new[] { value }; } }
-		public Material sharedMaterial { get { return mats[0]; } set { mats = new[] { value }; } }
 		public Material[] materials { get { return mats; } set { mats = value; } }
-		public Material[] sharedMaterials { get { return mats; } set { mats = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 	public class MeshRenderer : Renderer { }
@@ -239,11 +231,10 @@ namespace UnityEngine
 	{
 		public string name;
 		public AnimationClip clip;
-		public float time, speed = 1f, weight = 1f;
+		public float time, speed = 1f;
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length == 0 ? 1 : time / length; } set { time = value * length; } }
 	}
 
 	/// <summary>Clips are blank placeholders: a played clip runs for its length (one default), then stops.</summary>
