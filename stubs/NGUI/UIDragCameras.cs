@@ -36,7 +36,7 @@ public class UIViewport : MonoBehaviour
 
 public class UIDraggableCamera : MonoBehaviour
 {
-	public enum DragEffect { None, Momentum, MomentumAndSpring }
+	public enum DragEffect { MomentumAndSpring = 2 }
 
 	public Transform rootForBounds;
 	public Vector2 scale = Vector2.one;

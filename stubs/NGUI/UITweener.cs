@@ -54,19 +54,6 @@ public abstract class UITweener : MonoBehaviour
 
 	protected abstract void OnUpdate(float factor);
 
-	public void Play(bool forward)
-	{
-		mDirection = forward ? 1f : -1f;
-		enabled = true;
-	}
-
-	public void Reset()
-	{
-		mWaited = 0f;
-		mFactor = mDirection < 0f ? 1f : 0f;
-		Sample(mFactor);
-	}
-
 	// Restarts the tween on go (adding it if missing), forwards over duration, with no receiver.
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{

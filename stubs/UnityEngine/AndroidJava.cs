@@ -14,7 +14,6 @@ namespace UnityEngine
     public static class AndroidJNI
     {
         public static int AttachCurrentThread() { return 0; }
-        public static int DetachCurrentThread() { return 0; }
     }
 
     public class AndroidJavaObject : IDisposable
@@ -30,15 +29,6 @@ namespace UnityEngine
 
         protected AndroidJavaObject() { }
 
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            m_type = ResolveClass(className);
-            args = args ?? new object[] { null };
-            var ctor = m_type.GetConstructors().FirstOrDefault(c => c.GetParameters().Length == args.Length)
-                ?? throw new AndroidJavaException("java.lang.NoSuchMethodError: <init> of " + className);
-            m_target = ctor.Invoke(ConvertArgs(ctor.GetParameters(), args));
-        }
-
         internal static AndroidJavaObject Wrap(object target)
         {
             return target == null ? null : new AndroidJavaObject { m_target = target, m_type = target.GetType() };
@@ -52,17 +42,9 @@ namespace UnityEngine
             return t;
         }
 
-        /// <summary>The C# object behind this Java object (for tests and the host).</summary>
-        public object Target { get { return m_target; } }
-
         public void Call(string methodName, params object[] args) { Invoke(m_target, methodName, args); }
         public T Call<T>(string methodName, params object[] args) { return ToResult<T>(Invoke(m_target, methodName, args)); }
-        public void CallStatic(string methodName, params object[] args) { Invoke(null, methodName, args); }
-        public T CallStatic<T>(string methodName, params object[] args) { return ToResult<T>(Invoke(null, methodName, args)); }
-        public T Get<T>(string fieldName) { return ToResult<T>(Access(m_target, fieldName, false, null)); }
-        public void Set<T>(string fieldName, T val) { Access(m_target, fieldName, true, val); }
         public T GetStatic<T>(string fieldName) { return ToResult<T>(Access(null, fieldName, false, null)); }
-        public void SetStatic<T>(string fieldName, T val) { Access(null, fieldName, true, val); }
 
         public void Dispose() { }
 
