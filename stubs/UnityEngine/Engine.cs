@@ -38,8 +38,6 @@ namespace UnityEngine
 		}
 
 		public static void RegisterScene(int index, string name, Action build) { scenes[index] = new KeyValuePair<string, Action>(name, build); }
-		public static int SceneIndex(string name) { return scenes.Where(s => s.Value.Key == name).Select(s => s.Key).DefaultIfEmpty(-1).First(); }
-		public static string SceneName(int index) { return scenes.TryGetValue(index, out var s) ? s.Key : ""; }
 
 		/// <summary>Clears every object and all time, then reads the settings anew.</summary>
 		public static void Reset()

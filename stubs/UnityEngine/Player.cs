@@ -74,14 +74,12 @@ namespace UnityEngine
 		}
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/'); } }
 		public static void LoadLevel(int index) { Engine.RequestLoad(index, null); }
-		public static void LoadLevel(string name) { Engine.RequestLoad(Engine.SceneIndex(name), null); }
 		public static AsyncOperation LoadLevelAsync(int index)
 		{
 			var op = new AsyncOperation();
 			Engine.RequestLoad(index, op);
 			return op;
 		}
-		public static AsyncOperation LoadLevelAsync(string name) { return LoadLevelAsync(Engine.SceneIndex(name)); }
 		public static void OpenURL(string url) { OpenedUrls.Add(url); }
 		public static void Quit() { Engine.QuitRequested = true; }
 	}

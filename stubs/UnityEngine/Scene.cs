@@ -14,8 +14,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public int cullingMask = -1;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public Color backgroundColor;
-		public CameraClearFlags clearFlags;
 
 		public static Camera main { get { return allCameras.FirstOrDefault(c => c.tag == "MainCamera"); } }
 		public static Camera mainCamera { get { return main; } }
@@ -73,11 +71,9 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
+		public bool enabled = true;
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		internal virtual bool Raycast(Ray ray, out float distance) { distance = 0; return false; }
 	}
@@ -113,7 +109,6 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = ~4;
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray, out hit, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
 		{
 			hit = new RaycastHit();
@@ -166,10 +161,9 @@ namespace UnityEngine
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		public Shader shader;
 		public Color color = Color.white;
-		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
+		public Vector2 mainTextureOffset;
 		public Material() { }
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; color = source.color; name = source.name; foreach (var t in source.textures) textures[t.Key] = t.Value; }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { return textures.TryGetValue(propertyName, out Texture t) ? t : null; }
@@ -181,13 +175,12 @@ namespace UnityEngine
 		Material[] mats = { new Material() };
 		public Material material { get { return mats[0]; } set { mats = new[] { value }; } }
 		public Material[] materials { get { return mats; } set { mats = value; } }
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class ParticleRenderer : Renderer { }
 	public class ParticleEmitter : Component
 	{
-		public bool enabled = true, emit = true;
+		public bool enabled = true;
 		public float minSize, maxSize, minEnergy, maxEnergy, minEmission, maxEmission;
 		public Vector3 worldVelocity, localVelocity;
 	}
@@ -199,18 +192,16 @@ namespace UnityEngine
 	public class GUIElement : Behaviour { }
 	public class GUITexture : GUIElement
 	{
-		public Texture texture;
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Rect pixelInset;
 	}
 	public class GUIText : GUIElement
 	{
 		public string text = "";
-		public Material material;
 	}
 
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum PlayMode { StopSameLayer = 0 }
 
 	public class AnimationClip : Object
 	{
@@ -274,7 +265,6 @@ namespace UnityEngine
 			}
 			return s;
 		}
-		public AnimationState this[string name] { get { return State(name); } }
 		public IEnumerator GetEnumerator() { return States.Values.ToList().GetEnumerator(); }
 		public void AddClip(AnimationClip c, string newName)
 		{
@@ -283,9 +273,7 @@ namespace UnityEngine
 		}
 
 		public bool isPlaying { get { return States.Values.Any(s => s.enabled); } }
-		public bool IsPlaying(string name) { return States.TryGetValue(name, out AnimationState s) && s.enabled; }
 		public bool Play() { return Play(null); }
-		public bool Play(PlayMode mode) { return Play(null); }
 		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
 		public bool Play(string name, PlayMode mode)
 		{
@@ -295,11 +283,8 @@ namespace UnityEngine
 			s.time = s.speed < 0 ? s.length : 0;
 			return true;
 		}
-		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fadeLength) { Play(name); }
-		public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name); }
 		public void Stop() { foreach (AnimationState s in States.Values) { s.enabled = false; s.time = 0; } }
-		public void Stop(string name) { if (States.TryGetValue(name, out AnimationState s)) { s.enabled = false; s.time = 0; } }
 
 		internal void Tick(float dt)
 		{
@@ -323,31 +308,20 @@ namespace UnityEngine
 		internal void AutoPlay() { if (playAutomatically && clip != null && enabled) Play(); }
 	}
 
-	public class AudioClip : Object
-	{
-		public float length = 1f;
-	}
+	public class AudioClip : Object { }
 
 	/// <summary>Plays nothing; records what was played, for the host's output.</summary>
 	public class AudioSource : Behaviour
 	{
 		public static readonly List<string> Played = new List<string>();
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
+		public float volume = 1f;
 		public bool loop, mute, playOnAwake = true;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; Record(clip, volume); }
-		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip c) { Record(c, volume); }
-		public void PlayOneShot(AudioClip c, float volumeScale) { Record(c, volume * volumeScale); }
 		void Record(AudioClip c, float v)
 		{
 			if (enabled && !mute && v > 0 && c != null) Played.Add(c.name);
 		}
 	}
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-	}
+	public class AudioListener : Behaviour { }
 }

@@ -14,9 +14,7 @@ namespace UnityEngine
 		readonly List<KeyValuePair<string, byte[]>> files = new List<KeyValuePair<string, byte[]>>();
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
 		public void AddField(string fieldName, string value, Encoding e) { AddField(fieldName, value); }
-		public void AddField(string fieldName, int value) { AddField(fieldName, value.ToString()); }
 		public void AddBinaryData(string fieldName, byte[] contents) { files.Add(new KeyValuePair<string, byte[]>(fieldName, contents)); }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType = null) { AddBinaryData(fieldName, contents); }
 
 		internal HttpContent Content()
 		{
@@ -35,7 +33,6 @@ namespace UnityEngine
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get; private set; }
-		public float progress { get { return isDone ? 1 : 0; } }
 		public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
 		public Texture2D texture
 		{
