@@ -201,9 +201,10 @@ namespace Host
 		/// </summary>
 		public static string Board()
 		{
-			Dictionary<int, CubeInfo> all = new CubeService().GetAllCube();
+			CubeService service = new CubeService();
+			Dictionary<int, CubeInfo> all = service.GetAllCube();
 			if (all.Count == 0 || Camera.main == null) return "no board";
-			Dictionary<int, CubeInfo> selected = new CubeService().GetSameOfColorCubeDic();
+			Dictionary<int, CubeInfo> selected = service.GetSameOfColorCubeDic();
 			int rows = CubeConst.rows, cols = CubeConst.cols;
 			var tappable = new HashSet<int>();
 			foreach (var kv in all)

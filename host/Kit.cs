@@ -36,10 +36,16 @@ namespace Host
 			var root = Obj(name);
 			root.layer = layer;
 			root.Add<UIRoot>();
-			camera = Obj("Camera", root);
-			camera.Add<Camera>(c => { c.orthographic = true; c.orthographicSize = 1; c.cullingMask = 1 << layer; c.depth = depth; c.nearClipPlane = -10; c.farClipPlane = 10; });
-			camera.Add<UICamera>(u => u.eventReceiverMask = 1 << layer);
+			camera = UICam(Obj("Camera", root), layer, depth);
 			return root;
+		}
+
+		/// <summary>Makes go an orthographic UI camera that draws and takes events on one layer.</summary>
+		public static GameObject UICam(GameObject go, int layer, float depth)
+		{
+			go.Add<Camera>(c => { c.orthographic = true; c.orthographicSize = 1; c.cullingMask = 1 << layer; c.depth = depth; c.nearClipPlane = -10; c.farClipPlane = 10; });
+			go.Add<UICamera>(u => u.eventReceiverMask = 1 << layer);
+			return go;
 		}
 
 		public static UILabel Label(GameObject parent, string name, string text = "", float x = 0, float y = 0)

@@ -21,16 +21,6 @@ public static class Tools
 	const float SHARE_BLOCK_TIME = 60f;
 	static float s_sharedTime = -1f;
 
-	static Tools() {
-		Engine.OnReset += Reset;
-	}
-
-	static void Reset() {
-		roleFallingCountList.Clear();
-		destroyList.Clear();
-		s_sharedTime = -1f;
-	}
-
 	#region board
 	// 1-based row and column of a cell, as CubeService.InitLevelModeOfGame numbers them.
 	public static int GetRow(int name) {
@@ -281,6 +271,11 @@ public static class Tools
 
 	// Opens small level smallLevel of world bigLevel in that world's record (made if missing).
 	public static bool UnLockLevelModeSmallLevel(int bigLevel, int smallLevel) {
+		return UnLockLevelModeSmallLevels(bigLevel, smallLevel, smallLevel);
+	}
+
+	// Opens small levels first..last of world bigLevel with one read and one save of its record.
+	static bool UnLockLevelModeSmallLevels(int bigLevel, int first, int last) {
 		XmlManager xml = new XmlManager();
 		BigLevel bl = xml.ReadBigLevelModeDB(bigLevel);
 		if (bl == null) {
@@ -288,8 +283,10 @@ public static class Tools
 			bl.bigLevel = bigLevel;
 		}
 		SmallLevel[] slots = { bl.firstLevel, bl.secondLevel, bl.thirdLevel, bl.fourthLevel, bl.fivethLevel, bl.sixthLevel };
-		if (smallLevel >= 1 && smallLevel <= 6 && slots[smallLevel - 1].smallLevel <= 0) {
-			slots[smallLevel - 1].smallLevel = smallLevel;
+		for (int smallLevel = Math.Max(first, 1); smallLevel <= Math.Min(last, 6); smallLevel++) {
+			if (slots[smallLevel - 1].smallLevel <= 0) {
+				slots[smallLevel - 1].smallLevel = smallLevel;
+			}
 		}
 		if (bigLevel == CubeConst.BigLevel) {
 			CubeDB.bigLevelDBObj = bl;
@@ -364,9 +361,7 @@ public static class Tools
 		PluginInterface.WriteSDCardFile(key, "1");
 		for (int world = 1; world <= 6; world++) {
 			if (payType == CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE || payType == world + 2) {
-				for (int stage = 1; stage <= 6; stage++) {
-					UnLockLevelModeSmallLevel(world, stage);
-				}
+				UnLockLevelModeSmallLevels(world, 1, 6);
 			}
 		}
 	}

@@ -67,7 +67,7 @@ namespace Host
 			// Achievement bar: "ChengJiu" plays chengjiu_logo<bgId> with the achievement's name.
 			GameObject achBar = Kit.Obj("AchievementBar", uiCam, 0, 120);
 			GameObject cj = Kit.Obj("ChengJiu", achBar);
-			Prefabs_Clips(cj.Add<Animation>(), "chengjiu_logo1", "chengjiu_logo2", "chengjiu_logo3");
+			Prefabs.Clips(cj.Add<Animation>(), "chengjiu_logo1", "chengjiu_logo2", "chengjiu_logo3");
 			GameObject cjg = Kit.Obj("ChengJIu_G", cj);
 			Kit.Label(cjg, "Label");
 			Kit.Sprite(cjg, "AchievementSprite", "achievementLogo1", -80, 2);
@@ -232,11 +232,6 @@ namespace Host
 		static AudioClip Clip(string name) { return new AudioClip { name = name }; }
 		static Texture Tex(string name) { return new Texture { name = name }; }
 
-		static void Prefabs_Clips(Animation a, params string[] names)
-		{
-			foreach (string n in names) if (!a.clipNames.Contains(n)) a.clipNames.Add(n);
-		}
-
 		/// <summary>A prop button of the status bar: its background sprite and count label.</summary>
 		static GameObject PropButton(GameObject bar, string name, GameObject target, string function, float y, string sprite, out GameObject bg, out UILabel count)
 		{
@@ -251,8 +246,8 @@ namespace Host
 		{
 			GameObject b = Kit.Button(parent, name, target, function, x, y, 140, 60);
 			Animation a = b.Add<Animation>();
-			a.AddClip(new AnimationClip { name = "button", length = 0.2f }, "button");
 			a.clip = new AnimationClip { name = "button", length = 0.2f };
+			a.AddClip(a.clip, "button");
 			Kit.Label(b, "Label", text);
 			return b;
 		}

@@ -127,7 +127,7 @@ namespace Host
 			return go;
 		}
 
-		static void Clips(Animation a, params string[] names)
+		internal static void Clips(Animation a, params string[] names)
 		{
 			foreach (string n in names) if (!a.clipNames.Contains(n)) a.clipNames.Add(n);
 		}

@@ -65,9 +65,7 @@ namespace Host
 		{
 			GameObject root = Kit.Obj(name);
 			root.layer = MainMenuScene.FriendsLayer;
-			root.Add<Camera>(c => { c.orthographic = true; c.orthographicSize = 1; c.cullingMask = 1 << MainMenuScene.FriendsLayer; c.depth = 3; c.nearClipPlane = -10; c.farClipPlane = 10; });
-			root.Add<UICamera>(u => u.eventReceiverMask = 1 << MainMenuScene.FriendsLayer);
-			return root;
+			return Kit.UICam(root, MainMenuScene.FriendsLayer, 3);
 		}
 
 		/// <summary>The bottom-left back button: LDAnchor/Panel/BackBtnObj/backBtn.</summary>

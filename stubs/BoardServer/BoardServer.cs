@@ -31,8 +31,7 @@ namespace BoardServerStandIn
 		class Row { public int High, E0, E1, E2, E3; }
 
 		// what it keeps
-		readonly Dictionary<long, string> clients = new Dictionary<long, string>();     // cid -> device key
-		readonly Dictionary<string, long> clientOfKey = new Dictionary<string, long>();
+		readonly Dictionary<string, long> clientOfKey = new Dictionary<string, long>(); // device key -> cid
 		long nextCid = 100001;
 		readonly Dictionary<long, string> names = new Dictionary<long, string>();       // weiboid -> name (players of the data file, recorded users)
 		readonly Dictionary<long, string> tokens = new Dictionary<long, string>();      // signed-in users: weiboid -> Weibo token
@@ -103,7 +102,12 @@ namespace BoardServerStandIn
 						}
 				if (root.TryGetProperty("codes", out e))
 					foreach (JsonProperty c in e.EnumerateObject())
-						codes[c.Name.Trim().ToLowerInvariant()] = new[] { c.Value.GetProperty("type").GetInt32(), c.Value.GetProperty("filed").GetInt32() };
+					{
+						int type = c.Value.GetProperty("type").GetInt32();
+						// an all-game unlock is a purchase: the stand-in hands none out, whatever its data file says
+						if (type == CubeConst.GOODS_TYPE_REDEEM_ALLGAME) continue;
+						codes[c.Name.Trim().ToLowerInvariant()] = new[] { type, c.Value.GetProperty("filed").GetInt32() };
+					}
 			}
 		}
 
@@ -172,7 +176,7 @@ namespace BoardServerStandIn
 						if (badApp || key == "") { w.writeInt(3); w.writeLong(-1); break; }
 						if (cid <= 0 && clientOfKey.ContainsKey(key)) cid = clientOfKey[key];   // the same device again
 						cid = Client(cid);
-						clients[cid] = key; clientOfKey[key] = cid;
+						clientOfKey[key] = cid;
 						w.writeInt(0); w.writeLong(cid);
 						break;
 					}
@@ -185,7 +189,7 @@ namespace BoardServerStandIn
 						cid = Client(cid);
 						st = boundClient.TryGetValue(uid, out bound) && bound == cid ? 1 : 0;
 						boundClient[uid] = cid; tokens[uid] = token;
-						if (!names.ContainsKey(uid)) names[uid] = uid.ToString() == weiboUserId ? weiboUserName : "weibo_" + uid;
+						Know(uid);
 						w.writeInt(st); w.writeLong(cid); w.writeLong(uid); w.writeString(names[uid]); w.writeString(Picture(uid));
 						WriteScores(w, RowOf(0, uid, false));
 						break;
@@ -196,9 +200,7 @@ namespace BoardServerStandIn
 						if (size <= 0) size = 5;
 						st = badApp || (board != 0 && board != 1) ? 3 : board == 1 || uid > 0 ? Auth(uid, token) : 0;
 						if (st != 0) { w.writeInt(st); break; }
-						Dictionary<long, Row> g;
-						scores.TryGetValue(group, out g);
-						var rows = (g ?? new Dictionary<long, Row>()).Where(r => board == 0 || r.Key == uid || FriendSet(uid).Contains(r.Key))
+						var rows = Group(group).Where(r => board == 0 || r.Key == uid || FriendSet(uid).Contains(r.Key))
 							.OrderByDescending(r => r.Value.High).ThenByDescending(r => r.Value.E0).ThenBy(r => r.Key).ToList();
 						int pages = Math.Max(1, (rows.Count + size - 1) / size);
 						if (page <= 0) { int at = rows.FindIndex(r => r.Key == uid); page = at < 0 ? 1 : at / size + 1; }   // first view: the player's own page
@@ -234,9 +236,7 @@ namespace BoardServerStandIn
 					{
 						if (badApp) { w.writeInt(3); break; }
 						int high = (int)L(f, "highscore");
-						Dictionary<long, Row> g;
-						scores.TryGetValue(group, out g);
-						var others = (g ?? new Dictionary<long, Row>()).Where(r => r.Key != uid).Select(r => r.Value.High).ToList();
+						var others = Group(group).Where(r => r.Key != uid).Select(r => r.Value.High).ToList();
 						w.writeInt(0); w.writeInt(group); w.writeInt(others.Count == 0 ? 100 : others.Count(x => x < high) * 100 / others.Count);
 						break;
 					}
@@ -275,17 +275,28 @@ namespace BoardServerStandIn
 			string known;
 			if (tokens.TryGetValue(uid, out known)) return known == token ? 0 : 4;
 			tokens[uid] = token;
-			if (!names.ContainsKey(uid)) names[uid] = uid.ToString() == weiboUserId ? weiboUserName : "weibo_" + uid;
+			Know(uid);
 			return 0;
+		}
+
+		/// <summary>Gives a signed-in user first seen here a name: the configured one for WEIBO_USER_ID, else NameOf's.</summary>
+		void Know(long uid)
+		{
+			if (!names.ContainsKey(uid)) names[uid] = uid.ToString() == weiboUserId ? weiboUserName : NameOf(uid);
 		}
 
 		/// <summary>A client id: a positive one is kept (also one given before this server started), else a new one.</summary>
 		long Client(long cid)
 		{
 			if (cid <= 0) cid = nextCid++;
-			if (!clients.ContainsKey(cid)) clients[cid] = "";
 			nextCid = Math.Max(nextCid, cid + 1);
 			return cid;
+		}
+
+		IEnumerable<KeyValuePair<long, Row>> Group(int group)
+		{
+			Dictionary<long, Row> g;
+			return scores.TryGetValue(group, out g) ? g : Enumerable.Empty<KeyValuePair<long, Row>>();
 		}
 
 		Row RowOf(int group, long id, bool create)

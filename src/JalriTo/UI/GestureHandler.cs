@@ -23,10 +23,6 @@ namespace JalriTo.UI
 		static Dictionary<object, Entry> s_handles = new Dictionary<object, Entry>();
 		static GestureHandler s_instance;
 
-		static GestureHandler() {
-			Engine.OnReset += Reset;
-		}
-
 		bool m_down, m_moved, m_long;
 		float m_startX, m_startY, m_dragX, m_dragY, m_lastX, m_lastY, m_lastTime, m_startTime, m_sampleX, m_sampleY, m_sampleTime;
 
@@ -40,12 +36,6 @@ namespace JalriTo.UI
 
 		public static void ReleaseHandle(object key) {
 			s_handles.Remove(key);
-		}
-
-		/// <summary>Forgets every handle (between runs of the engine).</summary>
-		public static void Reset() {
-			s_handles.Clear();
-			s_instance = null;
 		}
 
 		void Awake() {

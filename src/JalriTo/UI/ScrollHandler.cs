@@ -17,10 +17,6 @@ namespace JalriTo.UI
 
 		static Dictionary<object, Scroll> s_scrolls = new Dictionary<object, Scroll>();
 
-		static ScrollHandler() {
-			Engine.OnReset += Reset;
-		}
-
 		public static void HandleScroll(object key, Transform target, Bounds screenArea, float limitA, float limitB, float viewSize, ScrollType type, bool pageMode, bool vertical) {
 			Scroll s;
 			if (!s_scrolls.TryGetValue(key, out s) || s.target != target) {
@@ -41,11 +37,6 @@ namespace JalriTo.UI
 		public static void ReleaseHandle(object key) {
 			s_scrolls.Remove(key);
 			GestureHandler.ReleaseHandle(key);
-		}
-
-		/// <summary>Forgets every scroll (between runs of the engine).</summary>
-		public static void Reset() {
-			s_scrolls.Clear();
 		}
 
 		static void _onGesture(Scroll s, GestureType type, GestureStatus status) {

@@ -10,7 +10,7 @@ namespace JalriTo.Utils
 	/// </summary>
 	public class Util
 	{
-		static long s_last = 0, s_lastClock = 0;
+		static long s_last = 0;
 
 		/// <summary>
 		/// Milliseconds on the engine's clock. Also used as a request id, so two calls never give
@@ -18,8 +18,6 @@ namespace JalriTo.Utils
 		/// </summary>
 		public static long currentTimeMillis() {
 			long t = (long)(Time.realtimeSinceStartup * 1000.0);
-			if (t < s_lastClock) s_last = 0; // the engine's clock was restarted
-			s_lastClock = t;
 			if (t <= s_last) t = s_last + 1;
 			return s_last = t;
 		}
