@@ -92,7 +92,7 @@ namespace Host
 				case "board": return Board();
 				case "scene": return Describe();
 				case "quit": Stop(); Engine.QuitRequested = true; return "bye";
-				default: return "unknown command: " + cmd + " (wait S, click PATH, tap X Y, tapcube ID, drag X1 Y1 X2 Y2, back, type TEXT, pause [off], show, tree [PATH], board, scene, quit)";
+				default: return "unknown command: " + cmd + " (wait S, click PATH, tap X Y, tapcube ID, drag X1 Y1 X2 Y2, back, type TEXT, pause [off], show, tree [PATH] (active objects with their local position and scale), board, scene, quit)";
 			}
 		}
 
@@ -189,7 +189,8 @@ namespace Host
 		static void TreeOf(GameObject go, int depth, StringBuilder sb)
 		{
 			if (!go.active) return;
-			sb.Append(new string(' ', depth * 2) + go.name + " [" + string.Join(",", go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name)) + "]\n");
+			sb.Append(new string(' ', depth * 2) + go.name + " [" + string.Join(",", go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name)) + "]"
+				+ " at " + go.transform.localPosition + " scale " + go.transform.localScale + "\n");
 			foreach (Transform c in go.transform) TreeOf(c.gameObject, depth + 1, sb);
 		}
 
