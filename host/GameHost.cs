@@ -23,6 +23,7 @@ namespace Host
 			Engine.RegisterScene(2, "FireMan_Night", () => GameScene.Build(true));
 			Engine.RegisterScene(3, "A_S_L", AchievementScene.Build);
 			Engine.RegisterScene(4, "Loading", LoadingScene.Build);
+			Engine.RegisterScene(5, "UIKit", UIKitScene.Build);
 		}
 
 		/// <summary>Starts the game as the player does: scene 0, then the first second of frames.</summary>
@@ -91,8 +92,9 @@ namespace Host
 				case "tree": return Tree(rest);
 				case "board": return Board();
 				case "scene": return Describe();
+				case "kit": Engine.LoadScene(5); Engine.Run(Settle); return Describe();
 				case "quit": Stop(); Engine.QuitRequested = true; return "bye";
-				default: return "unknown command: " + cmd + " (wait S, click PATH, tap X Y, tapcube ID, drag X1 Y1 X2 Y2, back, type TEXT, pause [off], show, tree [PATH] (active objects with their local position and scale), board, scene, quit)";
+				default: return "unknown command: " + cmd + " (wait S, click PATH, tap X Y, tapcube ID, drag X1 Y1 X2 Y2, back, type TEXT, pause [off], show, tree [PATH] (active objects with their local position and scale), board, scene, kit (the UI kit example scene), quit)";
 			}
 		}
 
