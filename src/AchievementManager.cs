@@ -269,7 +269,7 @@ public class AchievementManager : MonoBehaviour
 			// An unrecognized BuyPropID charges nothing and changes no label.
 			if (propIsrecognized) {
 				int propPriceBPT = GetPropPriceByPropType(BuyPropID);
-				// Charges GetPropPriceByPropType for one unit, e.g. 350 coins for PROP_ID_JUMP.
+				// Charges GetPropPriceByPropType for one unit, e.g. 350 coins for PROP_STAR_NINE.
 				// The label is then bumped by one and the coin label redrawn.
 				Tools.BuyPropAddCount(BuyPropID, 1, propPriceBPT);
 				AddPropCountShowUI(propType);
@@ -301,11 +301,11 @@ public class AchievementManager : MonoBehaviour
 		case 14:
 			return;
 		case 15:
-			ShowPayDialog(CubeConst.LEVEL_MODE_SHOP, CubeConst.CHANNEL_ID_FLAG,
+			ShowPayDialog(CubeConst.GAME_MODE_SHOP, CubeConst.CHANNEL_ID_FLAG,
 			              CubeConst.PAY_TYPE_BUY_COINS_2K2, 0, null); // 2200 coins
 			return;
 		case 16:
-			ShowPayDialog(CubeConst.LEVEL_MODE_SHOP, CubeConst.CHANNEL_ID_FLAG,
+			ShowPayDialog(CubeConst.GAME_MODE_SHOP, CubeConst.CHANNEL_ID_FLAG,
 			              CubeConst.PAY_TYPE_BUY_COINS_1K, 0, null); // 1000 coins
 			return;
 		}
@@ -334,7 +334,7 @@ public class AchievementManager : MonoBehaviour
 				break;
 			}
 			Tools.AddCoins(coins);
-			string logstr = Tools.getPayLog(CubeConst.LEVEL_MODE_SHOP, channelIdIndex, payChannel, payType, true);
+			string logstr = Tools.getPayLog(CubeConst.GAME_MODE_SHOP, channelIdIndex, payChannel, payType, true);
 			JalriTo.Board.WeiboBoard.RecordsUserAction(logstr);
 			InitCoins();
 			CloseDialog();
@@ -1786,7 +1786,7 @@ public class AchievementManager : MonoBehaviour
 			// offer unlocking the dare mode first if it is still locked
 			int unlockDareMode = PluginInterface.ReadSDCardIntValue("unlock_dare_mode", 0);
 			if (unlockDareMode == 0) {
-				ShowPayDialog(CubeConst.LEVEL_MODE_SHOP, CubeConst.CHANNEL_ID_FLAG,
+				ShowPayDialog(CubeConst.GAME_MODE_SHOP, CubeConst.CHANNEL_ID_FLAG,
 				              CubeConst.PAY_TYPE_UNLOCK_DARE_MODE, 0, null);
 			} else {
 				string notice = PluginInterface.GetString("buy_coins_notice");
@@ -1841,7 +1841,7 @@ public class AchievementManager : MonoBehaviour
 		// offer unlocking the dare mode first if it is still locked
 		int unlockDareMode = PluginInterface.ReadSDCardIntValue("unlock_dare_mode", 0);
 		if (unlockDareMode == 0) {
-			ShowPayDialog(CubeConst.LEVEL_MODE_SHOP, CubeConst.CHANNEL_ID_FLAG,
+			ShowPayDialog(CubeConst.GAME_MODE_SHOP, CubeConst.CHANNEL_ID_FLAG,
 			              CubeConst.PAY_TYPE_UNLOCK_DARE_MODE, 0, null);
 			return;
 		}
@@ -1858,7 +1858,7 @@ public class AchievementManager : MonoBehaviour
 			propPriceType = CubeConst.PAY_TYPE_BUY_COINS_3K5;
 			break;
 		}
-		ShowPayDialog(CubeConst.LEVEL_MODE_SHOP, CubeConst.CHANNEL_ID_FLAG,
+		ShowPayDialog(CubeConst.GAME_MODE_SHOP, CubeConst.CHANNEL_ID_FLAG,
 		              propPriceType, 0, null);
 	}
 	

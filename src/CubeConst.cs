@@ -428,31 +428,69 @@ public class CubeConst {
     public const int PAY_TYPE_UNLOCK_LEVEL_MODE            = 9;
     public const int PAY_TYPE_UNLOCK_DARE_MODE             = 10;
 
-	//----- FireMan dialog ids (ShowDialog cases; 0 = none open). 1..16 follow the "lblN" text labels.
-	public const int RESTART_NOTICE = 1, OVER_NOTICE = 2, RELIVE_NOTICE = 4, GO_MAIN_MENU_NORMAL_GAME = 5, GO_MAIN_MENU = 6;
-	public const int GO_MAIN_MENU_CHALLENGE_MODE_PASS_LEVEL_ALERT_NOTICE = 7, TWITTER_NOTICE = 8, TWITTER_NOTICE_3 = 9;
-	public const int LAUNCH_NOTICE_UNICOM = 10, LAUNCH_NOTICE_TELECOM = 11, LAUNCH_FAIL_NOTICE = 12;
-	public const int PAY_NCOUNT_50 = 13, PAY_NCOUNT_100 = 14, PAY_COINS_60 = 15, PAY_COINS_200 = 16;
-	public const int BUY_PROP_NOTICE_BOMB_1 = 17, BUY_PROP_NOTICE_BOMB_9 = 18, BUY_PROP_NOTICE_BOMB_LAYER = 19, BUY_PROP_NOTICE_BOMB_COLUMN = 20, BUY_PROP_NOTICE_BOMB_RELIVE = 21;
-	public const int BUY_COINS_NOTICE = 22, BUY_FAIL_NOTICE = 23, CHALLENGE_MODE_NO_AUTO_SHARE = 24;
-	public const int STAR_COUNT_REACH_LIMIT_1 = 25, STAR_COUNT_REACH_LIMIT_2 = 26, STAR_COUNT_REACH_LIMIT_3 = 27, STAR_COUNT_REACH_LIMIT_4 = 28, STAR_COUNT_REACH_LIMIT_5 = 29, STAR_COUNT_REACH_LIMIT_6 = 30;
-	public const int STAR_NOT_REACH_LIMIT = 31, BUY_FAIL_NOTICE_RELIVE = 32;
-	// Dialog modes: as AchievementManager/LevelManager, 1 = OK and Cancel, 2 = Confirm only.
-	public const int DIALOG_MODE_TWO_BUTTON = 1, DIALOG_MODE_ONE_BUTTON = 2;
-	// What follows a challenge-mode payment (goNextType); 1 and 3 are literals in FireMan, the prop buttons pass 5.
-	public const int challengeMode_Level_Pay_Three_Fail = 2, breakReliveProp = 4, breakColumn = 5;
+    //----- FireMan dialog ids (ShowDialog cases; 0 = none open). 1..16 follow the "lblN" text labels.
+    public const int RESTART_NOTICE                        = 1;
+    public const int OVER_NOTICE                           = 2;
+    public const int RELIVE_NOTICE                         = 4;
+    public const int GO_MAIN_MENU_NORMAL_GAME              = 5;
+    public const int GO_MAIN_MENU                          = 6;
+    public const int GO_MAIN_MENU_CHALLENGE_MODE_PASS_LEVEL_ALERT_NOTICE = 7;
+    public const int TWITTER_NOTICE                        = 8;
+    public const int TWITTER_NOTICE_3                      = 9;
+    public const int LAUNCH_NOTICE_UNICOM                  = 10;
+    public const int LAUNCH_NOTICE_TELECOM                 = 11;
+    public const int LAUNCH_FAIL_NOTICE                    = 12;
+    public const int PAY_NCOUNT_50                         = 13;
+    public const int PAY_NCOUNT_100                        = 14;
+    public const int PAY_COINS_60                          = 15;
+    public const int PAY_COINS_200                         = 16;
+    public const int BUY_PROP_NOTICE_BOMB_1                = 17;
+    public const int BUY_PROP_NOTICE_BOMB_9                = 18;
+    public const int BUY_PROP_NOTICE_BOMB_LAYER            = 19;
+    public const int BUY_PROP_NOTICE_BOMB_COLUMN           = 20;
+    public const int BUY_PROP_NOTICE_BOMB_RELIVE           = 21;
+    public const int BUY_COINS_NOTICE                      = 22;
+    public const int BUY_FAIL_NOTICE                       = 23;
+    public const int CHALLENGE_MODE_NO_AUTO_SHARE          = 24;
+    public const int STAR_COUNT_REACH_LIMIT_1              = 25;
+    public const int STAR_COUNT_REACH_LIMIT_2              = 26;
+    public const int STAR_COUNT_REACH_LIMIT_3              = 27;
+    public const int STAR_COUNT_REACH_LIMIT_4              = 28;
+    public const int STAR_COUNT_REACH_LIMIT_5              = 29;
+    public const int STAR_COUNT_REACH_LIMIT_6              = 30;
+    public const int STAR_NOT_REACH_LIMIT                  = 31;
+    public const int BUY_FAIL_NOTICE_RELIVE                = 32;
+    // Dialog modes: as AchievementManager/LevelManager, 1 = OK and Cancel, 2 = Confirm only.
+    public const int DIALOG_MODE_TWO_BUTTON                = 1;
+    public const int DIALOG_MODE_ONE_BUTTON                = 2;
+    // What follows a challenge-mode payment (goNextType); 1 and 3 are literals in FireMan, the prop buttons pass 5.
+    public const int challengeMode_Level_Pay_Three_Fail    = 2;
+    public const int breakReliveProp                       = 4;
+    public const int breakColumn                           = 5;
 
-	//----- Novice guide steps (in play order; 8 is the shop's buy-prop guide) and their sub-steps
-	public const int NoviceGuide_First_Click = 1, NoviceGuide_RoleDown = 2, NoviceGuide_Dianji = 3, NoviceGuide_UpDown = 4;
-	public const int NoviceGuide_LeftRight = 5, NoviceGuide_PassLevel = 6, NoviceGuide_UseProp = 7, NOVIVE_BUYPROP_UI = 8;
-	public const int NoviceGuide_First_Click_First = 1, NoviceGuide_RoleDown_SECOND = 2, NoviceGuide_UseProp_USE_PROP = 1;
-	public const int NoviceGuide_Dianji_PAUSE = 1, NoviceGuide_Dianji_CONTINUE_GAME = 2;
+    //----- Novice guide steps (in play order; 8 is the shop's buy-prop guide) and their sub-steps
+    public const int NoviceGuide_First_Click               = 1;
+    public const int NoviceGuide_RoleDown                  = 2;
+    public const int NoviceGuide_Dianji                    = 3;
+    public const int NoviceGuide_UpDown                    = 4;
+    public const int NoviceGuide_LeftRight                 = 5;
+    public const int NoviceGuide_PassLevel                 = 6;
+    public const int NoviceGuide_UseProp                   = 7;
+    public const int NOVIVE_BUYPROP_UI                     = 8;
+    public const int NoviceGuide_First_Click_First         = 1;
+    public const int NoviceGuide_RoleDown_SECOND           = 2;
+    public const int NoviceGuide_UseProp_USE_PROP          = 1;
+    public const int NoviceGuide_Dianji_PAUSE              = 1;
+    public const int NoviceGuide_Dianji_CONTINUE_GAME      = 2;
 
-	//----- Achievements, shop and leaderboards screen (AchievementManager)
-	public const int LEADERBOARD_LOCAL = 1, LEADERBOARD_FREINDS = 2, LEADERBOARD_ALL = 3;
-	public const int ACHIEVEMENT_TYPE_COPPER = 3; // bgId: 1 gold, 2 silver, 3 copper
-	public const int LEVEL_MODE_SHOP = 4; // gameMode of payments made in the shop screen
-	public const int PAY_RMB_NOTICE_OK = 1, PAY_RMB_NOTICE_ERROR = 2;
-	// Goods type of a redeem code: the board server's "type", and the code's second character.
-	public const int GOODS_TYPE_REDEEM_ALLGAME = 1, GOODS_TYPE_REDEEM_COINS = 2;
+    //----- Achievements, shop and leaderboards screen (AchievementManager)
+    public const int LEADERBOARD_LOCAL                     = 1;
+    public const int LEADERBOARD_FREINDS                   = 2;
+    public const int LEADERBOARD_ALL                       = 3;
+    public const int ACHIEVEMENT_TYPE_COPPER               = 3; // bgId: 1 gold, 2 silver, 3 copper
+    public const int PAY_RMB_NOTICE_OK                     = 1;
+    public const int PAY_RMB_NOTICE_ERROR                  = 2;
+    // Goods type of a redeem code: the board server's "type", and the code's second character.
+    public const int GOODS_TYPE_REDEEM_ALLGAME             = 1;
+    public const int GOODS_TYPE_REDEEM_COINS               = 2;
 }
