@@ -15,24 +15,52 @@ namespace JalriTo.Net
 		MemoryStream m_buf = new MemoryStream();
 		int m_read = 0;
 
-		public void writeByte(byte b) { m_buf.WriteByte(b); }
-		public void writeBytes(byte[] data) { m_buf.Write(data, 0, data.Length); }
-		public void writeShort(short v) { _write(v, 2); }
-		public void writeInt(int v) { _write(v, 4); }
-		public void writeLong(long v) { _write(v, 8); }
+		public void writeByte(byte b) {
+			m_buf.WriteByte(b);
+		}
+
+		public void writeBytes(byte[] data) {
+			m_buf.Write(data, 0, data.Length);
+		}
+
+		public void writeShort(short v) {
+			_write(v, 2);
+		}
+
+		public void writeInt(int v) {
+			_write(v, 4);
+		}
+
+		public void writeLong(long v) {
+			_write(v, 8);
+		}
+
 		public void writeString(string s) {
 			byte[] b = Encoding.UTF8.GetBytes(s == null ? string.Empty : s);
-			if (b.Length > 0xFFFF) throw new ArgumentException("string longer than 65535 bytes");
+			if(b.Length > 0xFFFF) {
+				throw new ArgumentException("string longer than 65535 bytes");
+			}
 			_write(b.Length, 2);
 			writeBytes(b);
 		}
 
 		/// <summary>All bytes written so far.</summary>
-		public byte[] getBytesM() { return m_buf.ToArray(); }
+		public byte[] getBytesM() {
+			return m_buf.ToArray();
+		}
 
-		public short readShort() { return (short)_read(2); }
-		public int readInt() { return (int)_read(4); }
-		public long readLong() { return _read(8); }
+		public short readShort() {
+			return (short)_read(2);
+		}
+
+		public int readInt() {
+			return (int)_read(4);
+		}
+
+		public long readLong() {
+			return _read(8);
+		}
+
 		public string readString() {
 			int n = (int)(_read(2) & 0xFFFF);
 			_need(n);
@@ -42,19 +70,29 @@ namespace JalriTo.Net
 		}
 
 		void _write(long v, int n) {
-			for (int i = n - 1; i >= 0; i--) m_buf.WriteByte((byte)(v >> (i * 8)));
+			for(int i = n - 1; i >= 0; i--) {
+				m_buf.WriteByte((byte)(v >> (i * 8)));
+			}
 		}
 
 		long _read(int n) {
 			_need(n);
 			byte[] b = m_buf.GetBuffer();
 			long v = 0;
-			for (int i = 0; i < n; i++) v = (v << 8) | b[m_read++];
-			return n < 8 ? (v << (64 - n * 8)) >> (64 - n * 8) : v;
+			for(int i = 0; i < n; i++) {
+				v = (v << 8) | b[m_read++];
+			}
+			// sign-extend the shorter numbers
+			if(n < 8) {
+				v = (v << (64 - n * 8)) >> (64 - n * 8);
+			}
+			return v;
 		}
 
 		void _need(int n) {
-			if (m_read + n > m_buf.Length) throw new EndOfStreamException("JalriTo.Net.Stream: read past the end");
+			if(m_read + n > m_buf.Length) {
+				throw new EndOfStreamException("JalriTo.Net.Stream: read past the end");
+			}
 		}
 	}
 }

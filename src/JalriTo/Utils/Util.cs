@@ -18,38 +18,56 @@ namespace JalriTo.Utils
 		/// </summary>
 		public static long currentTimeMillis() {
 			long t = (long)(Time.realtimeSinceStartup * 1000.0);
-			if (t <= s_last) t = s_last + 1;
-			return s_last = t;
+			if(t <= s_last) {
+				t = s_last + 1;
+			}
+			s_last = t;
+			return t;
 		}
 
 		/// <summary>Long side over short side of the screen: 1.33 for 4:3, 1.5 for 3:2, 1.78 for 16:9.</summary>
 		public static float GetScreenRadio() {
-			float w = Screen.width, h = Screen.height;
-			if (w <= 0 || h <= 0) return 1f;
+			float w = Screen.width;
+			float h = Screen.height;
+			if(w <= 0 || h <= 0) {
+				return 1f;
+			}
 			return w > h ? w / h : h / w;
 		}
 
 		/// <summary>Android by platform; an iOS device by its screen ratio; landscape when wider than high.</summary>
 		public static TargetDeviceType GetTargetDeviceType() {
 			bool land = Screen.width > Screen.height;
-			if (Application.platform == RuntimePlatform.Android) return land ? TargetDeviceType.ANDROID_LANDSCAPE : TargetDeviceType.ANDROID;
-			if (Application.platform != RuntimePlatform.IPhonePlayer) return TargetDeviceType.UNKNOWN;
+			if(Application.platform == RuntimePlatform.Android) {
+				return land ? TargetDeviceType.ANDROID_LANDSCAPE : TargetDeviceType.ANDROID;
+			}
+			if(Application.platform != RuntimePlatform.IPhonePlayer) {
+				return TargetDeviceType.UNKNOWN;
+			}
 			float r = GetScreenRadio();
-			if (r <= 1.4f) return land ? TargetDeviceType.IPAD_LANDSCAPE : TargetDeviceType.IPAD;
-			if (r >= 1.7f) return land ? TargetDeviceType.IPHONE5_LANDSCAPE : TargetDeviceType.IPHONE5;
+			if(r <= 1.4f) {
+				return land ? TargetDeviceType.IPAD_LANDSCAPE : TargetDeviceType.IPAD;
+			}
+			if(r >= 1.7f) {
+				return land ? TargetDeviceType.IPHONE5_LANDSCAPE : TargetDeviceType.IPHONE5;
+			}
 			return land ? TargetDeviceType.IPHONE_LANDSCAPE : TargetDeviceType.IPHONE;
 		}
 
 		/// <summary>The nearest descendant named name (breadth first, not parent itself), or null.</summary>
 		public static Transform FindChild(Transform parent, string name) {
-			if (parent == null) return null;
+			if(parent == null) {
+				return null;
+			}
 			Queue<Transform> queue = new Queue<Transform>();
 			queue.Enqueue(parent);
-			while (queue.Count > 0) {
+			while(queue.Count > 0) {
 				Transform t = queue.Dequeue();
-				for (int i = 0; i < t.childCount; i++) {
+				for(int i = 0; i < t.childCount; i++) {
 					Transform c = t.GetChild(i);
-					if (c.name == name) return c;
+					if(c.name == name) {
+						return c;
+					}
 					queue.Enqueue(c);
 				}
 			}
@@ -57,11 +75,15 @@ namespace JalriTo.Utils
 		}
 
 		public static void ActiveObject(Transform t) {
-			if (t != null) t.gameObject.SetActiveRecursively(true);
+			if(t != null) {
+				t.gameObject.SetActiveRecursively(true);
+			}
 		}
 
 		public static void DeactiveObject(Transform t) {
-			if (t != null) t.gameObject.SetActiveRecursively(false);
+			if(t != null) {
+				t.gameObject.SetActiveRecursively(false);
+			}
 		}
 	}
 }
