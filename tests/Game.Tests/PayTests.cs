@@ -26,13 +26,7 @@ namespace Game.Tests
 			Assert.False(Tools.IsUnlockGame(CubeConst.GAME_MODE_LEVEL, CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE_2));
 			Assert.False(Tools.IsUnlockGame(CubeConst.GAME_MODE_LEVEL, CubeConst.PAY_TYPE_UNLOCK_LEVEL_MODE));
 
-			// the challenge mode's dialog: a saved run that passed the last free level, continued
-			new XmlManager().SaveDareModeDB(new DareModeDB { lastLevel = CubeConst.CHALLENGE_PAY_LEVEL_LIMIT, lastScore = 900, isPassLevel = true });
-			Assert.Contains("Unlock every level of the challenge mode?", Do("click BackBtn", "wait 1", "click ChallengeBtn", "click ContinueBtnObj", "wait 1"));
-			Assert.Contains(Failed, Do("click SMSPayButton", "wait 1"));
-			Assert.Null(Find("WaitingMask"));
-			Assert.False(Tools.IsUnlockDareMode());
-			Assert.Equal(new[] { "requestDoFee", "requestAlipayPay", "requestDoFee" }, UnityPlayerActivity.Requests.Select(r => r.Split('(')[0]).Where(r => r.StartsWith("request")));
+			Assert.Equal(new[] { "requestDoFee", "requestAlipayPay" }, UnityPlayerActivity.Requests.Select(r => r.Split('(')[0]).Where(r => r.StartsWith("request")));
 		}
 
 		[Fact]

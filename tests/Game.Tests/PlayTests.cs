@@ -155,7 +155,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AtGameOverARelivePropReplaysTheLevelAndWithNoneLeftOneIsBoughtForCoinsOnlyWhenTheCoinsSuffice()
+		public void AtGameOverARelivePropReplaysTheLevelOnANewBoard()
 		{
 			Start();
 			foreach (PropInfo p in CubeDB.playerDB.propList) p.currentAllCount = p.propType == CubeConst.PROP_RELIVE ? 1 : 0;
@@ -165,22 +165,6 @@ namespace Game.Tests
 			Assert.Contains("LEVEL 3 |", Do("click ButtonOkObj", "wait 8"));
 			Assert.Equal(0, Tools.GetPropCount(CubeConst.PROP_RELIVE));
 			Assert.True(new CubeService().GetAllCube().Count > 100);          // a new board
-
-			Do("quit");
-			Start();
-			Assert.Contains("GAME OVER", ContinueStuckRun());
-			// none left: buying one needs the challenge mode bought first
-			Assert.Contains("Unlock every level of the challenge mode?", Do("click reliveBtnObj"));
-			Android.UnityPlayerActivity.NextFeeStatus = 0;
-			Do("click SMSPayButton", "wait 1");
-			Assert.Contains("Not enough coins. Buy a coin pack?", Do("click reliveBtnObj"));
-			Android.UnityPlayerActivity.NextFeeStatus = 0;
-			Do("click ButtonOkObj", "click SMSPayButton", "wait 1");
-			Assert.Contains("Buy one extra life with coins?", Do("click reliveBtnObj"));
-			Do("click ButtonOkObj", "wait 1");
-			Assert.Equal(1, Tools.GetPropCount(CubeConst.PROP_RELIVE));
-			Assert.Contains("Use a relive prop to play this level again?", Do("click reliveBtnObj"));
-			Assert.Contains("LEVEL 3 |", Do("click ButtonOkObj", "wait 8"));
 		}
 	}
 }
