@@ -34,6 +34,7 @@ namespace Host
 			if (Engine.Setting("BOARD_SERVER", "1") == "1")
 				BoardServerStandIn.BoardServer.Start(int.Parse(Engine.Setting("BOARD_PORT", "18080")), Engine.Setting("BOARD_DATA", BoardServerStandIn.BoardServer.DefaultDataFile));
 			Statics.Restore();
+			JalriTo.Database.Variables.WEIBO_BOARD_HOST = "http://127.0.0.1:" + Engine.Setting("BOARD_PORT", "18080");
 			errorsShown = 0;
 			RegisterScenes();
 			Prefabs.Register();
