@@ -1,6 +1,6 @@
 // Stand-in for the game's leaderboard server: the /<name>.do requests of JalriTo/Board/WeiboBoard.cs
 // (form-encoded POSTs) answered in the byte format of the game's own JalriTo.Net.Stream, and the
-// avatar pictures it hands out. HTTP on 127.0.0.1 only; everything it learns is kept in memory.
+// avatar pictures it hands out. HTTP on 127.0.0.1 only; what it learns is kept in its state file (BOARD_STATE).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,17 +30,22 @@ namespace BoardServerStandIn
 
 		class Row { public int High, E0, E1, E2, E3; }
 
-		// what it keeps
-		readonly Dictionary<string, long> clientOfKey = new Dictionary<string, long>(); // device key -> cid
-		long nextCid = 100001;
-		readonly Dictionary<long, string> names = new Dictionary<long, string>();       // weiboid -> name (players of the data file, recorded users)
-		readonly Dictionary<long, string> tokens = new Dictionary<long, string>();      // signed-in users: weiboid -> Weibo token
-		readonly Dictionary<long, long> boundClient = new Dictionary<long, long>();     // weiboid -> cid it was recorded with
-		readonly Dictionary<int, Dictionary<long, Row>> scores = new Dictionary<int, Dictionary<long, Row>>();
-		readonly Dictionary<long, HashSet<long>> friends = new Dictionary<long, HashSet<long>>();
-		readonly Dictionary<string, int[]> codes = new Dictionary<string, int[]>();      // code -> { type, filed }
-		readonly HashSet<string> redeemed = new HashSet<string>();                      // "code|cid"
-		readonly string version, downloadUrl, weiboUserId, weiboUserName;
+		// what it keeps: seeded from the data file, then saved to the state file after each request and read back at the next start
+		class Kept
+		{
+			public Dictionary<string, long> clientOfKey = new Dictionary<string, long>(); // device key -> cid
+			public long nextCid = 100001;
+			public Dictionary<long, string> names = new Dictionary<long, string>();       // weiboid -> name (players of the data file, recorded users)
+			public Dictionary<long, string> tokens = new Dictionary<long, string>();      // signed-in users: weiboid -> Weibo token
+			public Dictionary<long, long> boundClient = new Dictionary<long, long>();     // weiboid -> cid it was recorded with
+			public Dictionary<int, Dictionary<long, Row>> scores = new Dictionary<int, Dictionary<long, Row>>();
+			public Dictionary<long, HashSet<long>> friends = new Dictionary<long, HashSet<long>>();
+			public Dictionary<string, int[]> codes = new Dictionary<string, int[]>();      // code -> { type, filed }
+			public HashSet<string> redeemed = new HashSet<string>();                      // "code|cid"
+		}
+		Kept kept = new Kept();
+		static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true };
+		readonly string version, downloadUrl, weiboUserId, weiboUserName, stateFile;
 		readonly int updateMode;
 
 		HttpListener listener;
@@ -74,6 +79,8 @@ namespace BoardServerStandIn
 			downloadUrl = Engine.Setting("BOARD_DOWNLOAD_URL", "http://127.0.0.1:" + port + "/download/game.apk");
 			weiboUserId = Engine.Setting("WEIBO_USER_ID", "");
 			weiboUserName = Engine.Setting("WEIBO_USER_NAME", "weibo user");
+			stateFile = Engine.Setting("BOARD_STATE", Path.Combine(Application.persistentDataPath, "board-state.json"));
+			if (File.Exists(stateFile)) { kept = JsonSerializer.Deserialize<Kept>(File.ReadAllText(stateFile), Json); return; }
 			if (!File.Exists(dataFile)) { Console.Error.WriteLine("board server: no data file " + dataFile + " (no players, friends or codes)"); return; }
 			var opts = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
 			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(dataFile), opts))
@@ -83,7 +90,7 @@ namespace BoardServerStandIn
 					foreach (JsonElement p in e.EnumerateArray())
 					{
 						long id = p.GetProperty("weiboid").GetInt64();
-						names[id] = p.GetProperty("name").GetString();
+						kept.names[id] = p.GetProperty("name").GetString();
 						JsonElement sc;
 						if (p.TryGetProperty("scores", out sc))
 							foreach (JsonProperty g in sc.EnumerateObject())
@@ -106,7 +113,7 @@ namespace BoardServerStandIn
 						int type = c.Value.GetProperty("type").GetInt32();
 						// an all-game unlock is a purchase: the stand-in hands none out, whatever its data file says
 						if (type == CubeConst.GOODS_TYPE_REDEEM_ALLGAME) continue;
-						codes[c.Name.Trim().ToLowerInvariant()] = new[] { type, c.Value.GetProperty("filed").GetInt32() };
+						kept.codes[c.Name.Trim().ToLowerInvariant()] = new[] { type, c.Value.GetProperty("filed").GetInt32() };
 					}
 			}
 		}
@@ -138,7 +145,7 @@ namespace BoardServerStandIn
 			{
 				long id;
 				lock (this)
-					if (long.TryParse(path.Substring(8, path.Length - 12), out id) && names.ContainsKey(id)) { body = Png; type = "image/png"; }
+					if (long.TryParse(path.Substring(8, path.Length - 12), out id) && kept.names.ContainsKey(id)) { body = Png; type = "image/png"; }
 			}
 			else if (method == "POST" && path.EndsWith(".do"))
 			{
@@ -152,6 +159,7 @@ namespace BoardServerStandIn
 				{
 					Requests.Add(name + " " + text);
 					body = Answer(name, form);
+					File.WriteAllText(stateFile, JsonSerializer.Serialize(kept, Json));
 				}
 			}
 			ctx.Response.StatusCode = body == null ? 404 : 200;
@@ -174,9 +182,9 @@ namespace BoardServerStandIn
 					{
 						string key = S(f, "unikey");
 						if (badApp || key == "") { w.writeInt(3); w.writeLong(-1); break; }
-						if (cid <= 0 && clientOfKey.ContainsKey(key)) cid = clientOfKey[key];   // the same device again
+						if (cid <= 0 && kept.clientOfKey.ContainsKey(key)) cid = kept.clientOfKey[key];   // the same device again
 						cid = Client(cid);
-						clientOfKey[key] = cid;
+						kept.clientOfKey[key] = cid;
 						w.writeInt(0); w.writeLong(cid);
 						break;
 					}
@@ -185,12 +193,12 @@ namespace BoardServerStandIn
 						st = badApp ? 3 : uid <= 0 ? 2 : token == "" ? 4 : 0;
 						if (st != 0) { w.writeInt(st); break; }
 						long bound;
-						if (cid <= 0 && boundClient.TryGetValue(uid, out bound)) cid = bound;
+						if (cid <= 0 && kept.boundClient.TryGetValue(uid, out bound)) cid = bound;
 						cid = Client(cid);
-						st = boundClient.TryGetValue(uid, out bound) && bound == cid ? 1 : 0;
-						boundClient[uid] = cid; tokens[uid] = token;
+						st = kept.boundClient.TryGetValue(uid, out bound) && bound == cid ? 1 : 0;
+						kept.boundClient[uid] = cid; kept.tokens[uid] = token;
 						Know(uid);
-						w.writeInt(st); w.writeLong(cid); w.writeLong(uid); w.writeString(names[uid]); w.writeString(Picture(uid));
+						w.writeInt(st); w.writeLong(cid); w.writeLong(uid); w.writeString(kept.names[uid]); w.writeString(Picture(uid));
 						WriteScores(w, RowOf(0, uid, false));
 						break;
 					}
@@ -255,10 +263,10 @@ namespace BoardServerStandIn
 					{
 						string code = S(f, "redeemCode").Trim().ToLowerInvariant();
 						int[] goods;
-						if (S(f, "gameid") != "3" || !codes.TryGetValue(code, out goods)) st = 1;
+						if (S(f, "gameid") != "3" || !kept.codes.TryGetValue(code, out goods)) st = 1;
 						else if (cid <= 0) st = -1;
-						else st = redeemed.Add(code + "|" + cid) ? 0 : 1;
-						w.writeInt(st); w.writeInt(st == 0 ? codes[code][0] : 0); w.writeInt(st == 0 ? codes[code][1] : 0);
+						else st = kept.redeemed.Add(code + "|" + cid) ? 0 : 1;
+						w.writeInt(st); w.writeInt(st == 0 ? kept.codes[code][0] : 0); w.writeInt(st == 0 ? kept.codes[code][1] : 0);
 						break;
 					}
 				default: return null;
@@ -273,8 +281,8 @@ namespace BoardServerStandIn
 			if (uid <= 0) return 2;
 			if (token == "") return 4;
 			string known;
-			if (tokens.TryGetValue(uid, out known)) return known == token ? 0 : 4;
-			tokens[uid] = token;
+			if (kept.tokens.TryGetValue(uid, out known)) return known == token ? 0 : 4;
+			kept.tokens[uid] = token;
 			Know(uid);
 			return 0;
 		}
@@ -282,27 +290,27 @@ namespace BoardServerStandIn
 		/// <summary>Gives a signed-in user first seen here a name: the configured one for WEIBO_USER_ID, else NameOf's.</summary>
 		void Know(long uid)
 		{
-			if (!names.ContainsKey(uid)) names[uid] = uid.ToString() == weiboUserId ? weiboUserName : NameOf(uid);
+			if (!kept.names.ContainsKey(uid)) kept.names[uid] = uid.ToString() == weiboUserId ? weiboUserName : NameOf(uid);
 		}
 
 		/// <summary>A client id: a positive one is kept (also one given before this server started), else a new one.</summary>
 		long Client(long cid)
 		{
-			if (cid <= 0) cid = nextCid++;
-			nextCid = Math.Max(nextCid, cid + 1);
+			if (cid <= 0) cid = kept.nextCid++;
+			kept.nextCid = Math.Max(kept.nextCid, cid + 1);
 			return cid;
 		}
 
 		IEnumerable<KeyValuePair<long, Row>> Group(int group)
 		{
 			Dictionary<long, Row> g;
-			return scores.TryGetValue(group, out g) ? g : Enumerable.Empty<KeyValuePair<long, Row>>();
+			return kept.scores.TryGetValue(group, out g) ? g : Enumerable.Empty<KeyValuePair<long, Row>>();
 		}
 
 		Row RowOf(int group, long id, bool create)
 		{
 			Dictionary<long, Row> g;
-			if (!scores.TryGetValue(group, out g)) { if (!create) return new Row(); scores[group] = g = new Dictionary<long, Row>(); }
+			if (!kept.scores.TryGetValue(group, out g)) { if (!create) return new Row(); kept.scores[group] = g = new Dictionary<long, Row>(); }
 			Row r;
 			if (!g.TryGetValue(id, out r)) { r = new Row(); if (create) g[id] = r; }
 			return r;
@@ -311,11 +319,11 @@ namespace BoardServerStandIn
 		HashSet<long> FriendSet(long id)
 		{
 			HashSet<long> s;
-			if (!friends.TryGetValue(id, out s)) friends[id] = s = new HashSet<long>();
+			if (!kept.friends.TryGetValue(id, out s)) kept.friends[id] = s = new HashSet<long>();
 			return s;
 		}
 
-		string NameOf(long id) { string n; return names.TryGetValue(id, out n) ? n : "weibo_" + id; }
+		string NameOf(long id) { string n; return kept.names.TryGetValue(id, out n) ? n : "weibo_" + id; }
 		string Picture(long id) { return "http://127.0.0.1:" + Port + "/avatar/" + id + ".png"; }
 		static void WriteScores(GameStream w, Row r) { w.writeInt(r.High); w.writeInt(r.E0); w.writeInt(r.E1); w.writeInt(r.E2); w.writeInt(r.E3); }
 		static string S(Dictionary<string, string> f, string k) { string v; return f.TryGetValue(k, out v) ? v : ""; }

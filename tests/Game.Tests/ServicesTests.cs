@@ -121,6 +121,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBoardServerKeepsUsedCodesAndUploadedScoresOverARestart()
+		{
+			SignedInUser();
+			Start();
+			Do("click ShopBtn", "wait 3");
+			Assert.Contains("Code accepted", Redeem("c2coin500"));
+			Do("click ConfirmBtn", "click BtnBack", "wait 3", "click ChallengeBtn", "click StartBtn", "wait 8", "click PropBar/BombOneBtn", "tapcube 32", "wait 2");
+			Do("click PauseBtn", "click menuBtn", "click ButtonOkObj", "wait 6", "click LeaderBoardBtn", "wait 3", "click weiboLoginFriend", "wait 1");
+			int best = CubeConst.SCORE;
+			Start();   // a new server on the same data folder
+			Do("click ShopBtn", "wait 3");
+			Assert.Contains("This code is not valid", Redeem("c2coin500"));
+			Assert.Contains("4 | weibo user | Level 1 | " + best, Do("click ConfirmBtn", "click BtnBack", "wait 3", "click LeaderBoardBtn", "wait 3", "click weiboLoginFriend", "wait 1"));
+		}
+
+		[Fact]
 		public void LeaderboardsUploadTheLocalBestAndPageFriendsAndAllPlayersWithTheOwnRow()
 		{
 			SignedInUser();
