@@ -1,5 +1,5 @@
 // Stand-in for the game's leaderboard server: the /<name>.do requests of JalriTo/Board/WeiboBoard.cs
-// (form-encoded POSTs) answered in the byte format of the game's own JalriTo.Net.Stream, and the
+// (form-encoded POSTs) answered in the byte format that the game's own JalriTo.Net.Stream reads, and the
 // avatar pictures it hands out. HTTP on 127.0.0.1 only; what it learns is kept in its state file (BOARD_STATE).
 using System;
 using System.Collections.Generic;
@@ -11,7 +11,6 @@ using System.Text.Json;
 using System.Threading;
 using System.Web;
 using UnityEngine;
-using GameStream = JalriTo.Net.Stream;
 
 namespace BoardServerStandIn
 {
@@ -171,7 +170,7 @@ namespace BoardServerStandIn
 		/// <summary>The reply to one request, or null (404) for a name it does not serve.</summary>
 		byte[] Answer(string name, Dictionary<string, string> f)
 		{
-			var w = new GameStream();
+			var w = new Reply();
 			bool badApp = S(f, "appid") != "3";
 			long uid = L(f, "weiboid"), cid = L(f, "cid");
 			string token = S(f, "atoken");
@@ -325,8 +324,19 @@ namespace BoardServerStandIn
 
 		string NameOf(long id) { string n; return kept.names.TryGetValue(id, out n) ? n : "weibo_" + id; }
 		string Picture(long id) { return "http://127.0.0.1:" + Port + "/avatar/" + id + ".png"; }
-		static void WriteScores(GameStream w, Row r) { w.writeInt(r.High); w.writeInt(r.E0); w.writeInt(r.E1); w.writeInt(r.E2); w.writeInt(r.E3); }
+		static void WriteScores(Reply w, Row r) { w.writeInt(r.High); w.writeInt(r.E0); w.writeInt(r.E1); w.writeInt(r.E2); w.writeInt(r.E3); }
 		static string S(Dictionary<string, string> f, string k) { string v; return f.TryGetValue(k, out v) ? v : ""; }
 		static long L(Dictionary<string, string> f, string k) { long v; return long.TryParse(S(f, k), out v) ? v : -1; }
+	}
+
+	/// <summary>A reply as the game's JalriTo.Net.Stream reads it: big-endian numbers, a string as its UTF-8 bytes after a 2-byte length.</summary>
+	class Reply
+	{
+		readonly MemoryStream buf = new MemoryStream();
+		public void writeInt(int v) { Write(v, 4); }
+		public void writeLong(long v) { Write(v, 8); }
+		public void writeString(string s) { byte[] b = Encoding.UTF8.GetBytes(s ?? ""); Write(b.Length, 2); buf.Write(b, 0, b.Length); }
+		public byte[] getBytesM() { return buf.ToArray(); }
+		void Write(long v, int n) { for (int i = n - 1; i >= 0; i--) buf.WriteByte((byte)(v >> (i * 8))); }
 	}
 }

@@ -41,8 +41,7 @@ namespace Game.Tests
 			var s = new Stream();
 			s.writeInt(-2);
 			s.writeShort(-3);
-			s.writeLong(0x0102030405060708);
-			s.writeString("微博ok");
+			s.writeBytes(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 0, 8, 0xE5, 0xBE, 0xAE, 0xE5, 0x8D, 0x9A, (byte)'o', (byte)'k' });   // a long, then "微博ok" as the server sends it
 			Assert.Equal(new byte[] { 0xFF, 0xFF, 0xFF, 0xFE, 0xFF, 0xFD }, s.getBytesM()[..6]);
 			Assert.Equal(-2, s.readInt());
 			Assert.Equal(-3, s.readShort());

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Text;
 
@@ -29,19 +28,6 @@ namespace JalriTo.Net
 
 		public void writeInt(int v) {
 			_write(v, 4);
-		}
-
-		public void writeLong(long v) {
-			_write(v, 8);
-		}
-
-		public void writeString(string s) {
-			byte[] b = Encoding.UTF8.GetBytes(s == null ? string.Empty : s);
-			if(b.Length > 0xFFFF) {
-				throw new ArgumentException("string longer than 65535 bytes");
-			}
-			_write(b.Length, 2);
-			writeBytes(b);
 		}
 
 		/// <summary>All bytes written so far.</summary>
