@@ -64,6 +64,13 @@ namespace Host
 						Engine.Run(Settle);
 						return (got ? "" : "click not received (screen locked or no UI camera for its layer)\n") + Describe();
 					}
+				case "hover":
+					{
+						GameObject go = rest.Length > 0 ? FindPath(rest) : null;
+						bool got = (go != null || rest.Length == 0) && UICamera.HostHover(go);
+						Engine.Run(Settle);
+						return (got ? "" : "hover not received (no active object there, its collider off or no UI camera for its layer)\n") + Describe();
+					}
 				case "tap": Tap(new Vector2(n[0], n[1])); return Describe();
 				case "tapcube":
 					{
@@ -94,7 +101,7 @@ namespace Host
 				case "scene": return Describe();
 				case "kit": Engine.LoadScene(5); Engine.Run(Settle); return Describe();
 				case "quit": Stop(); Engine.QuitRequested = true; return "bye";
-				default: return "unknown command: " + cmd + " (wait S, click PATH, tap X Y, tapcube ID, drag X1 Y1 X2 Y2, back, type TEXT, pause [off], show, tree [PATH] (active objects with their local position and scale), board, scene, kit (the UI kit example scene), quit)";
+				default: return "unknown command: " + cmd + " (wait S, click PATH, hover [PATH] (the pointer rests on an object, or leaves), tap X Y, tapcube ID, drag X1 Y1 X2 Y2, back, type TEXT, pause [off], show, tree [PATH] (active objects with their local position and scale), board, scene, kit (the UI kit example scene), quit)";
 			}
 		}
 
@@ -191,9 +198,16 @@ namespace Host
 		static void TreeOf(GameObject go, int depth, StringBuilder sb)
 		{
 			if (!go.active) return;
-			sb.Append(new string(' ', depth * 2) + go.name + " [" + string.Join(",", go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name)) + "]"
+			sb.Append(new string(' ', depth * 2) + go.name + " [" + string.Join(",", go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name + Detail(c))) + "]"
 				+ " at " + go.transform.localPosition + " scale " + go.transform.localScale + "\n");
 			foreach (Transform c in go.transform) TreeOf(c.gameObject, depth + 1, sb);
+		}
+		// A renderer's named materials (with their shaders) and a particle emitter's settings.
+		static string Detail(Component c)
+		{
+			if (c is Renderer r && r.materials.Any(m => m.name != null)) return "(" + string.Join(", ", r.materials.Select(m => m.name + (m.shader != null ? " " + m.shader.name : ""))) + ")";
+			if (c is ParticleEmitter e) return FormattableString.Invariant($"(size {e.minSize}-{e.maxSize}, energy {e.minEnergy}-{e.maxEnergy}, emission {e.minEmission}-{e.maxEmission}, velocity {e.worldVelocity} {e.localVelocity})");
+			return "";
 		}
 
 		/// <summary>

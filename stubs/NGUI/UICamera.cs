@@ -1,4 +1,4 @@
-// Stand-in for NGUI 2.x's UICamera: delivers the host's clicks, taps and drags to UI objects on its event layers.
+// Stand-in for NGUI 2.x's UICamera: delivers the host's clicks, hovers, taps and drags to UI objects on its event layers.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,6 +7,7 @@ public class UICamera : MonoBehaviour
 	public LayerMask eventReceiverMask = -1;
 
 	static Camera mCurrentCamera;
+	static GameObject mHover;
 
 	// The camera that delivered the last event; before any, the topmost UI camera.
 	public static Camera currentCamera
@@ -107,6 +108,19 @@ public class UICamera : MonoBehaviour
 		GameObject target = ObjectAt(screenPos, out by);
 		if (target == null) return false;
 		Click(target, by);
+		return true;
+	}
+
+	// Host: the pointer (a mouse, as in the editor) comes to rest on this object, or leaves (null): as NGUI's mouse
+	// handling does, the object it left gets OnHover(false), the one it is over OnHover(true).
+	public static bool HostHover(GameObject target)
+	{
+		UICamera by = CameraFor(target);
+		if (target != null && by == null) return false;
+		Notify(mHover, "OnHover", false);
+		mHover = target;
+		if (by != null) mCurrentCamera = by.GetComponent<Camera>();
+		Notify(target, "OnHover", true);
 		return true;
 	}
 

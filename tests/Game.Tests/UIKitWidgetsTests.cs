@@ -1,0 +1,101 @@
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Issue 13, the UI kit scene's loose widgets: buttons, fitting, quality and effect scripts.</summary>
+	public class UIKitWidgetsTests : HostTest
+	{
+		static Transform T(string path) { return Find(path).transform; }
+		static string Sprite() { return Find("YYButton/Background").GetComponent<UISprite>().spriteName; }
+
+		[Fact]
+		public void YYButtonShowsItsSpriteOnEnableHoverPressReleaseAndDisable()
+		{
+			Start();
+			Do("kit");
+			Assert.Equal("yybtn_normal", Sprite());
+			Do("hover YYButton");
+			Assert.Equal("yybtn_hover", Sprite());
+			Do("hover");
+			Assert.Equal("yybtn_normal", Sprite());
+			Assert.Contains("pressed: yybtn_pressed, released: yybtn_normal", Do("click YYButton"));
+			Do("click LockBtn");
+			Assert.Equal("yybtn_disabled", Sprite());
+			Assert.Contains("click not received", Do("click YYButton"));
+			Assert.Contains("hover not received", Do("hover YYButton"));
+			Do("click LockBtn");
+			Assert.Equal("yybtn_normal", Sprite());
+		}
+
+		[Fact]
+		public void Button1PlaysItsClipOnClickAndAgainEachTimeItStops()
+		{
+			Start();
+			Do("kit");
+			Animation a = Find("Button1").GetComponent<Animation>();
+			Assert.False(a.isPlaying);
+			Do("click Button1", "wait 1.2");   // the clip lasts 0.5 s: this is its fourth play
+			Assert.True(a.isPlaying);
+		}
+
+		[Fact]
+		public void FittingScriptsPlaceAndSizeInReferenceUnitsOfTheScreen()
+		{
+			// 800x480 (5:3) and 640x960 (3:2) both use the 960 reference: two and one units a pixel
+			foreach (var s in new[] { new { w = "800", h = "480", bar = 600f, x = 1260f, size = 2f, cam = new Vector2(350, -100) },
+				new { w = "640", h = "960", bar = 300f, x = 400f, size = 1f, cam = new Vector2(250, -50) } })
+			{
+				Set("SCREEN_WIDTH", s.w); Set("SCREEN_HEIGHT", s.h);
+				Start();
+				Do("kit");
+				Assert.Equal(s.bar, T("AutoSizeBar").localScale.x, 2);
+				Assert.Equal(s.x, T("AutoPositionBtn").localPosition.x, 2);
+				Assert.Equal(s.size, T("ViewportContent").localScale.x, 3);
+				Assert.Equal(s.cam.x, T("ViewportCamera").localPosition.x, 2);
+				Assert.Equal(s.cam.y, T("ViewportCamera").localPosition.y, 2);
+			}
+		}
+
+		[Fact]
+		public void ASlowDeviceTakesTheLowMaterialsShadersAndParticleSettings()
+		{
+			foreach (string speed in new[] { "0", "1" })
+			{
+				Set("DEVICE_HIGH_SPEED", speed);
+				Start();
+				Do("kit");
+				bool slow = speed == "0";
+				string tree = Do("tree FireEffect") + Do("tree GlowMesh");
+				Assert.Contains(slow ? "size 0.5-2, energy 1-1.5, emission 5-10, velocity (0.0, 1.0, 0.0)" : "size 1-2, energy 2-3, emission 20-30, velocity (0.0, 2.0, 0.0)", tree);
+				Assert.Contains(slow ? "ParticleRenderer(fire_low Mobile/Particles/Alpha Blended)" : "ParticleRenderer(fire_hq Particles/Alpha Blended)", tree);
+				Assert.Contains(slow ? "MeshRenderer(glow Mobile/Particles/Additive, glow_base Diffuse)" : "MeshRenderer(glow Particles/Additive, glow_base Diffuse)", tree);
+			}
+		}
+
+		[Fact]
+		public void TheGuideHandsComeOnOnceTheDialogClipHasStoppedForAMoment()
+		{
+			Start();
+			Do("kit");   // the dialog's clip (1 s) plays from the scene's start at t=1
+			Assert.DoesNotContain("NoviceGuideAnima", Do("tree Widgets"));
+			Do("wait 0.6");   // stopped at t=2.0, not yet 0.3 s
+			Assert.DoesNotContain("NoviceGuideAnima", Do("tree Widgets"));
+			Do("wait 0.3");
+			for (int i = 1; i <= 4; i++) Assert.NotNull(Find("GuideBtn" + i + "/NoviceGuideAnima"));
+		}
+
+		[Fact]
+		public void TheBackListButtonsSlideToSixtyOneAfterAnother()
+		{
+			Start();
+			Do("kit");
+			float[] x = { T("continueBtn").localPosition.x, T("restartBtn").localPosition.x, T("sfbBtn").localPosition.x, T("menuBtn").localPosition.x };
+			Assert.Equal(new[] { 60f, -400f, -400f }, new[] { x[0], x[2], x[3] });
+			Assert.InRange(x[1], -399f, 59f);
+			Do("wait 2");
+			foreach (string b in new[] { "continueBtn", "restartBtn", "sfbBtn", "menuBtn" }) Assert.Equal(60f, T(b).localPosition.x);
+		}
+	}
+}
