@@ -178,7 +178,7 @@ namespace Host
 			return sb.ToString();
 		}
 
-		/// <summary>The active tree below a path (or all roots), one object a line.</summary>
+		/// <summary>The active tree below a path (or all roots), one object a line (a disabled script marked off).</summary>
 		public static string Tree(string path)
 		{
 			var sb = new StringBuilder();
@@ -191,7 +191,7 @@ namespace Host
 		static void TreeOf(GameObject go, int depth, StringBuilder sb)
 		{
 			if (!go.active) return;
-			sb.Append(new string(' ', depth * 2) + go.name + " [" + string.Join(",", go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name)) + "]"
+			sb.Append(new string(' ', depth * 2) + go.name + " [" + string.Join(",", go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name + (c is Behaviour b && !b.enabled ? " off" : ""))) + "]"
 				+ " at " + go.transform.localPosition + " scale " + go.transform.localScale + "\n");
 			foreach (Transform c in go.transform) TreeOf(c.gameObject, depth + 1, sb);
 		}

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-	public enum Pivot { Center = 4 }
+	public enum Pivot { TopLeft = 0, Center = 4 }
 
 	public Color color = Color.white;
 	public Pivot pivot = Pivot.Center;
