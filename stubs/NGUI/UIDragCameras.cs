@@ -6,7 +6,6 @@ public class UIViewport : MonoBehaviour
 	public Camera sourceCamera;
 	public Transform topLeft;
 	public Transform bottomRight;
-	public float fullSize = 1f;
 
 	Camera Source() { return sourceCamera != null ? sourceCamera : Camera.main; }
 
@@ -30,27 +29,22 @@ public class UIViewport : MonoBehaviour
 		Rect r = ScreenRect();
 		Camera cam = GetComponent<Camera>();
 		cam.rect = new Rect(r.x / Screen.width, r.y / Screen.height, r.width / Screen.width, r.height / Screen.height);
-		cam.orthographicSize = fullSize * r.height / Screen.height;
+		cam.orthographicSize = r.height / Screen.height;
 	}
 }
 
 public class UIDraggableCamera : MonoBehaviour
 {
-	public enum DragEffect { MomentumAndSpring = 2 }
-
 	public Transform rootForBounds;
 	public Vector2 scale = Vector2.one;
-	public float scrollWheelFactor;
-	public DragEffect dragEffect = DragEffect.MomentumAndSpring;
 	// The game's own addition: while set, drags do not move the camera (the novice guide holds the view).
 	public bool IsNotDragFlag;
 
-	// Moves the camera against the drag (screen pixels times scale); it is kept over the content unless it springs back on release.
+	// Moves the camera against the drag (screen pixels times scale); it springs back over the content on release.
 	public void Drag(Vector2 delta)
 	{
 		if (!enabled || IsNotDragFlag) return;
 		transform.localPosition += new Vector3(-delta.x * scale.x, -delta.y * scale.y, 0f);
-		if (dragEffect != DragEffect.MomentumAndSpring) ConstrainToBounds();
 	}
 
 	public void Press(bool isPressed)
@@ -58,10 +52,10 @@ public class UIDraggableCamera : MonoBehaviour
 		if (enabled && !isPressed) ConstrainToBounds();
 	}
 
+	// A wheel scroll; with no wheel factor set (none is) it only brings the view back over the content.
 	public void Scroll(float delta)
 	{
 		if (!enabled || !gameObject.activeInHierarchy) return;
-		transform.localPosition += new Vector3(0f, delta * scrollWheelFactor * scale.y, 0f);
 		ConstrainToBounds();
 	}
 

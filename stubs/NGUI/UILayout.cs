@@ -4,11 +4,8 @@ using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
-	public bool automatic = true;
-	public int manualHeight = 800;
-
-	// The UI height in virtual pixels: the screen's when automatic, else manualHeight.
-	public int activeHeight { get { return automatic ? Mathf.Max(2, Screen.height) : Mathf.Max(2, manualHeight); } }
+	// The UI height in virtual pixels: the screen's (NGUI's automatic root).
+	public int activeHeight { get { return Mathf.Max(2, Screen.height); } }
 
 	void Start() { Update(); }
 
@@ -34,7 +31,6 @@ public class UIGrid : MonoBehaviour
 	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool sorted;
 	public bool repositionNow;
 
 	void Start() { Reposition(); }
@@ -46,7 +42,7 @@ public class UIGrid : MonoBehaviour
 		Reposition();
 	}
 
-	// Places the active children cell by cell (by name if sorted), starting a new line after maxPerLine (0: one line).
+	// Places the active children cell by cell, starting a new line after maxPerLine (0: one line).
 	public void Reposition()
 	{
 		List<Transform> list = new List<Transform>();
@@ -55,7 +51,6 @@ public class UIGrid : MonoBehaviour
 			Transform t = transform.GetChild(i);
 			if (t.gameObject.activeSelf) list.Add(t);
 		}
-		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 		int x = 0, y = 0;
 		foreach (Transform t in list)
 		{

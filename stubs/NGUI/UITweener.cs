@@ -4,39 +4,23 @@ using UnityEngine;
 public abstract class UITweener : MonoBehaviour
 {
 	public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
-	public enum Style { Once, Loop, PingPong }
-	public delegate void OnFinished(UITweener tween);
 
 	public Method method = Method.Linear;
-	public Style style = Style.Once;
-	public float delay;
 	public float duration = 1f;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
-	public OnFinished onFinished;
 
 	// Run state, not copied by Instantiate (Unity does not serialize it).
 	[System.NonSerialized] float mFactor;
-	[System.NonSerialized] float mDirection = 1f;
-	[System.NonSerialized] float mWaited;
 
 	void Update()
 	{
-		float delta = Time.deltaTime;
-		if (mWaited < delay) { mWaited += delta; return; }
-		mFactor += mDirection * (duration > 0f ? delta / duration : 1000f);
-		if (style == Style.Loop && mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-		else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f))
+		mFactor += duration > 0f ? Time.deltaTime / duration : 1000f;
+		if (mFactor > 1f)
 		{
-			mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
-			mDirection = -mDirection;
-		}
-		if (style == Style.Once && (mFactor > 1f || mFactor < 0f))
-		{
-			mFactor = Mathf.Clamp01(mFactor);
+			mFactor = 1f;
 			Sample(mFactor);
-			enabled = false; // before the callbacks, which may start it again
-			if (onFinished != null) onFinished(this);
+			enabled = false; // before the callback, which may start it again
 			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
 				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 		}
@@ -61,12 +45,8 @@ public abstract class UITweener : MonoBehaviour
 		if (comp == null) comp = go.AddComponent<T>();
 		comp.duration = duration;
 		comp.mFactor = 0f;
-		comp.mWaited = 0f;
-		comp.mDirection = 1f;
-		comp.style = Style.Once;
 		comp.eventReceiver = null;
 		comp.callWhenFinished = null;
-		comp.onFinished = null;
 		comp.enabled = true;
 		return comp;
 	}

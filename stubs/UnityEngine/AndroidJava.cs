@@ -44,7 +44,7 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) { Invoke(m_target, methodName, args); }
         public T Call<T>(string methodName, params object[] args) { return ToResult<T>(Invoke(m_target, methodName, args)); }
-        public T GetStatic<T>(string fieldName) { return ToResult<T>(Access(null, fieldName, false, null)); }
+        public T GetStatic<T>(string fieldName) { return ToResult<T>(Access(null, fieldName)); }
 
         public void Dispose() { }
 
@@ -58,14 +58,13 @@ namespace UnityEngine
             catch (TargetInvocationException e) { throw new AndroidJavaException(e.InnerException.GetType().Name + ": " + e.InnerException.Message, e.InnerException); }
         }
 
-        object Access(object target, string name, bool set, object val)
+        object Access(object target, string name)
         {
             var flags = Any | (target == null ? BindingFlags.Static : BindingFlags.Instance);
             var f = m_type.GetField(name, flags);
-            if (f != null) { if (set) f.SetValue(target, ConvertArg(val, f.FieldType)); return set ? null : f.GetValue(target); }
+            if (f != null) return f.GetValue(target);
             var p = m_type.GetProperty(name, flags);
             if (p == null) throw new AndroidJavaException("java.lang.NoSuchFieldError: " + name + " in " + m_type.Name);
-            if (set) { p.SetValue(target, ConvertArg(val, p.PropertyType)); return null; }
             return p.GetValue(target);
         }
 

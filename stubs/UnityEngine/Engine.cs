@@ -25,8 +25,6 @@ namespace UnityEngine
 
 		/// <summary>Seconds of game time per frame.</summary>
 		public static float FrameStep = 1f / 30f;
-		/// <summary>Called by Reset, for stand-ins that hold static state.</summary>
-		public static event Action OnReset;
 		/// <summary>Exceptions thrown by scripts, as Unity logs them and goes on.</summary>
 		public static readonly List<string> Errors = new List<string>();
 		public static bool QuitRequested;
@@ -52,10 +50,9 @@ namespace UnityEngine
 			Screen.height = int.Parse(Setting("SCREEN_HEIGHT", "480"));
 			Input.Reset();
 			Resources.Reset();
-			AudioSource.Played.Clear(); Application.OpenedUrls.Clear(); TouchScreenKeyboard.Current = null; Time.timeScale = 1f;
+			TouchScreenKeyboard.Current = null; Time.timeScale = 1f;
 			Android.UnityPlayerActivity.Reset();
 			StoreKitManager.Reset();
-			OnReset?.Invoke();
 		}
 
 		/// <summary>Runs an action at the start of the next frame (a callback from outside arrives).</summary>

@@ -55,7 +55,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static readonly List<string> OpenedUrls = new List<string>();
 		public static int loadedLevel { get { return Engine.loadedLevel; } }
 		public static string loadedLevelName { get { return Engine.loadedLevelName; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
@@ -80,7 +79,7 @@ namespace UnityEngine
 			Engine.RequestLoad(index, op);
 			return op;
 		}
-		public static void OpenURL(string url) { OpenedUrls.Add(url); }
+		public static void OpenURL(string url) { }
 		public static void Quit() { Engine.QuitRequested = true; }
 	}
 
@@ -129,7 +128,7 @@ namespace UnityEngine
 	{
 		public static TouchScreenKeyboard Current;
 		public string text;
-		public bool active, done, wasCanceled;
+		public bool active, done;
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type = TouchScreenKeyboardType.Default, bool autocorrection = true, bool multiline = false, bool secure = false, bool alert = false, string placeholder = "")
 		{
 			return Current = new TouchScreenKeyboard { text = text, active = true };

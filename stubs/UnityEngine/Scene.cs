@@ -128,14 +128,11 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public bool useGravity = true, isKinematic;
-		public float mass = 1;
-		public void AddForce(Vector3 force) { velocity += force / mass * Time.deltaTime; }
+		public void AddForce(Vector3 force) { velocity += force * Time.deltaTime; }
 		// One physics step: gravity, then the body moves by its velocity.
 		internal void Tick(float dt)
 		{
-			if (isKinematic) return;
-			if (useGravity) velocity += Physics.gravity * dt;
+			velocity += Physics.gravity * dt;
 			transform.position += velocity * dt;
 		}
 	}
@@ -164,9 +161,7 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset;
 		public Material() { }
 		public Material(Shader shader) { this.shader = shader; }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
-		public Texture GetTexture(string propertyName) { return textures.TryGetValue(propertyName, out Texture t) ? t : null; }
 	}
 
 	public class Renderer : Component
@@ -310,18 +305,13 @@ namespace UnityEngine
 
 	public class AudioClip : Object { }
 
-	/// <summary>Plays nothing; records what was played, for the host's output.</summary>
+	/// <summary>Plays nothing.</summary>
 	public class AudioSource : Behaviour
 	{
-		public static readonly List<string> Played = new List<string>();
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool loop, mute, playOnAwake = true;
-		public void PlayOneShot(AudioClip c) { Record(c, volume); }
-		void Record(AudioClip c, float v)
-		{
-			if (enabled && !mute && v > 0 && c != null) Played.Add(c.name);
-		}
+		public bool loop, playOnAwake = true;
+		public void PlayOneShot(AudioClip c) { }
 	}
 	public class AudioListener : Behaviour { }
 }
