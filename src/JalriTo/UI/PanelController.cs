@@ -33,11 +33,15 @@ namespace JalriTo.UI
 
 		public void SwitchPanel(string key, PanelMode mode) {
 			UIPanel panel = GetPanel(key);
-			if (panel == null) return;
+			if(panel == null) {
+				return;
+			}
 			bool show = mode == PanelMode.Visible;
 			panel.gameObject.SetActiveRecursively(show);
 			EnvVariables.PanelStack.RemoveAll(p => p == null || p == panel);
-			if (show && isModalPanel()) EnvVariables.PanelStack.Add(panel);
+			if(show && isModalPanel()) {
+				EnvVariables.PanelStack.Add(panel);
+			}
 			EnvVariables.ModalLevel = EnvVariables.PanelStack.Count;
 		}
 
@@ -53,9 +57,11 @@ namespace JalriTo.UI
 		}
 
 		void _hideBelow(Transform t, string prefix) {
-			for (int i = 0; i < t.childCount; i++) {
+			for(int i = 0; i < t.childCount; i++) {
 				Transform c = t.GetChild(i);
-				if (c.name.StartsWith(prefix) && c.GetComponent<UIPanel>() != null) SwitchPanel(c.name.Substring(prefix.Length), PanelMode.Invisible);
+				if(c.name.StartsWith(prefix) && c.GetComponent<UIPanel>() != null) {
+					SwitchPanel(c.name.Substring(prefix.Length), PanelMode.Invisible);
+				}
 				_hideBelow(c, prefix);
 			}
 		}
@@ -66,7 +72,9 @@ namespace JalriTo.UI
 		/// </summary>
 		protected void playAnimation(string key, DialogShowMode mode) {
 			UIPanel panel = GetPanel(key);
-			if (panel == null || mode == DialogShowMode.Fade) return;
+			if(panel == null || mode == DialogShowMode.Fade) {
+				return;
+			}
 			Transform t = panel.transform;
 			Vector3 rest = t.localPosition;
 			int side = (int)mode % 4;

@@ -13,14 +13,25 @@ namespace JalriTo.UI
 	/// </summary>
 	public class ScrollHandler : MonoBehaviour
 	{
-		class Scroll { public Transform target; public float min, max, page, pos; public bool paged, vertical; }
+		// One scrolled target: its limits, page size, mode and the position reached
+		class Scroll
+		{
+			public Transform target;
+			public float min;
+			public float max;
+			public float page;
+			public float pos;
+			public bool paged;
+			public bool vertical;
+		}
 
 		static Dictionary<object, Scroll> s_scrolls = new Dictionary<object, Scroll>();
 
 		public static void HandleScroll(object key, Transform target, Bounds screenArea, float limitA, float limitB, float viewSize, ScrollType type, bool pageMode, bool vertical) {
 			Scroll s;
-			if (!s_scrolls.TryGetValue(key, out s) || s.target != target) {
-				s_scrolls[key] = s = new Scroll();
+			if(!s_scrolls.TryGetValue(key, out s) || s.target != target) {
+				s = new Scroll();
+				s_scrolls[key] = s;
 				s.target = target;
 				s.pos = vertical ? target.localPosition.y : target.localPosition.x;
 			}
@@ -31,7 +42,9 @@ namespace JalriTo.UI
 			s.paged = pageMode;
 			s.vertical = vertical;
 			_moveBy(s, 0);
-			GestureHandler.Handle(key, screenArea, delegate(GestureType t, GestureStatus st) { _onGesture(s, t, st); });
+			GestureHandler.Handle(key, screenArea, delegate(GestureType t, GestureStatus st) {
+				_onGesture(s, t, st);
+			});
 		}
 
 		public static void ReleaseHandle(object key) {
@@ -40,20 +53,27 @@ namespace JalriTo.UI
 		}
 
 		static void _onGesture(Scroll s, GestureType type, GestureStatus status) {
-			if (type == GestureType.Drag) {
+			if(type == GestureType.Drag) {
 				_moveBy(s, -(s.vertical ? status.floatArgs[1] : status.floatArgs[0]));
 			}
-			else if (type == GestureType.MouseUp && s.paged && s.page > 0) {
+			else if(type == GestureType.MouseUp && s.paged && s.page > 0) {
 				s.pos = s.min + (float)System.Math.Round((s.pos - s.min) / s.page) * s.page;
 				_moveBy(s, 0);
 			}
 		}
 
 		static void _moveBy(Scroll s, float delta) {
-			if (s.target == null) return;
+			if(s.target == null) {
+				return;
+			}
 			s.pos = System.Math.Max(s.min, System.Math.Min(s.max, s.pos + delta));
 			Vector3 p = s.target.localPosition;
-			s.target.localPosition = s.vertical ? new Vector3(p.x, s.pos, p.z) : new Vector3(s.pos, p.y, p.z);
+			if(s.vertical) {
+				s.target.localPosition = new Vector3(p.x, s.pos, p.z);
+			}
+			else {
+				s.target.localPosition = new Vector3(s.pos, p.y, p.z);
+			}
 		}
 	}
 }
