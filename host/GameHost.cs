@@ -198,7 +198,7 @@ namespace Host
 
 		/// <summary>
 		/// The cube cells of the board as a map, top row first: cell id = (row-1)*cols + col.
-		/// Colours 0-4 are a b c d e (e ice), props 1-4 (bomb, 3x3, column, row), roles m w p s d l;
+		/// Colours 0-4 are a b c d e (e ice), props 1-4 (bomb, 3x3, column, row), roles m w p s x l (x the dinosaur);
 		/// upper case = a tap on it reaches it from the current view (not hidden behind the cylinder),
 		/// '*' = in the selected group, '.' = empty. Then the ids of tappable props and of tappable cubes with a same-coloured neighbour.
 		/// </summary>
@@ -231,7 +231,7 @@ namespace Host
 					char ch = '.';
 					if (all.TryGetValue(id, out CubeInfo ci))
 					{
-						if (ci.type == 2) ch = "mwpsdl"[Math.Max(0, Math.Min(5, ci.role_type))];
+						if (ci.type == 2) ch = "mwpsxl"[Math.Max(0, Math.Min(5, ci.role_type))];
 						else if (ci.type == 3) ch = (char)('0' + ci.propType);
 						else ch = ci.color >= 0 && ci.color <= 4 ? (char)('a' + ci.color) : '?';
 						if (selected.TryGetValue(id, out CubeInfo sel) && sel.gameObj == ci.gameObj) ch = '*';

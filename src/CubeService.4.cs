@@ -938,7 +938,8 @@ public partial class CubeService : CubeDB
 	/// <returns><c>true</c>, if prop is activated was activesed, <c>false</c> otherwise.</returns>
 	public bool PropIsActivated()
 	{
-		if (GetPropCubeList().Count > 0)
+		// The armed props still on the board (the queued list is only emptied with the stage).
+		if (GetPropCubeFromAllCubeDic().Count > 0)
 		{
 
 			return true;
@@ -955,8 +956,8 @@ public partial class CubeService : CubeDB
 	/// <returns><c>1</c> is on, <c>0</c>  is off.</returns>
 	public Dictionary<int, int> PropIsCanRelease()
 	{
-		// Result keys: 1 is the on flag (1 or 0), 2 is the prop type, 3 is the cube number, which
-		// this method always leaves at -1.
+		// Result keys: 1 is the on flag (1 or 0), 2 is the prop type, 3 is the cube number (-1
+		// when none fires).
 		Dictionary<int, int> result = new Dictionary<int, int>();
 		bool propIsOn = false;
 		int propType = -1;
@@ -980,6 +981,7 @@ public partial class CubeService : CubeDB
 			{
 				SearchDestroyRangeOnProp(item.Key, item.Value.propType);
 				propType = item.Value.propType;
+				cubeNameNum = item.Key;
 				propIsOn = true;
 				break;
 			}

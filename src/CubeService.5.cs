@@ -398,6 +398,8 @@ public partial class CubeService : CubeDB{
 					break;
 				case 2://挑战模式
 					Tools.SetReleaseBackwardFlag(CubeConst.BACKWARD_DareMode_BackMainUI);
+					// The cleared level's saved board is dropped, so a continue starts the next one.
+					JalriTo.Board.WeiboBoard.SetSettingsBinary("challenge_data", null);
 					break;
 			}
 			return true;

@@ -1209,6 +1209,19 @@ public class FireMan : MonoBehaviour {
 				}
 			}
 		}
+		// An armed prop cube goes off by itself once it stands still, as a tapped prop does; taps
+		// wait while one is armed.
+		propIsActivated = service.PropIsActivated();
+		if (propIsActivated && !isHasSameOfColorCube && !isHasDown && !isCanJump && !isCanLeftMove && !pullCubeIsOver && !lockScreenFlag) {
+			service.ClearSameOfColorCubeDic();
+			Dictionary<int, int> prop = service.PropIsCanRelease();
+			if (prop[1] == 1) {
+				destroyCubeType = prop[2];
+				service.ActivateBombEffect(destroyCubeType, prop[3], service.GetSameOfColorCubeDic());
+				isHasSameOfColorCube = true;
+				isCanDestroy = true;
+			}
+		}
 		// Update runs the clear pipeline as one state machine. The steps are: lift the selected
 		// group, play the pre-destroy effect, destroy, let cubes fall, then either rescue roles
 		// (jump) or slide columns left. Only one branch moves cubes at a time, because ClickCube

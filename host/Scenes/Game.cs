@@ -25,10 +25,12 @@ namespace Host
 			Kit.Obj("BgSound", cam).Add<AudioSource>(a => { a.clip = Clip("bg_" + time); a.loop = true; });
 			Kit.Obj("undersaySound", cam).Add<AudioSource>();
 
-			// Scenery: the sky box and the smog layers the pause stops and continue restarts.
+			// Scenery: the sky box and the smog layers, moving from the start at the speeds FireMan's
+			// SmogStartMove gives them when continue restarts them after a pause.
 			Kit.Obj("Background_" + time).Add<MeshRenderer>();
 			GameObject smog = Kit.Obj("smogEffectObj");
-			for (int i = 1; i <= 4; i++) Kit.Obj("piaomiao" + i, smog, 0, i, 0).Add<MeshRenderer>();
+			float[] smogSpeedY = { -0.1f, -0.4f, 0.3f, 0.2f };
+			for (int i = 1; i <= 4; i++) Kit.Obj("piaomiao" + i, smog, 0, i, 0).Add<MeshRenderer>().gameObject.Add<SmogMoving>(m => m.scrollSpeedY = smogSpeedY[i - 1]);
 
 			// HUD.
 			GameObject ui = Kit.UIRoot("UI Root", Prefabs.UILayer, out GameObject uiCam, 1);

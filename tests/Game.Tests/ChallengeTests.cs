@@ -60,6 +60,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AfterAClearedLevelContinueBringsTheNextLevelNotTheBoardSavedInIt()
+		{
+			Start();
+			SaveRun(1, 1000, 6, Cube, 30, Cube, 54, Panda, 10, Cube | 0x1000, 11, Cube | 0x1000);
+			Continue();
+			Do("tapcube 10", "tapcube 10", "wait 2", "pause", "pause off");   // a move, then the pause saves the board
+			Assert.Contains("LEVEL CLEAR", Do("tapcube 1", "tapcube 1", "wait 6"));   // the panda's column slid to 1
+			Do("click PassLevelDareModeUI/Panel/mainPanelInfo/BtnListObj/menuLevelBtnObj", "click ButtonOkObj", "wait 6");
+			Assert.Contains("LEVEL 2 | 2160 ", Continue());
+		}
+
+		[Fact]
+		public void TheBoardShowsTheDinosaurApartFromColourD()
+		{
+			Start();
+			SaveRun(1, 1000, 6, Cube | 0x3000, 30, Cube | 0x3000, 54, 0x240);   // a dinosaur on two cubes of colour d
+			Continue();
+			string board = Do("board").ToLowerInvariant();
+			Assert.Contains("49 .....x", board);
+			Assert.Contains("25 .....d", board);
+		}
+
+		[Fact]
 		public void UnpaidTheRunStopsAtThePayLevelInPlayAndOnContinue()
 		{
 			Start();

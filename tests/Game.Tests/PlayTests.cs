@@ -58,6 +58,38 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFlickTurnsTheViewOnAfterTheReleaseAlikeWhateverTheIdleTimeBefore()
+		{
+			Stage1();
+			Transform cam = Camera.main.transform;
+			foreach (string idle in new[] { "wait 0", "wait 3" })
+			{
+				Vector3 before = Vector3.Scale(cam.position, new Vector3(1, 0, 1));
+				Do(idle, "drag 700 200 200 200", "wait 3");
+				Assert.InRange(Vector3.Angle(before, Vector3.Scale(cam.position, new Vector3(1, 0, 1))), 120, 135);   // the drag alone: 78 degrees
+			}
+		}
+
+		[Fact]
+		public void AnArmedPropCubeGoesOffByItselfOnceItStandsStillAndTapsWaitMeanwhile()
+		{
+			Start();
+			Tools.UnLockLevelModeSmallLevel(1, 3);
+			Do("click LevelModeBtn", "click level1Btn", "click SmallLevel3Btn", "click NewGameBtnObj", "wait 8");
+			// the bomb at 123 arms the lightning cube beside it; the tap on 52 meanwhile is refused
+			Assert.Contains("STAGE 1M3 | 800 |", Do("click PropBar/BombOneBtn", "tapcube 123", "tapcube 52", "wait 4"));   // 100 + 700 as tapped
+			Assert.DoesNotContain("prop3", Do("board"));
+			Assert.Contains("STAGE 1M3 | 880 |", Do("tapcube 52", "tapcube 52", "wait 1"));
+		}
+
+		[Fact]
+		public void TheSmogMovesFromTheStart()
+		{
+			Stage1();
+			Assert.Equal(-0.4f * Time.time, Find("piaomiao2").renderer.material.mainTextureOffset.y, 1);   // as SmogStartMove sets it after a pause
+		}
+
+		[Fact]
 		public void APropFromTheBarFiresAndCountsDownAndOneMoreIsBoughtForCoinsOnlyWhenTheCoinsSuffice()
 		{
 			Stage1();

@@ -10,7 +10,7 @@ namespace JalriTo.UI
 	/// per key (a later call replaces it). A press of mouse button 0 that starts inside a key's area
 	/// (screen pixels) is reported to it as MouseDown; Drag while it moves (after 10 px); LongPress
 	/// once if held 0.8 s without moving; on release Click if it did not move, or a Wipe in the
-	/// flick's direction if it moved at 400 px/s or more; last MouseUp.
+	/// flick's direction if its last 0.1 s moved at 400 px/s or more; last MouseUp.
 	/// </summary>
 	public class GestureHandler : MonoBehaviour
 	{
@@ -24,7 +24,9 @@ namespace JalriTo.UI
 		static GestureHandler s_instance;
 
 		bool m_down, m_moved, m_long;
-		float m_startX, m_startY, m_dragX, m_dragY, m_lastX, m_lastY, m_lastTime, m_startTime, m_sampleX, m_sampleY, m_sampleTime;
+		float m_startX, m_startY, m_dragX, m_dragY, m_startTime;
+		// The press's positions as (x, y, time), from the newest one at least WIPE_TIME old on.
+		List<Vector3> m_samples = new List<Vector3>();
 
 		public static void Handle(object key, Bounds screenArea, GestureCallback callback) {
 			Entry e;
@@ -48,9 +50,11 @@ namespace JalriTo.UI
 			if (Input.GetMouseButtonDown(0)) {
 				m_down = true;
 				m_moved = m_long = false;
-				m_startX = m_dragX = m_lastX = m_sampleX = x;
-				m_startY = m_dragY = m_lastY = m_sampleY = y;
-				m_startTime = m_lastTime = m_sampleTime = now;
+				m_startX = m_dragX = x;
+				m_startY = m_dragY = y;
+				m_startTime = now;
+				m_samples.Clear();
+				m_samples.Add(new Vector3(x, y, now));
 				foreach (Entry e in s_handles.Values) e.pressed = _inside(e.area, x, y);
 				_send(GestureType.MouseDown, 0, 0);
 			}
@@ -64,8 +68,14 @@ namespace JalriTo.UI
 			if (m_down && Input.GetMouseButtonUp(0)) {
 				_move(x, y, now);
 				m_down = false;
-				float dt = now - m_sampleTime;
-				float vx = dt > 0 ? (x - m_sampleX) / dt : 0, vy = dt > 0 ? (y - m_sampleY) / dt : 0;
+				// The flick's speed is its movement over the last WIPE_TIME (or the whole press if
+				// shorter), from the point of that time between the two samples around it.
+				Vector3 a = m_samples[0], b = m_samples[1];
+				float from = Mathf.Max(a.z, now - WIPE_TIME), dt = now - from, k = 0;
+				if(b.z > a.z) {
+					k = (from - a.z) / (b.z - a.z);
+				}
+				float vx = dt > 0 ? (x - a.x - (b.x - a.x) * k) / dt : 0, vy = dt > 0 ? (y - a.y - (b.y - a.y) * k) / dt : 0;
 				if (!m_moved) {
 					if (!m_long) _send(GestureType.Click, 0, 0);
 				}
@@ -88,15 +98,10 @@ namespace JalriTo.UI
 				m_dragX = x;
 				m_dragY = y;
 			}
-			// The flick speed is measured from a point 0.1 to 0.2 s back.
-			if (now - m_sampleTime > WIPE_TIME) {
-				m_sampleX = m_lastX;
-				m_sampleY = m_lastY;
-				m_sampleTime = m_lastTime;
+			m_samples.Add(new Vector3(x, y, now));
+			while(m_samples.Count > 2 && now - m_samples[1].z >= WIPE_TIME) {
+				m_samples.RemoveAt(0);
 			}
-			m_lastX = x;
-			m_lastY = y;
-			m_lastTime = now;
 		}
 
 		static bool _inside(Bounds b, float x, float y) {
