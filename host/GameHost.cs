@@ -31,10 +31,11 @@ namespace Host
 		{
 			Engine.Reset();
 			BoardServerStandIn.BoardServer.Current?.Stop();   // a fresh board server each start; BOARD_SERVER=0 leaves it down
+			string port = Engine.Setting("BOARD_PORT", "18080");
 			if (Engine.Setting("BOARD_SERVER", "1") == "1")
-				BoardServerStandIn.BoardServer.Start(int.Parse(Engine.Setting("BOARD_PORT", "18080")), Engine.Setting("BOARD_DATA", BoardServerStandIn.BoardServer.DefaultDataFile));
+				BoardServerStandIn.BoardServer.Start(int.Parse(port), Engine.Setting("BOARD_DATA", BoardServerStandIn.BoardServer.DefaultDataFile));
 			Statics.Restore();
-			JalriTo.Database.Variables.WEIBO_BOARD_HOST = "http://127.0.0.1:" + Engine.Setting("BOARD_PORT", "18080");
+			JalriTo.Database.Variables.WEIBO_BOARD_HOST = "http://127.0.0.1:" + port;
 			errorsShown = 0;
 			RegisterScenes();
 			Prefabs.Register();
