@@ -151,6 +151,8 @@ public partial class CubeService : CubeDB
 			//挑战模式
 			//关卡过后得相应奖励
 			GetAchievementAction (6, 0);
+			// Written again now that the rescue bonus paid after the clear is in the score.
+			UpdateChallengeLastTopScore (true);
 			break;
 		case 3:
 			//成就模式

@@ -152,7 +152,7 @@ public static class Tools
 		return isRole ? 1000 : count * count * 20;
 	}
 
-	// Bonus for n roles rescued by one clear: 1000 for each role after the first.
+	// Bonus for n roles rescued by clears in a row: 1000 for each role after the first.
 	public static int GetDestroyCombarScore(int roles) {
 		return roles > 1 ? (roles - 1) * 1000 : 0;
 	}

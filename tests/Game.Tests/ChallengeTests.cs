@@ -72,6 +72,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ContinueAndTheBestScoreHoldTheRescueBonusTheClearScreenShows()
+		{
+			Start();
+			SaveRun(1, 1000, 6, Cube, 7, Cube, 30, Cube, 31, Cube, 54, Panda, 55, Panda);   // one clear rescues both pandas
+			Continue();
+			string clear = Regex.Match(Do("tapcube 6", "tapcube 6", "wait 6"), @"LEVEL CLEAR \| (\d+)").Groups[1].Value;
+			Do("click PassLevelDareModeUI/Panel/mainPanelInfo/BtnListObj/menuLevelBtnObj", "click ButtonOkObj", "wait 6");
+			Assert.Contains("LEVEL 2 | " + clear + " ", Continue());
+			Assert.Equal(clear, new XmlManager().ReadDareModeDB().lastTopScore.ToString());
+		}
+
+		[Fact]
 		public void TheBoardShowsTheDinosaurApartFromColourD()
 		{
 			Start();
