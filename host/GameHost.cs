@@ -204,9 +204,10 @@ namespace Host
 				+ " at " + go.transform.localPosition + " scale " + go.transform.localScale + "\n");
 			foreach (Transform c in go.transform) TreeOf(c.gameObject, depth + 1, sb);
 		}
-		// A renderer's named materials (with their shaders) and a particle emitter's settings.
+		// A renderer's named materials (with their shaders), a particle emitter's settings and a UI root's height.
 		static string Detail(Component c)
 		{
+			if (c is UIRoot u) return "(height " + u.activeHeight + ")";
 			if (c is Renderer r && r.materials.Any(m => m.name != null)) return "(" + string.Join(", ", r.materials.Select(m => m.name + (m.shader != null ? " " + m.shader.name : ""))) + ")";
 			if (c is ParticleEmitter e) return FormattableString.Invariant($"(size {e.minSize}-{e.maxSize}, energy {e.minEnergy}-{e.maxEnergy}, emission {e.minEmission}-{e.maxEmission}, velocity {e.worldVelocity} {e.localVelocity})");
 			return "";

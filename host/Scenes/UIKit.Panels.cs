@@ -138,7 +138,10 @@ namespace Host
 
 		void OnClickCloseItems(GameObject sender) { items.HidePanel(); }
 
-		// The leaderboard panel reads the signed-in user when it starts: sign in, then show it.
-		void OnClickBoard(GameObject sender) { PluginInterface.WeiBoLogin(delegate { board.SetActiveRecursively(true); }, null); }
+		// The leaderboard panel reads the signed-in user when it starts: sign in, then show it on status 0 only.
+		void OnClickBoard(GameObject sender)
+		{
+			PluginInterface.WeiBoLogin(delegate(int status, object arg) { if (status == 0) board.SetActiveRecursively(true); }, null);
+		}
 	}
 }

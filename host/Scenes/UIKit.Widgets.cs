@@ -1,7 +1,9 @@
 // Scene 5, the loose widgets (under "Widgets"): YYUIButton, Button1, the fitting scripts
-// (UIViewportHelper, UIAutoSize, AutoPosition), the quality and effect scripts
+// (UIViewportHelper, UIAutoSize, AutoPosition, under a root of their own), the quality and effect scripts
 // (AutoChangeMaterialByQuality, AutoSwitchMaterialByQuality, UpdateEffect), NoviceGuideDialogAnimaOver
 // and ContinueBtnBackList, each on the objects, children and inspector values its code looks up.
+using JalriTo.Database;
+using JalriTo.Utils;
 using UnityEngine;
 
 namespace Host
@@ -49,25 +51,38 @@ namespace Host
 			for (int i = 0; i < names.Length; i++) Kit.Obj(names[i], list, -400, -40 * i);
 			list.Add<ContinueBtnBackList>();
 
-			// UIAutoSize: the bar's width is the marks' screen distance in reference-height units (960/1024/1136).
-			Transform barLt = Kit.Obj("BarLeftTop", w, -150, -110).transform, barRb = Kit.Obj("BarRightBottom", w, 150, -130).transform;
-			GameObject bar = Kit.Sliced(w, "AutoSizeBar", "bar_bg", 0, -120).gameObject;
+			// The fitting scripts count in reference-height units (960, 1024 or 1136 by Util's rule): their
+			// objects stand under a root of that height (NGUI's UIRoot with automatic off), the list on a layer
+			// of its own that only its viewport camera draws.
+			GameObject fitRoot = Kit.UIRoot("UIKitFit", FitLayer, out GameObject fitCamObj, 1);
+			fitRoot.GetComponent<UIRoot>().automatic = false;
+			fitRoot.GetComponent<UIRoot>().manualHeight = ReferenceHeight();
+			Camera fitCam = fitCamObj.GetComponent<Camera>();
+			GameObject fit = Kit.Obj("Fitting", fitCamObj);
+
+			// UIAutoSize: the bar's width is the marks' screen distance in reference-height units.
+			Transform barLt = Kit.Obj("BarLeftTop", fit, -150, -110).transform, barRb = Kit.Obj("BarRightBottom", fit, 150, -130).transform;
+			GameObject bar = Kit.Sliced(fit, "AutoSizeBar", "bar_bg", 0, -120).gameObject;
 			bar.transform.localScale = new Vector3(100, 20, 1);
-			bar.Add<UIAutoSize>(a => { a.markLeftTop = barLt; a.markRightBottom = barRb; a.sourceCamera = uiCam; });
+			bar.Add<UIAutoSize>(a => { a.markLeftTop = barLt; a.markRightBottom = barRb; a.sourceCamera = fitCam; });
 
-			// AutoPosition: 0.1 s after Start, x = (screen width - halfPastTargetWidth) in reference units - 140.
-			Kit.Sprite(w, "AutoPositionBtn", "btn_next", 0, -160).gameObject.Add<AutoPosition>(p => p.halfPastTargetWidth = 100);
+			// AutoPosition: 0.1 s after Start, x = (screen width - halfPastTargetWidth) in reference units - 140,
+			// from the screen's left edge.
+			GameObject leftEdge = Kit.Obj("LeftEdge", fit, -0.5f * Screen.width * ReferenceHeight() / Screen.height);
+			Kit.Sprite(leftEdge, "AutoPositionBtn", "btn_next", 0, -160).gameObject.Add<AutoPosition>(p => p.halfPastTargetWidth = 100);
 
-			// UIViewportHelper, on a list's viewport camera: the content is scaled to fill the viewport's
-			// width and the camera placed from the anchor (the viewport's top-left mark).
-			Transform vpLt = Kit.Obj("ViewportTopLeft", w, 150, 0).transform, vpRb = Kit.Obj("ViewportBottomRight", w, 350, -100).transform;
-			GameObject content = Kit.Obj("ViewportContent", w, 1000, 0);
+			// UIViewportHelper, on a list's viewport camera: the list is scaled to fill the viewport's width
+			// and the camera placed from the anchor, the list's top-left corner.
+			Transform vpLt = Kit.Obj("ViewportTopLeft", fit, 150, 0).transform, vpRb = Kit.Obj("ViewportBottomRight", fit, 350, -100).transform;
+			GameObject content = Kit.Obj("ViewportContent", fit, 1000, 0);
+			content.layer = ListLayer;
 			Kit.Sliced(content, "Item", "list_item").transform.localScale = new Vector3(200, 50, 1);
-			GameObject vpCam = Kit.Obj("ViewportCamera", w);
-			vpCam.Add<Camera>(c => { c.orthographic = true; c.depth = 2; c.cullingMask = 0; });
-			vpCam.Add<UIViewport>(v => { v.sourceCamera = uiCam; v.topLeft = vpLt; v.bottomRight = vpRb; });
+			Transform listTopLeft = Kit.Obj("ListTopLeft", fit, 900, 25).transform;
+			GameObject vpCam = Kit.Obj("ViewportCamera", fit);
+			vpCam.Add<Camera>(c => { c.orthographic = true; c.depth = 2; c.cullingMask = 1 << ListLayer; });
+			vpCam.Add<UIViewport>(v => { v.sourceCamera = fitCam; v.topLeft = vpLt; v.bottomRight = vpRb; });
 			vpCam.Add<UIDraggableCamera>();
-			vpCam.Add<UIViewportHelper>(h => { h.anchor = vpLt; h.child = content.transform; });
+			vpCam.Add<UIViewportHelper>(h => { h.anchor = listTopLeft; h.child = content.transform; });
 
 			// Quality and effects: on a slow device (DEVICE_HIGH_SPEED=0) the fire's emitter takes the
 			// smaller settings (a zero keeps its own) and its renderer the low-quality material; the glow's
@@ -80,6 +95,16 @@ namespace Host
 			GameObject glow = Kit.Obj("GlowMesh", w, 360, -200);
 			glow.Add<MeshRenderer>(r => r.materials = new[] { Mat("glow", "Particles/Additive"), Mat("glow_base", "Diffuse") });
 			glow.Add<AutoChangeMaterialByQuality>();
+		}
+
+		const int FitLayer = 12, ListLayer = 13;
+
+		/// <summary>Util's reference height for this screen, as the fitting scripts pick it.</summary>
+		static int ReferenceHeight()
+		{
+			TargetDeviceType type = Util.GetTargetDeviceType();
+			float ratio = Util.GetScreenRadio();
+			return type == TargetDeviceType.IPAD ? 1024 : type == TargetDeviceType.IPHONE5 ? 1136 : ratio <= 1.4f ? 1024 : ratio >= 1.7f ? 1136 : 960;
 		}
 
 		static Material Mat(string name, string shader) { return new Material(Shader.Find(shader)) { name = name }; }

@@ -4,8 +4,10 @@ using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
-	// The UI height in virtual pixels: the screen's (NGUI's automatic root).
-	public int activeHeight { get { return Mathf.Max(2, Screen.height); } }
+	// The UI height in virtual pixels: the screen's when automatic, else manualHeight.
+	public bool automatic = true;
+	public int manualHeight = 720;
+	public int activeHeight { get { return Mathf.Max(2, automatic ? Screen.height : manualHeight); } }
 
 	void Start() { Update(); }
 

@@ -70,17 +70,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void WeiboBoardPanelPagesBothBoardsOfTheSignedInUserAndStaysEmptyWithoutTheServer()
+		public void WeiboBoardPanelPagesBothBoardsOfTheSignedInUserAndIsNotShownWithoutTheServer()
 		{
 			Set("BOARD_SERVER", "0");
-			Start();
-			Do("kit", "click BtnBoard", "wait 1");
-			Assert.Equal(0, Find("rankList").transform.childCount);
-			PagingButtons(false, false);
-
-			Set("BOARD_SERVER", "1");
 			Set("WEIBO_USER_ID", "1000001");
 			Set("WEIBO_TOKEN", "token-1");
+			Start();
+			Do("kit", "click BtnBoard", "wait 1");
+			Assert.Null(Find("WeiboBoardPanel"));   // the sign-in failed: no board
+			Assert.Empty(Engine.Errors);
+
+			Set("BOARD_SERVER", "1");
 			Start();
 			string all = Do("kit", "click BtnBoard", "wait 1");
 			Assert.Contains("weibo user", all);

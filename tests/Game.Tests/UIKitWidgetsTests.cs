@@ -43,18 +43,21 @@ namespace Game.Tests
 		[Fact]
 		public void FittingScriptsPlaceAndSizeInReferenceUnitsOfTheScreen()
 		{
-			// 800x480 (5:3) and 640x960 (3:2) both use the 960 reference: two and one units a pixel
-			foreach (var s in new[] { new { w = "800", h = "480", bar = 600f, x = 1260f, size = 2f, cam = new Vector2(350, -100) },
-				new { w = "640", h = "960", bar = 300f, x = 400f, size = 1f, cam = new Vector2(250, -50) } })
+			// under a root as high as the reference: 960 at 800x480 (5:3), 1024 at 1024x768 (4:3)
+			foreach (var s in new[] { new { w = "800", h = "480", x = 1260f }, new { w = "1024", h = "768", x = 1092f } })
 			{
 				Set("SCREEN_WIDTH", s.w); Set("SCREEN_HEIGHT", s.h);
 				Start();
 				Do("kit");
-				Assert.Equal(s.bar, T("AutoSizeBar").localScale.x, 2);
+				Camera cam = Find("UIKitFit/Camera").GetComponent<Camera>();
+				Assert.Equal(300f, T("AutoSizeBar").localScale.x, 2);   // as wide as its marks stand apart
 				Assert.Equal(s.x, T("AutoPositionBtn").localPosition.x, 2);
-				Assert.Equal(s.size, T("ViewportContent").localScale.x, 3);
-				Assert.Equal(s.cam.x, T("ViewportCamera").localPosition.x, 2);
-				Assert.Equal(s.cam.y, T("ViewportCamera").localPosition.y, 2);
+				Assert.InRange(cam.WorldToScreenPoint(T("AutoPositionBtn").position).x, 0f, float.Parse(s.w));
+				Assert.Equal(1f, T("ViewportContent").localScale.x, 3);   // the 200-wide list fills the 200-wide viewport
+				Camera list = Find("ViewportCamera").GetComponent<Camera>();
+				Assert.Equal(1000f, list.transform.localPosition.x, 2);   // the list's centre, its top at the viewport's
+				Assert.Equal(-25f, list.transform.localPosition.y, 2);
+				Assert.NotEqual(0, list.cullingMask & 1 << Find("ViewportContent/Item").layer);
 			}
 		}
 
