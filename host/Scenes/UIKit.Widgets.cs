@@ -13,7 +13,6 @@ namespace Host
 		static partial void BuildWidgets(GameObject root, GameObject cam)
 		{
 			GameObject w = Kit.Obj("Widgets", cam);
-			Camera uiCam = cam.GetComponent<Camera>();
 
 			// YYUIButton: its background sprite per state; the label shows it as a press and a release
 			// arrive (a click passes both at once); LockBtn switches the button off and on.
@@ -55,8 +54,9 @@ namespace Host
 			// objects stand under a root of that height (NGUI's UIRoot with automatic off), the list on a layer
 			// of its own that only its viewport camera draws.
 			GameObject fitRoot = Kit.UIRoot("UIKitFit", FitLayer, out GameObject fitCamObj, 1);
-			fitRoot.GetComponent<UIRoot>().automatic = false;
-			fitRoot.GetComponent<UIRoot>().manualHeight = ReferenceHeight();
+			UIRoot fitUi = fitRoot.GetComponent<UIRoot>();
+			fitUi.automatic = false;
+			fitUi.manualHeight = ReferenceHeight();
 			Camera fitCam = fitCamObj.GetComponent<Camera>();
 			GameObject fit = Kit.Obj("Fitting", fitCamObj);
 
@@ -68,7 +68,7 @@ namespace Host
 
 			// AutoPosition: 0.1 s after Start, x = (screen width - halfPastTargetWidth) in reference units - 140,
 			// from the screen's left edge.
-			GameObject leftEdge = Kit.Obj("LeftEdge", fit, -0.5f * Screen.width * ReferenceHeight() / Screen.height);
+			GameObject leftEdge = Kit.Obj("LeftEdge", fit, -0.5f * Screen.width * fitUi.manualHeight / Screen.height);
 			Kit.Sprite(leftEdge, "AutoPositionBtn", "btn_next", 0, -160).gameObject.Add<AutoPosition>(p => p.halfPastTargetWidth = 100);
 
 			// UIViewportHelper, on a list's viewport camera: the list is scaled to fill the viewport's width
