@@ -41,7 +41,7 @@ namespace Game.Tests
 				Start();
 				PlayStage();
 				bool slow = speed == "0";
-				Assert.Equal(!slow, Any("Background_day").activeInHierarchy);
+				Assert.Equal(!slow, Engine.SceneObjects().Last(g => g.name.StartsWith("Background_")).activeInHierarchy); // day or night by the clock
 				Assert.Equal(!slow, Any("smogEffectObj").activeInHierarchy);
 				Assert.Equal(slow, Camera.main.GetComponent<Skybox>() != null);
 			}
