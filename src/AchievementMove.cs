@@ -21,8 +21,8 @@ public class AchievementMove : MonoBehaviour
 	{
 		if( downFlag )
 		{
-			// The snap and the flag change happen before the step, so the frame that reaches -190
-			// still moves 2.5 further down. The step is frame-based.
+			// The frame that finds the panel at -190 snaps it there and takes no further step. The
+			// step is frame-based.
 			if( gameObject.transform.localPosition.y <= -190 )
 			{
 				gameObject.transform.localPosition = new Vector3( 0f, -190f, 0f );
@@ -30,8 +30,11 @@ public class AchievementMove : MonoBehaviour
 				upFlag = true;
 				startStopTime = Time.time;
 			}
-			Vector3 pos = gameObject.transform.localPosition;
-			gameObject.transform.localPosition = new Vector3( pos.x, pos.y - 2.5f, pos.z );
+			else
+			{
+				Vector3 pos = gameObject.transform.localPosition;
+				gameObject.transform.localPosition = new Vector3( pos.x, pos.y - 2.5f, pos.z );
+			}
 		}
 		
 		if( upFlag )
@@ -39,15 +42,18 @@ public class AchievementMove : MonoBehaviour
 			float nowTime = Time.time - startStopTime;
 			if( nowTime >= 2f )
 			{
-				// The same happens here: the frame that snaps to 0 still adds 2.5.
+				// The same here: the frame that snaps to 0 takes no further step.
 				if( gameObject.transform.localPosition.y >= 0 )
 				{
 					gameObject.transform.localPosition = new Vector3( 0f, 0f, 0f );
 					downFlag = false;
 					upFlag = false;
 				}
-				Vector3 pos = gameObject.transform.localPosition;
-				gameObject.transform.localPosition = new Vector3( pos.x, pos.y + 2.5f, pos.z );
+				else
+				{
+					Vector3 pos = gameObject.transform.localPosition;
+					gameObject.transform.localPosition = new Vector3( pos.x, pos.y + 2.5f, pos.z );
+				}
 			}
 		}
 	}

@@ -69,7 +69,13 @@ public class AnimationEventController : MonoBehaviour {
 		// animation that has not started yet.
 		for(int i = 0; i < m_aniEvents.Count; i++)
 		{
-			if( false == m_aniEvents[i].ani.isPlaying && m_aniEvents[i].type == AniEventType.ONSTOP )
+			if( null == m_aniEvents[i].ani )
+			{
+				// The animation was destroyed (e.g. by a scene load): its entry is dropped without a message.
+				m_aniEvents.RemoveAt(i);
+				i--;
+			}
+			else if( false == m_aniEvents[i].ani.isPlaying && m_aniEvents[i].type == AniEventType.ONSTOP )
 			{
 				AniEvent ae = m_aniEvents[i];
 				m_aniEvents.RemoveAt(i);
@@ -78,7 +84,10 @@ public class AnimationEventController : MonoBehaviour {
 				
 				// Removed before sending, so a receiver that registers again from inside the
 				// message gets a fresh entry.
-				ae.receiver.SendMessage(ae.message, SendMessageOptions.DontRequireReceiver);
+				if( null != ae.receiver )
+				{
+					ae.receiver.SendMessage(ae.message, SendMessageOptions.DontRequireReceiver);
+				}
 			}
 		}
 	}

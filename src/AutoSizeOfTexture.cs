@@ -74,8 +74,7 @@ public class AutoSizeOfTexture : MonoBehaviour {
 			}
 			else if(zoom == ZoomStyle.HalfPastHeight)
 			{
-				// This uses the width padding, not the height padding, before halving.
-				tempHeight = (Screen.height + supplementValue_W)/2;
+				tempHeight = (Screen.height + supplementValue_H)/2;
 			}
 			else if(zoom == ZoomStyle.WidthAndHeight)
 			{

@@ -898,7 +898,10 @@ public class PluginInterface : MonoBehaviour {
 				str = "ShowQuitGameDialog";
 			}
 			
-            obj.SendMessage(str, null, SendMessageOptions.DontRequireReceiver);
+            if (str != null)
+            {
+                obj.SendMessage(str, null, SendMessageOptions.DontRequireReceiver);
+            }
 		}
 	}
 }

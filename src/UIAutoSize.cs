@@ -75,7 +75,7 @@ public class UIAutoSize : MonoBehaviour {
 						this.transform.localScale = new Vector3(xRadio * xDis, xRadio * xDis / normalRadio, this.transform.localScale.z);
 					}else {
 						float height = (wigetBound.size.y * xRadio);
-						this.transform.localScale = new Vector3(xDis, height, this.transform.localScale.z);
+						this.transform.localScale = new Vector3(xDis * mathRadio, height * mathRadio, this.transform.localScale.z);
 					}
 				}else {
 					if (scaleByNormal) {

@@ -89,7 +89,9 @@ using System.Collections.Generic;
 								--i;
 								
 								// send message to listener
-								aniEvent.receiver.SendMessage(aniEvent.message, aniEvent.arg, SendMessageOptions.DontRequireReceiver);
+								if(aniEvent.receiver != null) {
+									aniEvent.receiver.SendMessage(aniEvent.message, aniEvent.arg, SendMessageOptions.DontRequireReceiver);
+								}
 							}
 						}
 					} else {

@@ -65,16 +65,18 @@ public class XingXingAnim : MonoBehaviour {
 				break;
 			}
 			
-			// At most one sound per frame; a late frame that passes several times plays the
-			// highest first, the others follow on later frames.
+			// A late frame that passes several times plays each of their sounds in that frame,
+			// the highest first, as the timing may end in this frame.
 			if(runTime>=2.6f && thirdFlag){
 				// InitStarClip must be called before these times, or audioSource is null.
 				audioSource.PlayOneShot(thirdStarClip);
 				thirdFlag=false;
-			}else if(runTime>=1.81f && secondFlag){
+			}
+			if(runTime>=1.81f && secondFlag){
 				audioSource.PlayOneShot(secondStarClip);
 				secondFlag=false;
-			}else if(runTime>=0.99f && firstFlag){
+			}
+			if(runTime>=0.99f && firstFlag){
 				audioSource.PlayOneShot(firstStarClip);
 				firstFlag=false;
 			}

@@ -58,7 +58,50 @@ namespace Game.Tests
 				Assert.Equal(1000f, list.transform.localPosition.x, 2);   // the list's centre, its top at the viewport's
 				Assert.Equal(-25f, list.transform.localPosition.y, 2);
 				Assert.NotEqual(0, list.cullingMask & 1 << Find("ViewportContent/Item").layer);
+				// a keep-ratio bar on the same marks, and a texture half as high as the screen plus its height padding
+				float w = float.Parse(s.w), h = float.Parse(s.h), reference = Find("UIKitFit").GetComponent<UIRoot>().manualHeight;
+				Engine.Build(() =>
+				{
+					GameObject fit = Find("UIKitFit/Camera/Fitting");
+					Kit.Sliced(fit, "KeepRatioBar", "bar_bg", 0, -140).gameObject.Add<UIAutoSize>(a => { a.markLeftTop = T("BarLeftTop"); a.markRightBottom = T("BarRightBottom"); a.sourceCamera = cam; a.keepRadio = true; });
+					return Kit.Sliced(fit, "HalfHeightTexture", "mask").gameObject.Add<AutoSizeOfTexture>(t => t.zoom = AutoSizeOfTexture.ZoomStyle.HalfPastHeight);
+				});
+				Do("wait 0.3");
+				Assert.Equal(300f, T("KeepRatioBar").localScale.x, 2);
+				Assert.Equal(300f / w, T("KeepRatioBar").localScale.y, 4);   // its unit height by the marks' part of the screen width
+				Assert.Equal((h + 500) / 2 * reference / h, T("HalfHeightTexture").localScale.y, 2);
 			}
+		}
+
+		[Fact]
+		public void AStopCallbackOfAnAnimationDestroyedByASceneLoadIsDroppedAndLaterOnesStillArrive()
+		{
+			Start();
+			Do("kit");
+			StopLog log = Engine.Build(() =>
+			{
+				Kit.Obj("AnimationEvents").Add<AnimationEventController>();
+				Kit.Obj("LongClip").Add<Animation>(a => a.clip = new AnimationClip { name = "long", length = 5f });
+				return Kit.Obj("StopReceiver").Add<StopLog>();
+			});
+			Object.DontDestroyOnLoad(log.gameObject);
+			AnimationEventController.callbackWhenAnimationStop(Find("LongClip").animation, "OnStopped", log.gameObject);
+			Do("wait 0.5", "kit", "wait 0.5");   // the clip's object goes with the scene while it plays
+			var events = (System.Collections.IList)typeof(AnimationEventController).GetField("m_aniEvents", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.GetValue(Find("AnimationEvents").GetComponent<AnimationEventController>());
+			Assert.Empty(events);
+			Assert.Equal(0, log.stops);
+			Animation shortClip = Engine.Build(() => Kit.Obj("ShortClip").Add<Animation>(a => a.clip = new AnimationClip { name = "short", length = 0.5f }));
+			AnimationEventController.callbackWhenAnimationStop(shortClip, "OnStopped", log.gameObject);
+			Do("wait 1");
+			Assert.Equal(1, log.stops);
+			Assert.Empty(Engine.Errors);
+		}
+
+		class StopLog : MonoBehaviour
+		{
+			public int stops;
+			void OnStopped() { stops++; }
 		}
 
 		[Fact]
