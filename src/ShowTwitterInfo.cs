@@ -15,6 +15,9 @@ public class ShowTwitterInfo : MonoBehaviour {
 	
 	public UserInfo user;
 
+	// The avatar material OnGetPicture made last; the one it replaces is destroyed.
+	private Material m_material;
+
 	//更新信息并显示
 	public void UpdateInfo()
 	{	
@@ -60,6 +63,10 @@ public class ShowTwitterInfo : MonoBehaviour {
 			if (texture != null){
 				material.SetTexture("_MainTex", texture);
 			}
+			if (m_material != null){
+				Destroy(m_material);
+			}
+			m_material = material;
 			// 主角头像显示
 			ut.material = material;
 		}

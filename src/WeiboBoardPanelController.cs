@@ -48,8 +48,8 @@ public class WeiboBoardPanelController : MonoBehaviour {
             WeiboBoard.GetPicture(info.picture, false, weiboPicture, onGetPicture);
         }
 
-        buttonNextPage.enabled = false;
-        buttonPreviousPage.enabled = false;
+        buttonNextPage.isEnabled = false;
+        buttonPreviousPage.isEnabled = false;
 
         showAllRank();
 	}
@@ -199,19 +199,19 @@ public class WeiboBoardPanelController : MonoBehaviour {
             // pageCount 0 leaves Next enabled.
             if (page == pageCount)
             {
-                buttonNextPage.enabled = false;
+                buttonNextPage.isEnabled = false;
             }
             else
             {
-                buttonNextPage.enabled = true;
+                buttonNextPage.isEnabled = true;
             }
             if (page == 1)
             {
-                buttonPreviousPage.enabled = false;
+                buttonPreviousPage.isEnabled = false;
             }
             else
             {
-                buttonPreviousPage.enabled = true;
+                buttonPreviousPage.isEnabled = true;
             }
             // Each board keeps its own page counters, so switching boards does not reset the page
             // of the other one.

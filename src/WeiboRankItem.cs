@@ -16,6 +16,9 @@ public class WeiboRankItem : MonoBehaviour {
     public UILabel weiboScore3;
     public UILabel weiboScore4;
 
+    // The picture material setPicture made last; the one it replaces is destroyed.
+    private Material m_pictureMaterial;
+
     /// <summary>
     /// Turns a row into a filler: only the blank overlay stays visible.
     /// </summary>
@@ -199,6 +202,11 @@ public class WeiboRankItem : MonoBehaviour {
             {
                 material.SetTexture("_MainTex", texture);
             }
+            if (m_pictureMaterial != null)
+            {
+                Destroy(m_pictureMaterial);
+            }
+            m_pictureMaterial = material;
             weiboPicture.material = material;
         }
     }

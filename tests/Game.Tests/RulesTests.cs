@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The rules the game's own added classes hold: cell numbering, unlocks, the byte stream.</summary>
+	/// <summary>The rules the game's own added classes hold: cell numbering, unlocks, the byte stream; and the MD5 hash its files are keyed by.</summary>
 	public class RulesTests : HostTest
 	{
 		[Fact]
@@ -48,6 +48,18 @@ namespace Game.Tests
 			Assert.Equal(0x0102030405060708, s.readLong());
 			Assert.Equal("微博ok", s.readString());
 			Assert.Throws<System.IO.EndOfStreamException>(() => s.readInt());
+		}
+
+		[Fact]
+		public void Md5OfEveryLengthIsTheStandardDigest()
+		{
+			foreach (int n in new[] { 0, 3, 55, 56, 57, 60, 64, 119, 120, 121 })   // 56 and 120: the padding takes a block of its own
+			{
+				string text = new string('a', n);
+				string md5 = System.Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes(text))).ToLowerInvariant();
+				Assert.Equal(md5, JalriTo.Utils.YYMD5.md5(text));
+				Assert.True(JalriTo.Utils.YYMD5.verify(text, md5.ToUpperInvariant()));
+			}
 		}
 	}
 }

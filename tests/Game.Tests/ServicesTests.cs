@@ -107,6 +107,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BoardClientSettingsReadTheirDefaultUntilStored()
+		{
+			Start();
+			Assert.Equal(7, WeiboBoard.GetSettingsInt("never_stored", 7));
+			Assert.Equal(7L, WeiboBoard.GetSettingsInt("never_stored", 7L));
+			WeiboBoard.SetSettings("never_stored", "3");
+			Assert.Equal(3, WeiboBoard.GetSettingsInt("never_stored", 7));
+			Assert.Equal(3L, WeiboBoard.GetSettingsInt("never_stored", 7L));
+		}
+
+		[Fact]
 		public void RedeemCodeGivesItsGoodsOnceAndAnInvalidCodeIsRefused()
 		{
 			Start();

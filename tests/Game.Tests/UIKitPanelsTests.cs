@@ -13,8 +13,8 @@ namespace Game.Tests
 
 		static void PagingButtons(bool previous, bool next)
 		{
-			Assert.Equal(previous, Find("BtnPrevPage").GetComponent<UIButton>().enabled);
-			Assert.Equal(next, Find("BtnNextPage").GetComponent<UIButton>().enabled);
+			Assert.Equal(previous, Find("BtnPrevPage").GetComponent<UIButton>().isEnabled);
+			Assert.Equal(next, Find("BtnNextPage").GetComponent<UIButton>().isEnabled);
 		}
 
 		[Fact]

@@ -199,13 +199,14 @@ namespace JalriTo.Board
 						if(m_bindTypeCallback != null) {
 							m_bindTypeCallback(m_bindTypeCallbackArg, keyboard.text);
 							
-							// State is cleared after the callback, so the callback itself may
-							// start a new binding only after this reset. A binding started inside
-							// it would be wiped here.
-							m_isWaitingInput = false;
-							keyboard = null;
-							m_bindTypeCallback = null;
-							m_bindTypeCallbackArg = null;
+							// State is cleared after the callback unless the callback itself
+							// started a new binding, which is kept.
+							if(!m_isWaitingInput) {
+								m_isWaitingInput = false;
+								keyboard = null;
+								m_bindTypeCallback = null;
+								m_bindTypeCallbackArg = null;
+							}
 						}
 					}
 				}
@@ -236,10 +237,9 @@ namespace JalriTo.Board
 		 */
 		public static int GetSettingsInt(string key, int defaultValue) {
 			string str = GetSettings(key);
-			// GetSettings returns null only when there is no instance. A missing key comes back as
-			// an empty string, on which TryParse sets value to 0. So defaultValue is returned only
-			// when there is no instance.
-			if(str == null) {
+			// GetSettings returns null when there is no instance, and a missing key comes back as
+			// an empty string; both give defaultValue.
+			if(string.IsNullOrEmpty(str)) {
 				return defaultValue;
 			}
 			else {
@@ -258,8 +258,8 @@ namespace JalriTo.Board
 		 */
 		public static long GetSettingsInt(string key, long defaultValue) {
 			string str = GetSettings(key);
-			// Same rule as the int overload: a missing key yields 0, not defaultValue.
-			if(str == null) {
+			// Same rule as the int overload: a missing key yields defaultValue.
+			if(string.IsNullOrEmpty(str)) {
 				return defaultValue;
 			}
 			else {
@@ -1376,9 +1376,10 @@ namespace JalriTo.Board
 				s.writeBytes(www.bytes);
 				int status = s.readInt();
 				if(status == 0) {
-					// Stored actions are cleared only after the server answers 0. On failure they
-					// stay and are resent on the next call.
-					m_instance._setSettings("mz_action", null);
+					// The sent actions are cleared only after the server answers 0; actions saved
+					// after them meanwhile stay. On failure they stay and are resent on the next call.
+					string stored = m_instance._getSettings("mz_action");
+					m_instance._setSettings("mz_action", stored.StartsWith(action + ";") ? stored.Substring(action.Length + 1) : null);
 				}
 			}
 		}

@@ -120,9 +120,9 @@ namespace JalriTo.Utils
             }
             else if (a == 56)
             {
-                n = 0;
-                flag = 0;
-                _1Length = length + 8;
+                n = 63;
+                flag = 1;
+                _1Length = length + 72;
             }
             else
             {
