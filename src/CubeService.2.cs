@@ -187,7 +187,8 @@ public partial class CubeService : CubeDB {
 	/// <summary>
 	/// Sets how fast each falling cube drops. All cubes are zeroed first, so only the cubes in
 	/// downCube keep a speed. The value grows with the square of the height above the lowest
-	/// falling row. Rows six or more above it copy the last speed computed in dictionary order.
+	/// falling row. Rows six or more above it copy the last speed computed in dictionary order, or
+	/// get their own when none is computed yet.
 	/// </summary>
 	private void ComputeDownCubeSpeed (Dictionary<int, CubeInfo> downCube, List<int> layerCubeOnDestroyCube) {
 		foreach (KeyValuePair<int, CubeInfo> item in GetAllCube()) {
@@ -204,7 +205,7 @@ public partial class CubeService : CubeDB {
 		int maxHeight = minRow + 6;
 		foreach (KeyValuePair<int, CubeInfo> item in downCube) {
 			int row = Tools.GetRow (item.Key);
-			if (row >= maxHeight) {
+			if (row >= maxHeight && previousSpeed > 0) {
 				item.Value.downSpeed = previousSpeed;
 			} else {
 				if(item.Value.type == 2){
@@ -342,7 +343,7 @@ public partial class CubeService : CubeDB {
 				newPerfectFontObj.transform.parent=roleInfo.gameObj.transform;
 				newPerfectFontObj.name="PerfectAnim";
 				
-			}else if(itemNeedDownCellNum>5){
+			}else if(itemNeedDownCellNum>=5){
 				audioSource.PlayOneShot(fantisticSound);
 				GameObject fantasticFontObj = (GameObject)Resources.Load("publicPrefabs/fantasticFontObj");
 				GameObject newFantasticFontObj = (GameObject)Object.Instantiate(fantasticFontObj,rolePosition,fantasticFontObj.transform.rotation);

@@ -177,11 +177,12 @@ public partial class CubeService : CubeDB {
                 int bombCubeName = upCubeName;
                 while (true)
                 {
-                    // Drop straight down until the row goes below 0 or a cube is found. The cell
-                    // just above that stop is where the bomb lands, and that cell is queued.
+                    // Drop straight down until the name falls below 1 (past the bottom row) or a
+                    // cube is found. The cell just above that stop is where the bomb lands, and
+                    // that cell is queued.
                     bombCubeName = bombCubeName - CubeConst.cols;
                     int rowNum = Tools.GetRow(bombCubeName);
-                    if (rowNum < 0)
+                    if (bombCubeName < 1)
                     {
                         AddToPropCubeList(bombCubeName + CubeConst.cols);
                         break;

@@ -459,7 +459,7 @@ public partial class CubeService : CubeDB{
 	/// 管子中是否还有道具
 	/// </summary>
 	private bool IsHasPropInCylinder(){
-		foreach(KeyValuePair<int,CubeInfo> kvp in GetCubeFromAllCube()){
+		foreach(KeyValuePair<int,CubeInfo> kvp in GetAllCube()){
 			if(kvp.Value.type == 3){//因为存在道具，游戏并不结束
 				return true;
 			}

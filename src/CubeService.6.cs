@@ -129,7 +129,7 @@ public partial class CubeService:CubeDB {
 		int numCount = num.ToString().Length;
 		string resultStr = "";
 		for(int i=1; i<=numCount; i++){
-			resultStr = resultStr + UnityEngine.Random.Range(0, 9) +"";
+			resultStr = resultStr + UnityEngine.Random.Range(0, 10) +"";
 		}
 		return resultStr;
 	}
@@ -640,8 +640,12 @@ public partial class CubeService:CubeDB {
 	public void TrimDareModeGameOverRecord(GameObject GameOverDareModeUI){
 		Transform fatherTrans = Tools.GetChildByName(GameOverDareModeUI.transform, "Panel");
 		Transform record = Tools.GetChildByName(fatherTrans, "record");
-		// Unlike the pass-level version, any existing DareModeRecord is not removed before a new
-		// one is added.
+		// As in the pass-level version, any existing DareModeRecord is removed before a new one is
+		// added.
+		DareModeRecord dareRecord = record.gameObject.GetComponent<DareModeRecord>();
+		if(dareRecord!=null){
+			UnityEngine.Object.DestroyObject(dareRecord);
+		}
 		record.localPosition = new Vector3(550,0,0);
 		Transform moveInfo = Tools.GetChildByName(record, "moveInfo");
 		String levelStr = "";

@@ -929,7 +929,7 @@ public partial class CubeService : CubeDB
                 {
                     // Characters start a random run animation from run1 to run4. Random.Range(1,
                     // 5) excludes 5.
-                    gameObj.transform.animation.CrossFade("run" + (UnityEngine.Random.Range(1, 5)).ToString() + "", 500);
+                    gameObj.transform.animation.CrossFade("run" + (UnityEngine.Random.Range(1, 5)).ToString() + "", 0.5f);
                 }
 
                 //update value
@@ -1207,9 +1207,9 @@ public partial class CubeService : CubeDB
             {
                 //instance
                 gameObj = GetInstance(virtualPrefab, colorIndex, cubeName, pos_z, pos_x);
-                if (randomNum >= 0)
+                if (roleIndex >= 0)
                 {
-                    gameObj.transform.animation.CrossFade("run" + (UnityEngine.Random.Range(1, 5)).ToString() + "", 500);
+                    gameObj.transform.animation.CrossFade("run" + (UnityEngine.Random.Range(1, 5)).ToString() + "", 0.5f);
                 }
 
                 //update value

@@ -1,6 +1,7 @@
 // Stand-in for Unity's scene components: Camera (a real projection), Collider/BoxCollider and
 // Physics.Raycast, renderers and materials (hold their properties), Animation (clips play for a
-// length), AudioSource (records what was played), Rigidbody, GUITexture/GUIText and particles.
+// length, a cross-fade keeps its fade length), AudioSource (records what was played), Rigidbody,
+// GUITexture/GUIText and particles.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -220,6 +221,8 @@ namespace UnityEngine
 		public float time, speed = 1f;
 		public bool enabled;
 		public WrapMode wrapMode;
+		/// <summary>Host: the fade length in seconds of the CrossFade that last started it.</summary>
+		public float fadeLength;
 		public float length { get { return clip.length; } }
 	}
 
@@ -278,7 +281,7 @@ namespace UnityEngine
 			s.time = s.speed < 0 ? s.length : 0;
 			return true;
 		}
-		public void CrossFade(string name, float fadeLength) { Play(name); }
+		public void CrossFade(string name, float fadeLength) { Play(name); State(name).fadeLength = fadeLength; }
 		public void Stop() { foreach (AnimationState s in States.Values) { s.enabled = false; s.time = 0; } }
 
 		internal void Tick(float dt)

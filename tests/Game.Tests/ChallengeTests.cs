@@ -8,7 +8,7 @@ namespace Game.Tests
 	/// <summary>The challenge mode: its entry in scene 0, endless levels, the paywall, the saved run, game over.</summary>
 	public class ChallengeTests : HostTest
 	{
-		const int Cube = 0x100, Panda = 0x220;   // packed cells of the saved board: type << 8, colour << 12, role << 4
+		const int Cube = 0x100, Panda = 0x220, Bomb = 0x301;   // packed cells of the saved board: type << 8, colour << 12, role << 4, prop
 
 		/// <summary>A saved run as pausing leaves it: DareModeGame.xml and WeiboBoard's challenge_data (score, level, cells).</summary>
 		static void SaveRun(int level, int score, params int[] cells)
@@ -84,6 +84,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ABombOverAClearedPairIsArmedWhereItLandsOnTheBottomRow()
+		{
+			Start();
+			SaveRun(1, 1000, 6, Cube, 7, Cube, 30, Bomb, 12, Cube | 0x1000, 36, Cube | 0x2000, 60, Panda);
+			Continue();
+			Do("tapcube 6", "tapcube 6");   // the pair under the bomb: its column is empty below
+			var armed = new CubeService().GetPropCubeList();
+			Assert.Contains(6, armed);
+			Assert.All(armed, cell => Assert.True(cell >= 1));
+		}
+
+		[Fact]
 		public void TheBoardShowsTheDinosaurApartFromColourD()
 		{
 			Start();
@@ -118,6 +130,10 @@ namespace Game.Tests
 		{
 			Start();
 			Do("click ChallengeBtn", "click StartBtn", "wait 10");
+			// the characters placed on the last row cross-fade into their run within a second
+			var runs = new CubeService().GetRoleDic().Values.SelectMany(r => r.gameObj.animation.Cast<UnityEngine.AnimationState>()).Where(a => a.name.StartsWith("run") && a.fadeLength > 0).ToList();
+			Assert.NotEmpty(runs);
+			Assert.All(runs, a => Assert.InRange(a.fadeLength, 0.1f, 1f));
 			string first = Regex.Match(Do("board"), @"colour \w: (\d+)").Groups[1].Value;
 			Do("click PropBar/BombOneBtn", "tapcube " + first, "wait 2");   // the novice guide's bomb: a move
 			string saved = Cells(Do("board"));
