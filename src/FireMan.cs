@@ -268,7 +268,8 @@ public class FireMan : MonoBehaviour {
 	
 	/// <summary>
 	/// In level mode each big level 1–6 has 6 small levels. For example, BigLevel 2 level 6 becomes
-	/// BigLevel 3 level 1, and level 4 becomes level 5.
+	/// BigLevel 3 level 1, and level 4 becomes level 5. BigLevel 6 level 6, the last stage, has no
+	/// next one and stays as it is.
 	/// </summary>
 	private void nextLevel(){
 		if (CubeConst.GAME_MODE == CubeConst.GAME_MODE_LEVEL) {
@@ -289,6 +290,9 @@ public class FireMan : MonoBehaviour {
 				if (CubeConst.BigLevel < 6) {
 					BigLevelParam = CubeConst.BigLevel + 1 ;
 					nextLevelParam = 1 ;
+				}else{
+					BigLevelParam = CubeConst.BigLevel;
+					nextLevelParam = CubeConst.level;
 				}
 			}else{
 				BigLevelParam = CubeConst.BigLevel;

@@ -1100,8 +1100,8 @@ public class LevelManager : MonoBehaviour
 		//向左
 		if(moveDirection == 1)
 		{			
-			// Each leftward band is 450 wide toward the next point and 50 wide back toward the
-			// previous one. A short drag past a point of less than 50 snaps back instead of
+			// Each leftward band is 400 wide toward the next point and 100 wide back toward the
+			// previous one. A short drag past a point of less than 100 snaps back instead of
 			// advancing.
 			if(posX > 0)
 			{
@@ -1109,12 +1109,12 @@ public class LevelManager : MonoBehaviour
 				homingLength = posX;
 			}
 			
-			else if(posX < 0 &&posX >= -50)
+			else if(posX < 0 &&posX >= -100)
 			{
 				rightHomingFlag = true;
 				homingLength = -posX;
 			}
-			else if(posX < -50 && posX >= -500)
+			else if(posX < -100 && posX >= -500)
 			{
 				leftHomingFlag = true;
 				homingLength = 500 - Mathf.Abs(posX);
@@ -1222,6 +1222,11 @@ public class LevelManager : MonoBehaviour
 			{
 				leftHomingFlag = true;
 				homingLength = Mathf.Abs(posX);
+			}
+			else if(posX < -2500)
+			{
+				rightHomingFlag = true;
+				homingLength = Mathf.Abs(posX)-2500;
 			}	
 		}
 		
@@ -1574,6 +1579,7 @@ public class LevelManager : MonoBehaviour
 			ProcessClickLockedBigLevel();
 			return;
 		}
+		audioSource.PlayOneShot(clickBtnSound);
 		//缩放动画
 		StartCoroutine(ProcessBigLevelBtnEvent(4,obj));
 	}

@@ -55,6 +55,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheWorldRowSnapsBackToTheLastWorldAfterADragPastItThatTurnsBackBeforeTheRelease()
+		{
+			Start();
+			Do("click LevelModeBtn");
+			for (int i = 0; i < 5; i++) Do("drag 700 240 100 240");
+			Transform world1 = Find("level1Btn").transform;
+			Assert.Equal(-2500, world1.localPosition.x, 0);
+			// one touch: 200 px left past the last world, then 20 px back right, then released
+			Input.mousePosition = new Vector3(500, 240, 0);
+			Input.HostButton(0, true);
+			Engine.Step();
+			foreach (int x in new[] { 400, 300, 320 })
+			{
+				Input.mousePosition = new Vector3(x, 240, 0);
+				Engine.Step();
+			}
+			Input.HostButton(0, false);
+			Do("wait 1");
+			Assert.Equal(-2500, world1.localPosition.x, 0);
+		}
+
+		[Fact]
 		public void HelpAndAboutShowTheirTextsFromFileContent()
 		{
 			Start();
