@@ -181,7 +181,6 @@ public partial class CubeService : CubeDB {
                     // cube is found. The cell just above that stop is where the bomb lands, and
                     // that cell is queued.
                     bombCubeName = bombCubeName - CubeConst.cols;
-                    int rowNum = Tools.GetRow(bombCubeName);
                     if (bombCubeName < 1)
                     {
                         AddToPropCubeList(bombCubeName + CubeConst.cols);

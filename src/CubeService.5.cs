@@ -525,16 +525,6 @@ public partial class CubeService : CubeDB{
 		return resultFlag;
 	}
 	
-	private Dictionary<int,CubeInfo> GetCubeFromAllCube(){
-		Dictionary<int,CubeInfo> cubeDict = new Dictionary<int, CubeInfo>();
-		foreach(KeyValuePair<int,CubeInfo> kvp in GetAllCube()){
-			if(kvp.Value.type == 1){
-				cubeDict.Add(kvp.Key,kvp.Value);
-			}
-		}
-		return cubeDict;
-	}
-	
 	/// <summary>
 	/// 处理提示数字
 	/// </summary>

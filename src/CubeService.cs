@@ -1098,7 +1098,6 @@ public partial class CubeService : CubeDB
         CubeConst.rows = 11;
         //cell num
         int cubeNum = CubeConst.cols * CubeConst.rows;
-        int randomNum = -1;
 
         //random
         int beginNum = CubeConst.cols * CubeConst.rows + 1 - CubeConst.cols;

@@ -202,7 +202,6 @@ namespace JalriTo.Board
 							// State is cleared after the callback unless the callback itself
 							// started a new binding, which is kept.
 							if(!m_isWaitingInput) {
-								m_isWaitingInput = false;
 								keyboard = null;
 								m_bindTypeCallback = null;
 								m_bindTypeCallbackArg = null;
